@@ -1,0 +1,11 @@
+using System;
+
+
+namespace Brimeto.IS.Logging
+{
+	[Serializable]
+	public struct Null
+	{
+		public static Null Value { get { return new Null(); } }
+	}
+}
