@@ -12,7 +12,7 @@ namespace Brimeto.IS.GlobalStringTables
         /// <summary>
         /// Types available enumerated
         /// </summary>
-        public enum GeofencingNumbers
+        public enum AreaStatic
         {
             /// <summary>
             /// Unkonwn type
