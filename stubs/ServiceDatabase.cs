@@ -149,7 +149,7 @@ namespace Brimeto.Stubs
 		/// </summary>
 		static void Replace(string file, string text)
 		{
-			string temp = file + "." + System.Diagnostics.Process.GetCurrentProcess().Id + ".tmp";
+			string temp = file + "." + Guid.NewGuid().ToString("N") + ".tmp";
 			File.WriteAllText(temp, text);
 			if (rename(temp, file) != 0)
 				throw new IOException("Cannot replace " + file + " (errno " + Marshal.GetLastWin32Error() + ")");
