@@ -35,7 +35,7 @@ namespace Brimeto.IS.Base.ZippingSinks
 			{
 				try
 				{
-					IPHostEntry hostEntry = Dns.GetHostEntry(ipAddress);
+					System.Net.IPHostEntry hostEntry = Dns.GetHostEntry(ipAddress);
 
 					host = hostEntry.HostName.ToUpper();
 

@@ -115,7 +115,7 @@ namespace Brimeto.IS.Base.ZippingSinks
 			{
 				try
 				{
-					IPHostEntry ife = Dns.GetHostEntry(Dns.GetHostName());
+					System.Net.IPHostEntry ife = Dns.GetHostEntry(Dns.GetHostName());
 
 					zState = AddressStore.Host2Zip(ife.HostName.ToUpper());
 				}
