@@ -40,7 +40,7 @@ namespace Brimeto.IS.Watchdog.Base
 		private string m_RemoteMessageReceiverUri;
 		private IWatchdog m_Watchdog;
 
-		private HealthChangeReasons m_HealthChangeReason = HealthChangeReasons.none;
+		private HealthChangeReasons m_HealthChangeReason = HealthChangeReasons.Unknown;
 		private HealthState m_CurrentHealthState;
 		private RunningState m_CurrentRunningState;
 		private DateTime? m_RestartUtc = null;
@@ -181,7 +181,7 @@ namespace Brimeto.IS.Watchdog.Base
 					if (value == RunningState.Stopped)
 					{
 						AutoRestartIfNecessary();
-						this.HealthChangeReason = HealthChangeReasons.none;
+						this.HealthChangeReason = HealthChangeReasons.Unknown;
 						this.HealthState = HealthState.Unknown;
 					}
 					RunningEventArgs args = new RunningEventArgs(value, m_CurrentRunningState);
@@ -356,10 +356,10 @@ namespace Brimeto.IS.Watchdog.Base
 				{
 					if (this.m_MonitoredObject != null)
 					{
-						this.m_Watchdog.ReleaseDelegate(MessageType.Health, this.m_WDObjectProps.Identifier, new EventHandler<HealthEventArgs>(this.m_MonitoredObject_HealthChanged));
+						this.m_Watchdog.ReleaseDelegate(MessageType.MonitoredObjectHealthChanging, this.m_WDObjectProps.Identifier, new EventHandler<HealthEventArgs>(this.m_MonitoredObject_HealthChanged));
 						try
 						{
-							((IRemoteMessageSender)this.m_MonitoredObject).ReleaseEventHandler(MessageType.Health, this.m_RemoteMessageReceiverUri, this.m_WDObjectProps.Identifier);
+							((IRemoteMessageSender)this.m_MonitoredObject).ReleaseEventHandler(MessageType.MonitoredObjectHealthChanging, this.m_RemoteMessageReceiverUri, this.m_WDObjectProps.Identifier);
 						}
 						catch
 						{
@@ -368,7 +368,7 @@ namespace Brimeto.IS.Watchdog.Base
 						}
 						this.m_MonitoredObject = null;
 						this.HealthState = HealthState.Unknown;
-						this.HealthChangeReason = HealthChangeReasons.ReattachingToMonitoredObject;
+						this.HealthChangeReason = HealthChangeReasons.NoConnection;
 					}
                     if (this.m_PollingThread != null)
                     {
@@ -381,7 +381,7 @@ namespace Brimeto.IS.Watchdog.Base
 					this.m_WDObjectProps.ReadUriFromRegistry();
 					if (this.m_WDObjectProps.Uri == null)
 					{
-						this.HealthChangeReason = HealthChangeReasons.NoSuchObjectInRegistry;
+						this.HealthChangeReason = HealthChangeReasons.NoUri;
 						this.HealthState = HealthState.Unknown;
 						StartReattachTimer();
 					}
@@ -415,18 +415,18 @@ namespace Brimeto.IS.Watchdog.Base
 							{
 								this.HealthState = HealthState.Unhealthy;
 							}
-							((IRemoteMessageSender)this.m_MonitoredObject).RegisterEventHandler(MessageType.Health, this.m_RemoteMessageReceiverUri, this.m_WDObjectProps.Identifier);
-							this.m_Watchdog.RegisterDelegate(MessageType.Health, this.m_WDObjectProps.Identifier, new EventHandler<HealthEventArgs>(this.m_MonitoredObject_HealthChanged));
+							((IRemoteMessageSender)this.m_MonitoredObject).RegisterEventHandler(MessageType.MonitoredObjectHealthChanging, this.m_RemoteMessageReceiverUri, this.m_WDObjectProps.Identifier);
+							this.m_Watchdog.RegisterDelegate(MessageType.MonitoredObjectHealthChanging, this.m_WDObjectProps.Identifier, new EventHandler<HealthEventArgs>(this.m_MonitoredObject_HealthChanged));
 						}
 						catch (RemotingException)
 						{
-							this.HealthChangeReason = HealthChangeReasons.ReattachingToMonitoredObject;
+							this.HealthChangeReason = HealthChangeReasons.NoConnection;
 							this.HealthState = HealthState.Unknown;
 							StartReattachTimer();
 						}
 						catch (SocketException)
 						{
-							this.HealthChangeReason = HealthChangeReasons.ReattachingToMonitoredObject;
+							this.HealthChangeReason = HealthChangeReasons.NoConnection;
 							this.HealthState = HealthState.Unknown;
 							StartReattachTimer();
 						}
@@ -489,8 +489,8 @@ namespace Brimeto.IS.Watchdog.Base
 			{
 				try
 				{
-					this.m_Watchdog.ReleaseDelegate(MessageType.Health, this.m_WDObjectProps.Identifier, new EventHandler<HealthEventArgs>(this.m_MonitoredObject_HealthChanged));
-					((IRemoteMessageSender)this.m_MonitoredObject).ReleaseEventHandler(MessageType.Health, this.m_RemoteMessageReceiverUri, this.m_WDObjectProps.Identifier);
+					this.m_Watchdog.ReleaseDelegate(MessageType.MonitoredObjectHealthChanging, this.m_WDObjectProps.Identifier, new EventHandler<HealthEventArgs>(this.m_MonitoredObject_HealthChanged));
+					((IRemoteMessageSender)this.m_MonitoredObject).ReleaseEventHandler(MessageType.MonitoredObjectHealthChanging, this.m_RemoteMessageReceiverUri, this.m_WDObjectProps.Identifier);
 				}
 				catch (SocketException)
 				{

@@ -245,8 +245,8 @@ namespace TSA.UI
 		/// </summary>
 		private void RegisterAtWatchdog()
 		{
-			m_Watchdog.RegisterEventHandler(MessageType.Error, m_RemoteMessageReceiverUri, m_Uri);
-			m_MessageReceiver.RegisterDelegate(MessageType.Error, m_Uri, EventHelper_ErrorOccurred);
+			m_Watchdog.RegisterEventHandler(MessageType.ErrorOccurred, m_RemoteMessageReceiverUri, m_Uri);
+			m_MessageReceiver.RegisterDelegate(MessageType.ErrorOccurred, m_Uri, EventHelper_ErrorOccurred);
 			m_Watchdog.RegisterEventHandler(MessageType.ProcessAdded, m_RemoteMessageReceiverUri, m_Uri);
 			m_MessageReceiver.RegisterDelegate(MessageType.ProcessAdded, m_Uri, EventHelper_ProcessAdded);
 			m_Watchdog.RegisterEventHandler(MessageType.ProcessConfChanged, m_RemoteMessageReceiverUri, m_Uri);
@@ -277,11 +277,11 @@ namespace TSA.UI
 		{
 			try
 			{
-				m_Watchdog.ReleaseEventHandler(MessageType.Error, m_RemoteMessageReceiverUri, m_Uri);
+				m_Watchdog.ReleaseEventHandler(MessageType.ErrorOccurred, m_RemoteMessageReceiverUri, m_Uri);
 			}
 			catch
 			{ }
-			m_MessageReceiver.ReleaseDelegate(MessageType.Error, m_Uri, EventHelper_ErrorOccurred);
+			m_MessageReceiver.ReleaseDelegate(MessageType.ErrorOccurred, m_Uri, EventHelper_ErrorOccurred);
 			try
 			{
 				m_Watchdog.ReleaseEventHandler(MessageType.ProcessAdded, m_RemoteMessageReceiverUri, m_Uri);

@@ -161,7 +161,7 @@ namespace TSA.UI
 			  e.Action.ToString(),
 			  EventLogger.GetFullStackTrace(e.Exception),
 			  e.Exception.Message},
-			  Severity.Fatal_Error,
+			  Severity.Error,
 			  "TSA",
 			  Brimeto.IS.Logging.Groups.Group_Framework,
 			  "TSA_GenericError",

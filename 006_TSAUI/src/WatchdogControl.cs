@@ -123,7 +123,7 @@ namespace TSA.UI
 				if ( state.Running == RunningState.Running )
 				{
 					row[m_Cl_Svc_Health.ColumnName] = StringTable.ResourceManager.GetString( "HealthState_" + state.Health.ToString() );
-					if ( state.Health != HealthState.Normal )
+					if ( state.Health != HealthState.Healthy )
 					{
 						String message;
 						{
@@ -172,7 +172,7 @@ namespace TSA.UI
 				{
 					row[m_Cl_App_Health.ColumnName] = StringTable.ResourceManager.GetString( "HealthState_" + state.Health.ToString() );
 
-					if ( state.Health != HealthState.Normal )
+					if ( state.Health != HealthState.Healthy )
 					{
 						String message;
 						{
@@ -367,7 +367,7 @@ namespace TSA.UI
 						// localized string for the same column.
 						row[m_Cl_App_Health.ColumnName] = e.NewState;
 
-						if ( e.NewState != HealthState.Normal )
+						if ( e.NewState != HealthState.Healthy )
 						{
 							String message;
 							{
@@ -457,7 +457,7 @@ namespace TSA.UI
 				{
 					row[m_Cl_Svc_Health.ColumnName] = e.NewState;
 
-					if ( e.NewState != HealthState.Normal )
+					if ( e.NewState != HealthState.Healthy )
 					{
 						String message;
 						{

@@ -239,7 +239,7 @@ namespace Brimeto.IS.Watchdog.Service
 
         private void ErrorManager_ErrorOccurred(object sender, Brimeto.IS.Base.Watchdog.ErrorEventArgs e)
         {
-            m_RemoteMessageSender.SendMessageToReceiver(MessageType.GenericError, null, e);
+            m_RemoteMessageSender.SendMessageToReceiver(MessageType.ErrorOccurred, null, e);
 
             string arg1 = e.Origin;
             string arg2 = e.Action.ToString();
@@ -340,7 +340,7 @@ namespace Brimeto.IS.Watchdog.Service
                 Brimeto.IS.Base.EventLogger.Log(new string[] {"Running", "service", "Service: " + displayName, "Not Running", String.Empty, restart}, Brimeto.IS.Base.Severity.Warning, "TSA", Brimeto.IS.Logging.Groups.Group_Framework, "TSA_Event", DateTime.UtcNow);
             }
 
-            m_RemoteMessageSender.SendMessageToReceiver(MessageType.ServiceStateChanged, svc.ServiceName, e);
+            m_RemoteMessageSender.SendMessageToReceiver(MessageType.ServiceRunningStateChanging, svc.ServiceName, e);
         }
 
         private void svc_HealthChanging(object sender, Brimeto.IS.Base.HealthEventArgs e)
@@ -381,7 +381,7 @@ namespace Brimeto.IS.Watchdog.Service
                 Brimeto.IS.Base.EventLogger.Log(new string[] {"Health", "service", "Service: " + displayName,"Unhealthy", String.Empty, restart}, Brimeto.IS.Base.Severity.Warning, "TSA", Brimeto.IS.Logging.Groups.Group_Framework, "TSA_Event", DateTime.UtcNow);
             }
 
-            m_RemoteMessageSender.SendMessageToReceiver(MessageType.ServiceHealthChanged, svc.ServiceName, e);
+            m_RemoteMessageSender.SendMessageToReceiver(MessageType.ServiceHealthChanging, svc.ServiceName, e);
         }
 
         private static void HandleMailError(Exception x)
@@ -437,7 +437,7 @@ namespace Brimeto.IS.Watchdog.Service
                 Brimeto.IS.Base.EventLogger.Log(new string[] {"Health", "application", "Application: " + app,"Unhealthy", "Arguments: " + args, "No automatic restart."}, Brimeto.IS.Base.Severity.Warning, "TSA", Brimeto.IS.Logging.Groups.Group_Framework, "TSA_Event", DateTime.UtcNow);
             }
 
-            m_RemoteMessageSender.SendMessageToReceiver(MessageType.ProcessHealthChanged, proc.CommandLine, e);
+            m_RemoteMessageSender.SendMessageToReceiver(MessageType.ProcessHealthChanging, proc.CommandLine, e);
         }
 
         private void proc_RunningStateChanging(object sender, RunningEventArgs e)
@@ -478,7 +478,7 @@ namespace Brimeto.IS.Watchdog.Service
                 Brimeto.IS.Base.EventLogger.Log(new string[] {"Running", "application", "Application: " + app, "Not Running", "Arguments: " + args, "No automatic restart."}, Brimeto.IS.Base.Severity.Warning, "TSA", Brimeto.IS.Logging.Groups.Group_Framework, "TSA_Event", DateTime.UtcNow);
             }
 
-            m_RemoteMessageSender.SendMessageToReceiver(MessageType.ProcessStateChanged, proc.CommandLine, e);
+            m_RemoteMessageSender.SendMessageToReceiver(MessageType.ProcessRunningStateChanging, proc.CommandLine, e);
         }
 
         public List<ProcessProperties> Processes
@@ -545,7 +545,7 @@ namespace Brimeto.IS.Watchdog.Service
 
                         processesSubkey.Close();
 
-                        m_RemoteMessageSender.SendMessageToReceiver(MessageType.ProcessChanged, pProps.Identifier, new ConfEventArgs(oldProps, pProps));
+                        m_RemoteMessageSender.SendMessageToReceiver(MessageType.ProcessConfChanged, pProps.Identifier, new ConfEventArgs(oldProps, pProps));
                     }
                 }
                 else
@@ -627,7 +627,7 @@ namespace Brimeto.IS.Watchdog.Service
 
                         servicesSubkey.Close();
 
-                        m_RemoteMessageSender.SendMessageToReceiver(MessageType.ServiceChanged, sProps.Identifier, new ConfEventArgs(oldProps, sProps));
+                        m_RemoteMessageSender.SendMessageToReceiver(MessageType.ServiceConfChanged, sProps.Identifier, new ConfEventArgs(oldProps, sProps));
                     }
                 }
             }
@@ -870,7 +870,7 @@ namespace Brimeto.IS.Watchdog.Service
 
             switch (msgType)
             {
-                case MessageType.None:
+                case MessageType.MonitoredObjectHealthChanging:
                     {
                         Dictionary<string, Delegate> delegatesForMsgType;
                         m_MonitoredObjectCallbacks.TryGetValue(msgType, out delegatesForMsgType);

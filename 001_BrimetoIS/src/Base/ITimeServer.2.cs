@@ -64,6 +64,8 @@ namespace Brimeto.IS.Base
     /// </summary>
     decimal GetTime();
 
+    decimal GetLocalTime();
+
     DateTime GetCurrentTime(eTimeType time);
 
     void SetCurrentTime(DateTime time);

@@ -29,7 +29,8 @@ namespace Brimeto.IS.Base
 	{
 		Information = 0,
         Warning = 1,
-        Alert = 2
+        Alert = 2,
+        Unset = -1
 	}
 
     public enum ChartTimeSpan

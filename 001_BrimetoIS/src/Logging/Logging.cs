@@ -223,7 +223,7 @@ namespace Brimeto.IS.Logging
             {
                 if (this.m_DoWriteText)
                 {
-                    TextLogItem i = new TextLogItem("LoggingBandwidth", Groups.Group_Framework, DateTime.UtcNow, null, "LoggingBandwidth_Test", Severity.Info, this.GenerateText(m_Size));
+                    TextLogItem i = new TextLogItem("LoggingBandwidth", Groups.Group_Framework, DateTime.UtcNow, null, "LoggingBandwidth_Test", Severity.Information, this.GenerateText(m_Size));
                     ls.Add(i);
                 }
 

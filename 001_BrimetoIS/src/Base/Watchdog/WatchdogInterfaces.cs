@@ -74,6 +74,14 @@ namespace Brimeto.IS.Base.Watchdog
 		WaitForServiceToRun,
 		CheckProcessRunning,
 		SendMail,
-		PollResponsiveness
+		PollResponsiveness,
+		SendEMail,
+		PollingStopException,
+		ReatachMonitoredObjectException,
+		RefreshStatus,
+		ProcessManagerException,
+		WaitForProcessToRunException,
+		Unknown,
+		CreateConnection
 	}
 }

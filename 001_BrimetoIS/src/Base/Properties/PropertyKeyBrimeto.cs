@@ -1,0 +1,227 @@
+namespace Brimeto.IS.Base.Properties
+{
+	using System;
+	using System.Collections;
+	using System.Globalization;
+	using Microsoft.Win32;
+
+	///	<summary>
+	///	Property key of the registry. Values keep the type they are written with: int as DWORD,
+	///	string as string, byte, short and ushort as binary values tagged with their type; any
+	///	other value (for example ticks as long) is stored as its text, as the registry itself
+	///	stores it, and is read back as string.
+	///	</summary>
+	public sealed class PropertyKeyBrimeto : PropertyKeyEcrypted
+	{
+		#region Fields
+		/// <summary>
+		/// The open registry key; null once closed.
+		/// </summary>
+		private RegistryKey m_Key;
+		/// <summary>
+		/// Full name of the key, kept after Close.
+		/// </summary>
+		private readonly string m_Path;
+		#endregion
+
+		#region Constructors
+		///	<summary>
+		///	Returns a property key over an open registry key; the property key owns it.
+		///	</summary>
+		///	<param name="key">The open, writable registry key.</param>
+		public PropertyKeyBrimeto (RegistryKey key)
+		{
+			m_Key = key;
+			m_Path = key.Name;
+		}
+		#endregion
+
+		#region Function Implementations
+		///	<summary>
+		///	Gets the full name of the registry key.
+		///	</summary>
+		public override string Path
+		{
+			get
+			{
+				return m_Path;
+			}
+		}
+		///	<summary>
+		///	Closes the registry key; its changes are written to the store.
+		///	</summary>
+		public override void Close ()
+		{
+			if (m_Key != null)
+			{
+				m_Key.Close ();
+				m_Key = null;
+			}
+		}
+		///	<summary>
+		///	Deletes the named sub key with all its sub keys.
+		///	</summary>
+		///	<param name="keyName">Name of the sub key being deleted.</param>
+		///	<returns>True if the key existed and was deleted; otherwise false.</returns>
+		public override bool Delete (string keyName)
+		{
+			if (!KeyExists (keyName))
+				return false;
+			m_Key.DeleteSubKeyTree (keyName);
+			return true;
+		}
+		///	<summary>
+		///	Deletes the named value; a missing value is ignored.
+		///	</summary>
+		///	<param name="valueName">Name of the value being deleted.</param>
+		public override void DeleteValue (string valueName)
+		{
+			m_Key.DeleteValue (valueName, false);
+		}
+		///	<summary>
+		///	Opens the sub key, creating it when it is missing.
+		///	</summary>
+		///	<param name="keyName">The name of the sub key; may hold several levels.</param>
+		///	<returns>The opened key.</returns>
+		public override IPropertyKey Open (string keyName)
+		{
+			return new PropertyKeyBrimeto (m_Key.CreateSubKey (keyName));
+		}
+		///	<summary>
+		///	Stores a value.
+		///	</summary>
+		///	<param name="keyName">The name of the value being stored.</param>
+		///	<param name="obj">The value being stored.</param>
+		///	<returns>True if the value was stored; false for a null value.</returns>
+		public override bool Write (string keyName, object obj)
+		{
+			if (obj == null)
+				return false;
+			switch (Type.GetTypeCode (obj.GetType ()))
+			{
+				case TypeCode.Int32:
+					m_Key.SetValue (keyName, obj, RegistryValueKind.DWord);
+					break;
+				case TypeCode.Byte:
+					m_Key.SetValue (keyName, new byte[] { (byte)TypeCode.Byte, (byte)obj }, RegistryValueKind.Binary);
+					break;
+				case TypeCode.Int16:
+					m_Key.SetValue (keyName, Tagged (TypeCode.Int16, BitConverter.GetBytes ((short)obj)), RegistryValueKind.Binary);
+					break;
+				case TypeCode.UInt16:
+					m_Key.SetValue (keyName, Tagged (TypeCode.UInt16, BitConverter.GetBytes ((ushort)obj)), RegistryValueKind.Binary);
+					break;
+				default:
+					m_Key.SetValue (keyName, obj.ToString (), RegistryValueKind.String);
+					break;
+			}
+			return true;
+		}
+		///	<summary>
+		///	Stores a Boolean value as DWORD 1 or 0.
+		///	</summary>
+		///	<param name="keyName">The name of the value being stored.</param>
+		///	<param name="obj">The value being stored.</param>
+		///	<returns>True always.</returns>
+		public override bool Write (string keyName, bool obj)
+		{
+			m_Key.SetValue (keyName, obj ? 1 : 0, RegistryValueKind.DWord);
+			return true;
+		}
+		///	<summary>
+		///	Reads the value with the type it was written with.
+		///	</summary>
+		///	<param name="keyName">The name of the value to read.</param>
+		///	<param name="defaultValue">The value returned when the value is missing.</param>
+		///	<returns>The stored value, or the default.</returns>
+		public override object Read (string keyName, object defaultValue)
+		{
+			object value = m_Key.GetValue (keyName);
+			if (value == null)
+				return defaultValue;
+			byte[] binary = value as byte[];
+			if (binary != null && binary.Length > 0)
+			{
+				switch ((TypeCode)binary[0])
+				{
+					case TypeCode.Byte:
+						return binary[1];
+					case TypeCode.Int16:
+						return BitConverter.ToInt16 (binary, 1);
+					case TypeCode.UInt16:
+						return BitConverter.ToUInt16 (binary, 1);
+				}
+			}
+			return value;
+		}
+		/// <summary>
+		///	Reads a Boolean value.
+		///	</summary>
+		///	<param name="keyName">Name of the value being read.</param>
+		///	<param name="defaultValue">The value returned when the value is missing.</param>
+		/// <returns>The stored value, or the default.</returns>
+		public override bool Read (string keyName, bool defaultValue)
+		{
+			object value = m_Key.GetValue (keyName);
+			if (value == null)
+				return defaultValue;
+			return Convert.ToBoolean (value, CultureInfo.InvariantCulture);
+		}
+		/// <summary>
+		///	Writes all changes to the store.
+		///	</summary>
+		public override void Flush ()
+		{
+			m_Key.Flush ();
+		}
+		///	<summary>
+		///	Returns the names of the sub keys that are 8-char hex strings.
+		///	</summary>
+		public override ArrayList GetIdent ()
+		{
+			ArrayList idents = new ArrayList ();
+			foreach (string name in m_Key.GetSubKeyNames ())
+			{
+				int ident;
+				if (name.Length == 8 && int.TryParse (name, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out ident))
+					idents.Add (name);
+			}
+			return idents;
+		}
+		///	<summary>
+		///	Determines if the sub key exists.
+		///	</summary>
+		public override bool KeyExists (string keyName)
+		{
+			using (RegistryKey sub = m_Key.OpenSubKey (keyName))
+			{
+				return sub != null;
+			}
+		}
+		/// <summary>
+		///	Returns the names of the values of this key.
+		/// </summary>
+		public override string[] GetValueNames ()
+		{
+			return m_Key.GetValueNames ();
+		}
+		/// <summary>
+		/// Returns the names of the sub keys of this key.
+		/// </summary>
+		public override string[] GetSubKeyNames ()
+		{
+			return m_Key.GetSubKeyNames ();
+		}
+		/// <summary>
+		/// Returns the bytes of a value behind the byte of its type.
+		/// </summary>
+		private static byte[] Tagged (TypeCode type, byte[] bytes)
+		{
+			byte[] tagged = new byte[bytes.Length + 1];
+			tagged[0] = (byte)type;
+			bytes.CopyTo (tagged, 1);
+			return tagged;
+		}
+		#endregion
+	}
+}
