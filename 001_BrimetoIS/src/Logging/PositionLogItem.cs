@@ -58,11 +58,11 @@ namespace Brimeto.IS.Logging
         /// returns or sets the GPS time of the current event providing the 
         /// corecding event timestamp
         /// </summary>
-        public GPSTime GPSTime
+        public Brimeto.IS.Base.GPSTime GPSTime
         {
             // A new GPSTime is built from EventTime on every read, so changing the returned object
             // does not change this item.
-            get { return new GPSTime(this.EventTime); }
+            get { return new Brimeto.IS.Base.GPSTime(this.EventTime); }
             set { this.EventTime = value.GPSDateTime; }
         }
 

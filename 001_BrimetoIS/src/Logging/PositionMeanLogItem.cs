@@ -218,7 +218,7 @@ namespace Brimeto.IS.Logging
         public PositionMeanLogItem(DateTime meanTime, EventLogItemCollection temp)
             : this()
         {
-            GPSTime = new GPSTime(meanTime);
+            GPSTime = new Brimeto.IS.Base.GPSTime(meanTime);
 
             int count = 0;
             // Starting from the opposite extremes lets the first real item replace them. With an

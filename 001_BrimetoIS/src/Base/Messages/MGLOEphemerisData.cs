@@ -218,7 +218,7 @@ namespace Brimeto.IS.Base.Messages
         /// </summary>
         public string Output
         {
-            get { return "Ephemeris of satellite: " + Brimeto.IS.Base.GNSS.SatelliteData.GetSatName(m_MyGLOEphemerisData.SatID, 
+            get { return "Ephemeris of satellite: " + Brimeto.IS.Base.Messages.SatelliteData.GetSatName(m_MyGLOEphemerisData.SatID, 
                 Brimeto.IS.Base.GNSS.SatelliteType.GLONASS); }
         }
 

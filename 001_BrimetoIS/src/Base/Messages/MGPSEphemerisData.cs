@@ -293,7 +293,7 @@ namespace Brimeto.IS.Base.Messages
         /// </summary>
         public string Output
         {
-            get { return "Ephemeris of satellite: " + Brimeto.IS.Base.GNSS.SatelliteData.GetSatName(m_MyGPSEphemerisData.SatID,
+            get { return "Ephemeris of satellite: " + Brimeto.IS.Base.Messages.SatelliteData.GetSatName(m_MyGPSEphemerisData.SatID,
                 Brimeto.IS.Base.GNSS.SatelliteType.GPS); }
         }
         #endregion Properties

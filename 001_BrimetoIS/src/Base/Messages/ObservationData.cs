@@ -211,7 +211,7 @@ namespace Brimeto.IS.Base.Messages
                 foreach (SatelliteData satData in m_SatelliteData)
                 {
                     // Any system other than GPS is labelled "R".
-                    if (satData.SatelliteSystem == SatelliteSystem.GPS)
+                    if (satData.SatelliteSystem == GNSS.SatelliteType.GPS)
                         str += "G";
                     else
                         str += "R";

@@ -31,6 +31,13 @@ namespace Brimeto.IS.Base.Notifier
 	}
 
 	/// <summary>
+	/// Marks a notification message that may be dropped when a queue grows too long.
+	/// </summary>
+	public interface IDiscardableNotifyMessage
+	{
+	}
+
+	/// <summary>
 	/// Represents a client of the notification service.
 	/// </summary>
 	public interface INotifyClient : IDisposable

@@ -223,7 +223,7 @@ namespace Brimeto.IS.Base.StationInfo
             // A missing prism constant reads as 0.0, not as NaN like the default constructor.
             strVal = (string)key.Read("Prism constant", "0.0");
             m_PrismConstant = Double.Parse(strVal, System.Globalization.NumberFormatInfo.InvariantInfo);
-            m_IsFixed = key.Read("IsBackSight", m_IsFixed);
+            m_IsFixed = key.Read("IsBacksight", m_IsFixed);
             m_OwnerConfiguration = (string)key.Read("Site name", m_OwnerConfiguration);
 
             // A missing or unknown point type leaves m_TypeOfPoint unchanged.
