@@ -465,7 +465,50 @@ namespace Brimeto.IS.Logging
 		/// Datatype for an 64-bit signed integer value. The value is of data type Int64.
 		/// </summary>
 		Int64,
-	}
+
+		// The SQL type names the log items use for the tables of the different databases (see DBTypes).
+		/// <summary>Datatype BIGINT. The value is of data type Int64.</summary>
+		BigInt,
+		/// <summary>Datatype CHAR. The value is of data type String.</summary>
+		CHAR,
+		/// <summary>Datatype DATETIME. The value is of data type DateTime.</summary>
+		DATETIME,
+		/// <summary>Datatype DOUBLE. The value is of data type Double.</summary>
+		DOUBLE,
+		/// <summary>Datatype CHAR(n). The value is of data type String.</summary>
+		FixedLengthString,
+		/// <summary>Datatype VARCHAR. The value is of data type String.</summary>
+		GeneralString,
+		/// <summary>Datatype INTEGER. The value is of data type Int32.</summary>
+		INTEGER,
+		/// <summary>Datatype INT. The value is of data type Int32.</summary>
+		Int,
+		/// <summary>Datatype LONG. The value is of data type Int64.</summary>
+		Long,
+		/// <summary>Datatype MEMO. The value is of data type String.</summary>
+		Memo,
+		/// <summary>Datatype NVARCHAR. The value is of data type String.</summary>
+		NVarChar,
+		/// <summary>Datatype REAL. The value is of data type Double.</summary>
+		Real,
+		/// <summary>Datatype BIGINT. The value is of data type Int64.</summary>
+		SQLInteger,
+		/// <summary>Datatype SMALLINT. The value is of data type Int32.</summary>
+		SQLSmallint,
+		/// <summary>Datatype VARCHAR. The value is of data type String.</summary>
+		SQLString,
+		/// <summary>Datatype TEXT. The value is of data type String.</summary>
+		SQLText,
+		/// <summary>Datatype DATETIME. The value is of data type DateTime.</summary>
+		SQLTime,
+		/// <summary>Datatype VARCHAR. The value is of data type String.</summary>
+		STRING,
+		/// <summary>Datatype VARCHAR. The value is of data type String.</summary>
+		String,
+		/// <summary>Datatype TEXT. The value is of data type String.</summary>
+		Text,
+		/// <summary>Datatype VARCHAR. The value is of data type String.</summary>
+		vString,	}
 	
 	/// <summary>
 	/// Represents the available SQL operators for building SQL where clause expressions.

@@ -42,6 +42,13 @@ namespace Brimeto.IS.Logging
       Index      = index;
     }
 
+    // presets used by the log items
+    public static FieldType VarCharField255NotNull { get { return new FieldType(DALDataTypes.StringMax255, true); } }
+    public static FieldType VarCharField255Nullable { get { return new FieldType(DALDataTypes.StringMax255, false); } }
+    public static FieldType Text { get { return new FieldType(DALDataTypes.StringUnlimited); } }
+    public static FieldType ByteArray { get { return new FieldType(DALDataTypes.ByteArray); } }
+    public static FieldType Int32 { get { return new FieldType(DALDataTypes.Int32); } }
+
     // private members
     private DALDataTypes m_Type;
     private bool m_Index;
@@ -87,12 +94,22 @@ namespace Brimeto.IS.Logging
         case DALDataTypes.ByteArray:
           return typeof(byte[]);
         case DALDataTypes.DateTime:  
+        case DALDataTypes.DATETIME:
+        case DALDataTypes.SQLTime:
           return typeof(DateTime);
         case DALDataTypes.Double:    
+        case DALDataTypes.DOUBLE:
+        case DALDataTypes.Real:
           return typeof(double);
         case DALDataTypes.Int32:   
+        case DALDataTypes.INTEGER:
+        case DALDataTypes.Int:
+        case DALDataTypes.SQLSmallint:
           return typeof(int);
         case DALDataTypes.Int64:
+        case DALDataTypes.BigInt:
+        case DALDataTypes.Long:
+        case DALDataTypes.SQLInteger:
           return typeof(Int64);
         case DALDataTypes.StringMax20:
         case DALDataTypes.StringMax50:
@@ -100,6 +117,17 @@ namespace Brimeto.IS.Logging
         case DALDataTypes.StringMax1023:
         case DALDataTypes.StringMax2047:
         case DALDataTypes.StringUnlimited:
+        case DALDataTypes.CHAR:
+        case DALDataTypes.FixedLengthString:
+        case DALDataTypes.GeneralString:
+        case DALDataTypes.Memo:
+        case DALDataTypes.NVarChar:
+        case DALDataTypes.SQLString:
+        case DALDataTypes.SQLText:
+        case DALDataTypes.STRING:
+        case DALDataTypes.String:
+        case DALDataTypes.Text:
+        case DALDataTypes.vString:
           return typeof(string);    
         case DALDataTypes.UInt32:
           return typeof(UInt32);

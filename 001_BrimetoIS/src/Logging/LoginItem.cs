@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Runtime.Serialization;
+using Brimeto.IS.Base;
 
 namespace Brimeto.IS.Logging
 {	

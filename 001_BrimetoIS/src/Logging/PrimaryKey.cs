@@ -7,7 +7,7 @@ namespace Brimeto.IS.Logging
 	{
         private FieldDescriptor[] m_KeyColumns;
 
-        public PrimaryKey(FieldDescriptor[] keyColumns)
+        public PrimaryKey(params FieldDescriptor[] keyColumns)
         {
             m_KeyColumns = keyColumns;
         }

@@ -36,7 +36,7 @@ namespace Brimeto.IS.Logging {
         /// Text is not among the constructor arguments and stays empty unless set afterwards.
         /// </summary>
         public TextLogItem(string source, string group, DateTime eventTime, GPSTime eventTimeGPS, string resource,
-        Severity level, string[] paramList) : this() {
+        Severity level, params string[] paramList) : this() {
             Level = level;
             ParamList = paramList;
             Resource = resource;

@@ -2,8 +2,7 @@ using Brimeto.IS.Logging;
 
 namespace Brimeto.IS.Reporting
 {
-    public delegate void JobAddedEventHandler(IReportJob job);
-    public delegate void JobRemovedEventHandler(int id);
+    // JobAddedEventHandler and JobRemovedEventHandler are declared in IReportScheduler.cs.
 
     /// <summary>
     /// Outcome of a report job, ordered from success to failure.
