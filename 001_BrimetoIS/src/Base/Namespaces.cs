@@ -1,6 +1,5 @@
 // Namespaces that files of this assembly import but that hold no type they use: declared here
 // so that the imports resolve.
-namespace Brimeto.Geodetic.Antenna { }
 namespace Brimeto.Geodetic.Exceptions { }
 namespace Gis.Global.Exceptions { }
 namespace Brimeto.IS.Base.Traits { }
