@@ -269,7 +269,7 @@ namespace Brimeto.IS.Base.Messages
 				min = Int32.Parse(str.Substring(2, 2), CultureInfo.InvariantCulture) ;
 				sec = Int32.Parse(str.Substring(4, 2), CultureInfo.InvariantCulture) ;
 			}
-			catch (ArgumentNullException)
+			catch (ArgumentOutOfRangeException)
 			{
 				throw new InvalidNMEARecordException();
 			}
@@ -417,7 +417,7 @@ namespace Brimeto.IS.Base.Messages
 		}
 		private bool GGK_GetPDOP(ref double pdop ) 
 		{
-			string str = GetSection(10);
+			string str = (m_NMEASentence.Substring(3,4) == "GGK,") ? GetSection(9) : GetSection(10);
 			if (str.Equals(string.Empty)) 
 			{
 				return false;
