@@ -3,6 +3,7 @@
 set -o pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+mkdir -p out && cc -shared -fPIC -O2 -o out/libkernel32.so stubs/kernel32/kernel32.c || exit 1
 dotnet build TSA.slnx -c Debug -nologo -v quiet || exit 1
 RUNNER="$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -1)"
 xvfb-run -a mono "$RUNNER" out/Brimeto.IS.Tests.dll -noshadow -parallel none -xml out/TestResults.xml 2>&1 | tee out/test.log
