@@ -178,7 +178,7 @@ namespace Brimeto.IS.Watchdog.Base
 				{
 					// On stop, the restart is scheduled first, then health is reset to Unknown
 					// with no reason, so the event for this change carries the new RestartUtc.
-					if (value == RunningState.Stopped)
+					if (value == RunningState.NotRunning)
 					{
 						AutoRestartIfNecessary();
 						this.HealthChangeReason = HealthChangeReasons.none;
@@ -298,7 +298,7 @@ namespace Brimeto.IS.Watchdog.Base
 					// row before Stopped; any answer resets the count to 0.
 					if (this.m_PollFailedCount >= this.m_Props.FailThreshold_ConsecutivePolls)
 					{
-						this.RunningState = RunningState.Stopped;
+						this.RunningState = RunningState.NotRunning;
 					}
 				}
 			}
@@ -573,7 +573,7 @@ namespace Brimeto.IS.Watchdog.Base
 						this.RestartUtc = null;
 						this.Restart();
 					}
-					if (this.RunningState == RunningState.Stopped)
+					if (this.RunningState == RunningState.NotRunning)
 					{
 						this.RestartUtc = null;
 						this.Start();
@@ -587,13 +587,13 @@ namespace Brimeto.IS.Watchdog.Base
 						if (this.m_RestartThreads_AbortDict[currThread])
 							return;
 					}
-					if (this.RunningState == RunningState.Stopped)
+					if (this.RunningState == RunningState.NotRunning)
 					{
 						// we MUST toggle the state in order to make the object reattach to the service,
 						// so we always go from stopped, to unknown, to stopped.
 
 						this.RunningState = RunningState.Unknown;
-						this.RunningState = RunningState.Stopped;
+						this.RunningState = RunningState.NotRunning;
 					}
 				}
 			}

@@ -32,7 +32,7 @@ namespace Brimeto.IS.Watchdog.Base
 			}
 			else
 			{
-				this.RunningState = RunningState.Stopped;
+				this.RunningState = RunningState.NotRunning;
 				this.StartThreadWaitingForProcessToRun();
 			}
 		}
@@ -49,7 +49,7 @@ namespace Brimeto.IS.Watchdog.Base
 		private void MonitoredProcess_Exited(object sender, EventArgs e)
 		{
 			this.ResetPollingFailCounter();
-			this.RunningState = RunningState.Stopped;
+			this.RunningState = RunningState.NotRunning;
 			Process proc = (Process)this.MonitoredComponent;
 			proc.Exited -= new EventHandler(this.MonitoredProcess_Exited);
 			proc.Dispose();

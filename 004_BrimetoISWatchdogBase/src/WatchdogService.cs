@@ -20,7 +20,7 @@ namespace Brimeto.IS.Watchdog.Base
 			if (status == ServiceControllerStatus.Running)
 				this.RunningState = RunningState.Running;
 			else
-				this.RunningState = RunningState.Stopped;
+				this.RunningState = RunningState.NotRunning;
 
 			serviceProps.DisplayName = srv.DisplayName;
 
@@ -84,9 +84,9 @@ namespace Brimeto.IS.Watchdog.Base
 							// running, so failed polls from a stopped period do not add up toward
 							// the consecutive-fail threshold.
 							ResetPollingFailCounter();
-							if (this.RunningState != RunningState.Stopped)
+							if (this.RunningState != RunningState.NotRunning)
 							{
-								this.RunningState = RunningState.Stopped;
+								this.RunningState = RunningState.NotRunning;
 							}
 						}
 						tryAgain = false;

@@ -446,7 +446,7 @@ namespace TSA.UI
 						IWDObjectState oState = m_AppStates[key];
 						// A down item only sets the not-running flag, and its health is not
 						// checked.
-						if (oState.Running == RunningState.Down)
+						if (oState.Running == RunningState.NotRunning)
 							state |= OverallState.ApplicationsNotRunning;
 						else if (oState.Health == HealthState.Unhealthy)
 							state |= OverallState.ApplicationsUnhealthy;
@@ -463,7 +463,7 @@ namespace TSA.UI
 					if (sProps.Enabled)
 					{
 						IWDObjectState oState = m_ServiceStates[key];
-						if (oState.Running == RunningState.Down)
+						if (oState.Running == RunningState.NotRunning)
 							state |= OverallState.ServicesNotRunning;
 						else if (oState.Health == HealthState.Unhealthy)
 							state |= OverallState.ServicesUnhealthy;

@@ -119,7 +119,7 @@ namespace Brimeto.IS.Watchdog.Service
             try
             {
                 RemotingServices.Marshal(this, myRemoteObjectUri, typeof(IWatchdog));
-                m_MyRemoteObjectUri = myRemoteObjectUri;
+                m_MyRemoteObjectUri = "tcp://" + Dns.GetHostName() + ":" + port + "/" + myRemoteObjectUri;
                 ThreadPool.QueueUserWorkItem(new WaitCallback(this.OpenSocket));
             }
             catch (Exception)

@@ -9,6 +9,8 @@ namespace Brimeto.IS.Watchdog.Service
 		Watchdog m_Watchdog;
 		private System.ComponentModel.IContainer components;
 
+		static void Main() { ServiceBase.Run(new WatchdogHost()); }
+
 		public WatchdogHost()
 		{
 		    InitializeComponent();
