@@ -146,6 +146,40 @@ namespace Brimeto.IS.Tests
 			}
 		}
 
+		/// <summary>Every database type maps to the CLR type of its values (else a descriptor cannot be made); the
+		/// SQL type names stand for the types the log items keep in them.</summary>
+		[Fact]
+		public void DatabaseTypesMapToTheirValueTypes()
+		{
+			foreach (DALDataTypes dbType in Enum.GetValues(typeof(DALDataTypes)))
+				Assert.NotNull(FieldDescriptor.TypeForFieldType(new FieldType(dbType)));
+			var expected = new Dictionary<DALDataTypes, Type> {
+				{ DALDataTypes.BigInt, typeof(long) },
+				{ DALDataTypes.Long, typeof(long) },
+				{ DALDataTypes.SQLInteger, typeof(long) },
+				{ DALDataTypes.INTEGER, typeof(int) },
+				{ DALDataTypes.Int, typeof(int) },
+				{ DALDataTypes.SQLSmallint, typeof(int) },
+				{ DALDataTypes.DOUBLE, typeof(double) },
+				{ DALDataTypes.Real, typeof(double) },
+				{ DALDataTypes.DATETIME, typeof(DateTime) },
+				{ DALDataTypes.SQLTime, typeof(DateTime) },
+				{ DALDataTypes.CHAR, typeof(string) },
+				{ DALDataTypes.FixedLengthString, typeof(string) },
+				{ DALDataTypes.GeneralString, typeof(string) },
+				{ DALDataTypes.Memo, typeof(string) },
+				{ DALDataTypes.NVarChar, typeof(string) },
+				{ DALDataTypes.SQLString, typeof(string) },
+				{ DALDataTypes.SQLText, typeof(string) },
+				{ DALDataTypes.STRING, typeof(string) },
+				{ DALDataTypes.String, typeof(string) },
+				{ DALDataTypes.Text, typeof(string) },
+				{ DALDataTypes.vString, typeof(string) },
+			};
+			foreach (KeyValuePair<DALDataTypes, Type> e in expected)
+				Assert.Equal(e.Value, FieldDescriptor.TypeForFieldType(new FieldType(e.Key)));
+		}
+
 		[Fact]
 		public void ForeignKeyOfOutagesReferencesThePrimaryKeyOfConnections()
 		{
