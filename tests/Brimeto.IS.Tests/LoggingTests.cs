@@ -559,6 +559,9 @@ namespace Brimeto.IS.Tests
 
 				List<QueueEntry2> entries = dal.WaitFor(3);
 				Assert.Equal(3, entries.Count);
+				// Sent entries leave the queue: the next rounds send nothing again.
+				Thread.Sleep(1500);
+				Assert.Equal(3, dal.WaitFor(3).Count);
 				Assert.Same(added, entries[0].ILogItemInstance);
 				Assert.False(entries[0].ChangeFlag);
 				Assert.Same(changed, entries[1].ILogItemInstance);
