@@ -146,6 +146,43 @@ namespace Brimeto.IS.Tests
 			}
 		}
 
+		public static IEnumerable<object[]> SerializableLogItemTypes()
+		{
+			return LogItemTypes().Where(t => ((Type)t[0]).GetConstructor(new[] { typeof(System.Runtime.Serialization.SerializationInfo),
+				typeof(System.Runtime.Serialization.StreamingContext) }) != null);
+		}
+
+		/// <summary>Log items cross remoting (to the database service) with their fields.</summary>
+		[Theory]
+		[MemberData(nameof(SerializableLogItemTypes))]
+		public void LogItemCrossesRemotingIntact(Type itemType)
+		{
+			ILogItem item = (ILogItem)Activator.CreateInstance(itemType);
+			if (item is IMultiTableItem)
+				((IMultiTableItem)item).TableName = "Module.Config";
+			int i = 0;
+			foreach (FieldDescriptor fd in item.Fields.Values)
+				fd.Value = SampleValue(fd.Type, i++);
+
+			ILogItem back = (ILogItem)Copy(item);
+
+			Assert.Equal(item.TableName, back.TableName);
+			Assert.Equal(item.Fields.Keys, back.Fields.Keys);
+			foreach (string key in item.Fields.Keys)
+				Assert.Equal(item.Fields[key].Value, back.Fields[key].Value);
+		}
+
+		internal static object Copy(object o)
+		{
+			System.Runtime.Serialization.Formatters.Binary.BinaryFormatter f = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+			using (MemoryStream m = new MemoryStream())
+			{
+				f.Serialize(m, o);
+				m.Position = 0;
+				return f.Deserialize(m);
+			}
+		}
+
 		/// <summary>Every database type maps to the CLR type of its values (else a descriptor cannot be made); the
 		/// SQL type names stand for the types the log items keep in them.</summary>
 		[Fact]
@@ -275,6 +312,15 @@ namespace Brimeto.IS.Tests
 			Assert.Equal(42, restored.Number);
 			Assert.Equal(123.5, restored.Height);
 			Assert.Null(restored.NotStored);
+
+			// The same item sent over remoting.
+			ReflectedPropertyLogItem<StationProps> sent = (ReflectedPropertyLogItem<StationProps>)LogItemRowTests.Copy(item);
+			Assert.Equal("Stations", sent.TableName);
+			Assert.Equal("cfg1", sent.Fields["Config"].Value);
+			restored = new StationProps("");
+			sent.FillProperties(restored);
+			Assert.Equal("ABCD", restored.Code);
+			Assert.Equal(42, restored.Number);
 		}
 
 		[Fact]
@@ -383,6 +429,9 @@ namespace Brimeto.IS.Tests
 				NullEventLogItem gap = Assert.IsType<NullEventLogItem>(result[k]);
 				Assert.Equal(T0.AddSeconds(10 * k + 1), gap.MinTime);
 				Assert.Equal(T0.AddSeconds(10 * k + 10), gap.MaxTime);
+				NullEventLogItem sent = (NullEventLogItem)LogItemRowTests.Copy(gap);
+				Assert.Equal(gap.MinTime, sent.MinTime);
+				Assert.Equal(gap.EventTime, sent.EventTime);
 			}
 		}
 
