@@ -35,6 +35,13 @@ namespace Brimeto.IS.Tests
 			Assert.False(locks.HasExpireDate);
 			Assert.Equal(DateTime.MinValue, locks.ExpireDate);
 			Assert.Empty(locks.GeoFencingNumbers());
+
+			// What the licence would enable is named from the Protection string table.
+			foreach (ProtectionType pt in Enum.GetValues(typeof(ProtectionType)))
+				Assert.DoesNotContain(" missing from ", locks.GetDescription(pt));
+			foreach (ProtectionCount pc in Enum.GetValues(typeof(ProtectionCount)))
+				Assert.DoesNotContain(" missing from ", locks.GetDescription(pc));
+			Assert.DoesNotContain(" missing from ", LockImage.GetProductName(ProductName.PN_AllProducts));
 		}
 
 		[Fact]
