@@ -675,6 +675,34 @@ namespace Brimeto.IS.Tests
 			}
 		}
 
+		/// <summary>The point list is written to the database through the spooler: its table is emptied, then each point is written.</summary>
+		[Fact]
+		public void PointListGoesToTheDatabaseThroughTheSpooler()
+		{
+			RecordingDal dal = new RecordingDal();
+			DALActivator.SetInstance(dal.Dal);
+			try
+			{
+				Brimeto.IS.Base.StationInfo.PointDataList list = new Brimeto.IS.Base.StationInfo.PointDataList();
+				list.Add(new Brimeto.IS.Base.StationInfo.PointData());
+				list.Add(new Brimeto.IS.Base.StationInfo.PointData());
+				list.SendToDatabase();
+
+				List<QueueEntry2> entries = dal.WaitFor(3);
+				Assert.Equal(3, entries.Count);
+				Assert.True(entries[0].IsDeleteCommand);
+				Assert.True(entries[0].Condition.IsNotFiltering);
+				var points = entries.Skip(1).Select(e => (ReflectedPropertyLogItem<Brimeto.IS.Base.StationInfo.StationData>)e.ILogItemInstance).ToList();
+				Assert.All(entries.Skip(1), e => Assert.True(e.ChangeFlag));
+				Assert.All(points, p => Assert.Equal(entries[0].TableName, p.TableName));
+				Assert.Equal(new[] { "1", "2" }, points.Select(p => p.Config));
+			}
+			finally
+			{
+				DALActivator.SetInstance(null);
+			}
+		}
+
 		private static DataTable AdminTable(params LoginItem[] logins)
 		{
 			DataTable table = new DataTable("administrators");
