@@ -229,15 +229,14 @@ namespace Brimeto.IS.Base {
 		public string GetDaysOfWeekString {
 			get {
 				System.Text.StringBuilder days = new System.Text.StringBuilder();
-				// Reads DaysOfWeek with Sunday at index 0, while IsRunTimeValid treats index 0 as
-				// Monday, so the names listed here can differ from the days the job really runs.
-				if (m_Props.DaysOfWeek[0]) days.Append("Sunday  ");
-				if (m_Props.DaysOfWeek[1]) days.Append("Monday  ");
-				if (m_Props.DaysOfWeek[2]) days.Append("Tuesday  ");
-				if (m_Props.DaysOfWeek[3]) days.Append("Wednesday  ");
-				if (m_Props.DaysOfWeek[4]) days.Append("Thursday  ");
-				if (m_Props.DaysOfWeek[5]) days.Append("Friday  ");
-				if (m_Props.DaysOfWeek[6]) days.Append("Saturday");
+				// DaysOfWeek holds Monday at index 0, as IsRunTimeValid reads it.
+				if (m_Props.DaysOfWeek[0]) days.Append("Monday  ");
+				if (m_Props.DaysOfWeek[1]) days.Append("Tuesday  ");
+				if (m_Props.DaysOfWeek[2]) days.Append("Wednesday  ");
+				if (m_Props.DaysOfWeek[3]) days.Append("Thursday  ");
+				if (m_Props.DaysOfWeek[4]) days.Append("Friday  ");
+				if (m_Props.DaysOfWeek[5]) days.Append("Saturday  ");
+				if (m_Props.DaysOfWeek[6]) days.Append("Sunday");
 				return days.ToString();
 			}
 		}

@@ -112,7 +112,10 @@ namespace Brimeto.IS.Base.Properties
 					m_Key.SetValue (keyName, Tagged (TypeCode.UInt16, BitConverter.GetBytes ((ushort)obj)), RegistryValueKind.Binary);
 					break;
 				default:
-					m_Key.SetValue (keyName, obj.ToString (), RegistryValueKind.String);
+					if (obj is string[])
+						m_Key.SetValue (keyName, obj, RegistryValueKind.MultiString);
+					else
+						m_Key.SetValue (keyName, obj.ToString (), RegistryValueKind.String);
 					break;
 			}
 			return true;

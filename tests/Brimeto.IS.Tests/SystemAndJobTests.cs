@@ -1,0 +1,209 @@
+using System;
+using Brimeto.IS.Base;
+using Brimeto.IS.Base.Properties;
+using Brimeto.IS.Base.StationInfo;
+using Xunit;
+
+namespace Brimeto.IS.Tests
+{
+	/// <summary>
+	/// Issue 8: system properties (store, leap seconds), station data in the store, job
+	/// scheduling (next run time).
+	/// </summary>
+	public class SystemAndJobTests
+	{
+		#region system properties
+		[Fact]
+		public void SystemPropertiesAreWrittenAndReadBackWithTheirStations()
+		{
+			int leapSeconds = SystemProperties.StaticLeapSecondsForExternalAccess;
+			StationDataList stations = new StationDataList();
+			StationData sd = new StationData();
+			sd.SetStationCode("GEO1");
+			sd.SetOriginalPositionXYZ(new double[] { 4000000.5, 1000000.25, 4800000.125 });
+			stations.Add(sd);
+			SystemProperties sp = new SystemProperties("", ReferenceTimeCurrentEpoch.CurrentYear, stations);
+			try
+			{
+				sp.SelectedReferenceFrame = "ITRF2014";
+				sp.SelectedReferenceTimeType = ReferenceTimeCurrentEpoch.CurrentMonth;
+				sp.Agency = "Geo Agency";
+				string error, property;
+				string[] values;
+				Assert.True(sp.ChangeLeapSeconds(18, out error, out property, out values));
+				Assert.Equal(18, SystemProperties.StaticLeapSecondsForExternalAccess);
+				sp.Write(new DateTime(2021, 5, 6, 7, 8, 9));
+
+				SystemProperties read = new SystemProperties("", ReferenceTimeCurrentEpoch.CurrentYear, new StationDataList());
+				read.Read();
+				Assert.Equal("ITRF2014", read.SelectedReferenceFrame);
+				Assert.Equal(ReferenceTimeCurrentEpoch.CurrentMonth, read.SelectedReferenceTimeType);
+				Assert.Equal("Geo Agency", read.Agency);
+				Assert.Equal(18, read.LeapSeconds);
+				Assert.Equal(new DateTime(2021, 5, 6, 7, 8, 9), read.LastModificationTime);
+				StationData back = Assert.Single(read.StationTable.Values);
+				Assert.Equal("GEO1", back.StationCode);
+				Assert.Equal(sd.UniqueID, back.UniqueID);
+				Assert.Equal(sd.OriginalPosition, back.OriginalPosition);
+				Assert.False(sp.HaveGlobalSettingsChanged(read));
+			}
+			finally
+			{
+				sp.LeapSeconds = leapSeconds;
+				IPropertyKey root = PropertyAdmin.OpenTDE("");
+				root.Delete(SystemProperties.KEY_TDE_WIDE_SETTINGS);
+				root.Close();
+			}
+		}
+
+		[Theory]
+		[InlineData(-1)]
+		[InlineData(21)]
+		public void LeapSecondsOutsideZeroToTwentyAreRefused(int leap)
+		{
+			SystemProperties sp = new SystemProperties("", ReferenceTimeCurrentEpoch.CurrentYear, new StationDataList());
+			int before = sp.LeapSeconds;
+			string error, property;
+			string[] values;
+			Assert.False(sp.ChangeLeapSeconds(leap, out error, out property, out values));
+			Assert.Equal("ValidationFailed_NotWithinRange", error);
+			Assert.Equal(new string[] { "LeapSeconds_Display", "0", "20" }, values);
+			Assert.Equal(before, sp.LeapSeconds);
+			Assert.False(sp.ChangeLeapSeconds("18", out error, out property, out values));
+			Assert.Null(error);
+		}
+
+		[Fact]
+		public void PointDataIsWrittenAndReadBack()
+		{
+			IPropertyKey key = PropertyAdmin.OpenTDE("GeoPointDataTest");
+			try
+			{
+				PointData p = new PointData(new CoordinateValues(new double[] { 100.5, 200.25, 30.125 }), true, PointType.Target, "Site", 0.034);
+				p.Write(key);
+				PointData q = new PointData();
+				q.Read(key);
+				Assert.True(q.IsFixed);
+				Assert.Equal(PointType.Target, q.TypeOfPoint);
+				Assert.Equal(0.034, q.PrismConstant);
+				Assert.Equal(p.Easting, q.Easting);
+				Assert.Equal("Site", q.OwnerConfiguration);
+			}
+			finally
+			{
+				key.Close();
+				IPropertyKey root = PropertyAdmin.OpenTDE("");
+				root.Delete("GeoPointDataTest");
+				root.Close();
+			}
+		}
+		#endregion
+
+		#region jobs
+		[Serializable]
+		class GeoJob : BaseJob
+		{
+			public bool Fail;
+			public int Runs;
+			public GeoJob(JobProperties props) : base(props) { }
+			public override void Run()
+			{
+				Runs++;
+				if (Fail)
+					throw new InvalidOperationException("job failed");
+			}
+			public override object Clone() { return MemberwiseClone(); }
+		}
+
+		static DateTime NextMonday()
+		{
+			DateTime d = DateTime.Today.AddDays(1);
+			while (d.DayOfWeek != DayOfWeek.Monday)
+				d = d.AddDays(1);
+			return d;
+		}
+
+		[Fact]
+		public void JobsRunAtTheirIntervalOnTheirDaysWithinTheirHours()
+		{
+			DateTime monday = NextMonday();
+			JobProperties props = new JobProperties("GeoJob", "1");
+			props.InitialStartTime = monday.AddHours(9.5);
+			props.RepeatInterval = TimeSpan.FromHours(1);
+			props.FailureRepeatInterval = TimeSpan.FromMinutes(30);
+			props.StartRange = TimeSpan.FromHours(8);
+			props.EndRange = TimeSpan.FromHours(10);
+			// Monday and Wednesday (index 0 is Monday).
+			props.DaysOfWeek = new JobProperties.BitArray(new bool[] { true, false, true, false, false, false, false });
+
+			GeoJob job = new GeoJob(props);
+			Assert.Equal("GeoJob", job.Props.Type);
+			Assert.Equal(monday.AddHours(9.5), job.NextRunTime);
+			Assert.Equal("Monday  Wednesday  ", job.GetDaysOfWeekString);
+
+			// 10:30 is past the range, Tuesday is not selected: Wednesday 08:30.
+			job.PreRun();
+			Assert.Equal(1, job.Runs);
+			Assert.False(job.HadAnError());
+			Assert.Equal(monday.AddDays(2).AddHours(8.5), job.NextRunTime);
+
+			// After a failure the failure interval applies.
+			job.Fail = true;
+			job.PreRun();
+			Assert.True(job.HadAnError());
+			Assert.Equal(monday.AddDays(2).AddHours(9), job.NextRunTime);
+		}
+
+		[Fact]
+		public void JobsWithoutDaysOrIntervalArePaused()
+		{
+			JobProperties props = new JobProperties("GeoJob", "2");
+			props.InitialStartTime = NextMonday().AddHours(9);
+			props.RepeatInterval = TimeSpan.Zero;
+			GeoJob job = new GeoJob(props);
+			Assert.Equal(DateTime.MaxValue, job.CalculateNextRunTime(props.InitialStartTime));
+			Assert.True(props.IsPaused);
+
+			props = new JobProperties("GeoJob", "3");
+			props.DaysOfWeek = new JobProperties.BitArray(7, false);
+			Assert.True(props.IsPaused);
+			Assert.Equal(DateTime.MaxValue, new GeoJob(props).CalculateNextRunTime(DateTime.Now));
+
+			// A start in the past is moved to today.
+			props.InitialStartTime = new DateTime(2001, 1, 1, 12, 0, 0);
+			Assert.Equal(DateTime.Today.AddHours(12), props.InitialStartTime);
+		}
+
+		[Fact]
+		public void JobPropertiesAreWrittenAndReadBack()
+		{
+			IPropertyKey key = PropertyAdmin.OpenTDE("GeoJobTest");
+			try
+			{
+				JobProperties props = new JobProperties("GeoJob", "4");
+				props.InitialStartTime = NextMonday().AddHours(9);
+				props.RepeatInterval = TimeSpan.FromMinutes(90);
+				props.StartRange = TimeSpan.FromHours(6);
+				props.EndRange = TimeSpan.Zero;          // end of the day
+				props.DaysOfWeek = new JobProperties.BitArray(new bool[] { false, true, false, true, false, true, false });
+				props.Write(key);
+
+				JobProperties read = new JobProperties("GeoJob", "4");
+				read.Read(key);
+				Assert.Equal(props.InitialStartTime, read.InitialStartTime);
+				Assert.Equal(TimeSpan.FromMinutes(90), read.RepeatInterval);
+				Assert.Equal(TimeSpan.FromHours(6), read.StartRange);
+				Assert.Equal(TimeSpan.FromHours(24), read.EndRange);
+				Assert.Equal(props.DaysOfWeek, read.DaysOfWeek);
+			}
+			finally
+			{
+				key.Close();
+				IPropertyKey root = PropertyAdmin.OpenTDE("");
+				root.Delete("GeoJobTest");
+				root.Close();
+			}
+		}
+		#endregion
+	}
+}
