@@ -44,18 +44,23 @@ namespace Brimeto.IS.Tests
 				ts.NewMonthStarted += delegate { events.Add("month"); };
 				ts.NewDayStarted += delegate { events.Add("day"); dayStarted.Set(); };
 				ts.TimeSyncChanged += delegate(bool sync) { if (sync) synchronized.Set(); };
-				ts.CurrentReferenceTime = new DateTime(2019, 12, 31, 15, 0, 0);
-
-				// A receiver's time, 0.3 s before the new year (GPS time).
-				decimal newTime = new GPSTime(2019, 12, 31, 23, 59, 59.7).RogueTime;
+				// A receiver's time, 2 s before the new year (GPS time).
+				decimal newTime = new GPSTime(2019, 12, 31, 23, 59, 58.0).RogueTime;
 				server.PostMessage(new TimeUpdate("geo-receiver", newTime, true));
 				Assert.True(synchronized.WaitOne(5000));
 				Assert.True(ts.IsSynchronized);
+				for (int i = 0; i < 100 && ts.GetTime() > newTime + 5; i++)
+					Thread.Sleep(10);
 				Assert.InRange(ts.GetTime(), newTime, newTime + 5);
 
 				// Another source is not taken while the first one delivers.
 				server.PostMessage(new TimeUpdate("geo-other", newTime + 1000000, true));
 
+				// Only the changes after the reference date count.
+				ts.CurrentReferenceTime = new DateTime(2019, 12, 31, 15, 0, 0);
+				Thread.Sleep(500);
+				events.Clear();
+				dayStarted.Reset();
 				Assert.True(dayStarted.WaitOne(5000));
 				Assert.Equal(new object[] { "year", "month", "day" }, events.ToArray());
 				Assert.Equal(new DateTime(2020, 1, 1), ts.CurrentReferenceTime);
