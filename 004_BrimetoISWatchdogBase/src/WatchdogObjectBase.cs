@@ -377,6 +377,8 @@ namespace Brimeto.IS.Watchdog.Base
 						this.m_ReAttachSignal.Set();
 						this.m_PollingThread.Join();
 						this.m_PollingThread = null;
+						// A Poll that had already ended leaves the signal set, which would end the next one at once.
+						this.m_ReAttachSignal.Reset();
 					}
 					this.m_WDObjectProps.ReadUriFromRegistry();
 					if (this.m_WDObjectProps.Uri == null)
