@@ -4,7 +4,9 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Serialization.Formatters;
 using System.Threading;
+using Brimeto.IS.Base;
 using Brimeto.IS.Base.Messages;
+using Brimeto.IS.Base.Time;
 using Brimeto.IS.Base.Notifier;
 using Xunit;
 
@@ -135,6 +137,56 @@ namespace Brimeto.IS.Tests
 				NotifyActivator.DisposeAll();
 				ChannelServices.UnregisterChannel(channel);
 				AppDomain.Unload(domain);
+			}
+		}
+			[Fact]
+		public void AClientQueuePastItsLimitDropsItsOldestDataMessages()
+		{
+			INotifyServer previous = NotifyActivator.GetProcessNotify();
+			INotifyServer server = NotifyActivator.CreateServer("tcp://localhost:19407/geo-queue");
+			NotifyActivator.SetProcessNotify(server);
+			Identity controller = new Identity("tcp://" + System.Net.Dns.GetHostName() + ":19407/", "CentralController", "geoqueue", null, null, "ICentralController");
+			TimeServer ts = new TimeServer(controller, null);      // the age of data messages is taken from it
+			INotifyClient client = NotifyActivator.CreateClient("tcp://localhost:19407/geo-queue-client", null);
+			ManualResetEvent gate = new ManualResetEvent(false);
+			ArrayList received = ArrayList.Synchronized(new ArrayList());
+			NotifyCallback callback = delegate(object m)
+			{
+				gate.WaitOne();
+				received.Add(((MDAPositions)m).Positions.BestVectors[0].StationID);
+			};
+			try
+			{
+				server.RegisterCallback(typeof(MDAPositions), client, callback, false);
+				int posted = AppSettingTDE.MaxMessageQueueLength + 3;
+				for (int i = 0; i < posted; i++)
+				{
+					DAPositions positions = new DAPositions();
+					DAPosition position = new DAPosition(1, new GPSTime(DateTime.UtcNow), "", 8, 8, 1.5);
+					position.StationID = i;
+					positions.BestVectors.Add(position);
+					server.PostMessage(new MDAPositions(positions));
+				}
+				gate.Set();
+				for (int i = 0; i < 500 && (received.Count == 0 || (int)received[received.Count - 1] != posted - 1); i++)
+					Thread.Sleep(10);
+
+				// The first message was being handled; of those waiting, the oldest were dropped.
+				Assert.Equal(posted - 1, (int)received[received.Count - 1]);
+				Assert.InRange(received.Count, posted / 2, posted - 100);
+				Assert.Equal(0, (int)received[0]);
+				Assert.True((int)received[1] > 100);
+			}
+			finally
+			{
+				gate.Set();
+				client.Dispose();
+				ts.Dispose();
+				NotifyActivator.SetProcessNotify(previous);
+				NotifyActivator.DisposeServer(server, server.ComponentUri);
+				Brimeto.IS.Base.Properties.IPropertyKey key = Brimeto.IS.Base.Properties.PropertyAdmin.OpenTDE("TimeServerSettings");
+				key.Delete(controller.UriName);
+				key.Close();
 			}
 		}
 	}
