@@ -1,5 +1,7 @@
 using System;
 using Brimeto.IS.Base;
+using Brimeto.IS.Base.Messages;
+using Brimeto.IS.Base.Notifier;
 using Brimeto.IS.Base.Properties;
 using Brimeto.IS.Base.StationInfo;
 using Xunit;
@@ -94,6 +96,77 @@ namespace Brimeto.IS.Tests
 				key.Close();
 				IPropertyKey root = PropertyAdmin.OpenTDE("");
 				root.Delete("GeoPointDataTest");
+				root.Close();
+			}
+		}
+
+		static PointData Point(string owner, string name, double easting)
+		{
+			PointData p = new PointData(new CoordinateValues(new double[] { easting, 200.0, 30.0 }), false, PointType.Target, owner, 0.0);
+			p.SetStationName(name);
+			return p;
+		}
+
+		[Fact]
+		public void PointDataListGivesUniqueIdsAndCodesAndSynchronises()
+		{
+			PointDataList list = new PointDataList();
+			PointData a = Point("Site", "PT1", 1.0);
+			PointData b = Point("Site", "PT2", 2.0);
+			b.UniqueID = 7;
+			PointData c = Point("Site", "PT3", 3.0);
+			c.UniqueID = 7;                      // taken: gets one above the highest
+			list.Add(a); list.Add(b); list.Add(c);
+			Assert.Equal(new int[] { 1, 7, 8 }, new int[] { a.UniqueID, b.UniqueID, c.UniqueID });
+			Assert.Equal(8, c.StationId);
+
+			// Points of a product: new ones are added with a code of their own, known ones move.
+			PointDataList product = new PointDataList();
+			product.Add(Point("Other", "PT1", 10.0));
+			product.Add(Point("Site", "PT2", 20.0));
+			list.AddNewProductStationData(product);
+			Assert.Equal(4, list.Count);
+			Assert.Equal(20.0, list.GetPointDataByOwnerStationName("Site_PT2").Northing);
+			PointData added = list.GetPointDataByOwnerStationName("Other_PT1");
+			Assert.NotEqual("PT1", added.StationCode);
+			Assert.True(list.IsPointAvailable("Other_PT1"));
+
+			IPropertyKey key = PropertyAdmin.OpenTDE("GeoPointListTest");
+			INotifyServer server = NotifyActivator.CreateServer("tcp://localhost:19408/geo-points");
+			INotifyClient client = NotifyActivator.CreateClient("tcp://localhost:19408/geo-points-client", null);
+			System.Collections.ArrayList posted = System.Collections.ArrayList.Synchronized(new System.Collections.ArrayList());
+			server.RegisterCallback(typeof(MProductPropertiesUpdate), client, delegate(object m) { posted.Add(m); }, false);
+			try
+			{
+				// A changed list is taken over, stored and announced; an equal one is not.
+				PointDataList newer = new PointDataList();
+				newer.DoUpdateActions(server, list, key, new DateTime(2021, 1, 1));
+				newer.DoUpdateActions(server, list, key, new DateTime(2022, 1, 1));
+				Assert.True(newer.Equals(list));
+
+				// Synchronising takes over only a later list.
+				PointDataList older = new PointDataList();
+				older.Synchronize(newer, server, key);
+				Assert.True(older.Equals(list));
+				newer.Synchronize(new PointDataList(), server, key);
+				Assert.Equal(4, newer.Count);
+
+				PointDataList stored = new PointDataList();
+				stored.Read(key);
+				Assert.True(stored.Equals(list));
+
+				for (int i = 0; i < 100 && posted.Count < 2; i++)
+					System.Threading.Thread.Sleep(10);
+				System.Threading.Thread.Sleep(100);
+				Assert.Equal(2, posted.Count);
+			}
+			finally
+			{
+				client.Dispose();
+				NotifyActivator.DisposeServer(server, server.ComponentUri);
+				key.Close();
+				IPropertyKey root = PropertyAdmin.OpenTDE("");
+				root.Delete("GeoPointListTest");
 				root.Close();
 			}
 		}
