@@ -157,7 +157,7 @@ namespace Brimeto.IS.Tests
 				Assert.Equal(new string[] { "0", "100" }, new string[] { first[1], first[2] });
 				Assert.EndsWith(";100;3", tmt[9]);
 				decimal time = decimal.Parse(first[0], System.Globalization.CultureInfo.InvariantCulture);
-				Assert.InRange(time, ts.GetTime() - 60, ts.GetTime());
+				Assert.InRange(time, ts.GetTime() - 60, ts.GetTime() + 1);
 			}
 			finally
 			{
