@@ -48,6 +48,33 @@ namespace Brimeto.IS.Tests
 				Assert.Equal(sd.UniqueID, back.UniqueID);
 				Assert.Equal(sd.OriginalPosition, back.OriginalPosition);
 				Assert.False(sp.HaveGlobalSettingsChanged(read));
+
+				// Settings that were changed later are taken over and announced.
+				INotifyServer server = NotifyActivator.CreateServer("tcp://localhost:19409/geo-tde");
+				INotifyClient client = NotifyActivator.CreateClient("tcp://localhost:19409/geo-tde-client", null);
+				System.Collections.ArrayList posted = System.Collections.ArrayList.Synchronized(new System.Collections.ArrayList());
+				NotifyCallback callback = delegate(object m) { posted.Add(m); };
+				server.RegisterCallback(typeof(MSystemPropertiesUpdate), client, callback, false);
+				server.RegisterCallback(typeof(MStationListUpdate), client, callback, false);
+				try
+				{
+					SystemProperties old = new SystemProperties("", ReferenceTimeCurrentEpoch.CurrentYear, new StationDataList());
+					old.Synchronize(read, server, null);
+					Assert.Equal("Geo Agency", old.Agency);
+					Assert.Single(old.StationTable.Values);
+					old.Synchronize(new SystemProperties("", ReferenceTimeCurrentEpoch.CurrentYear, new StationDataList()), server, null);
+					Assert.Equal("Geo Agency", old.Agency);
+					for (int i = 0; i < 100 && posted.Count < 2; i++)
+						System.Threading.Thread.Sleep(10);
+					Assert.Equal(2, posted.Count);
+					MSystemPropertiesUpdate update = (MSystemPropertiesUpdate)Assert.Single(posted.ToArray(), m => m is MSystemPropertiesUpdate);
+					Assert.Equal(18, update.LeapSeconds);
+				}
+				finally
+				{
+					client.Dispose();
+					NotifyActivator.DisposeServer(server, server.ComponentUri);
+				}
 			}
 			finally
 			{
