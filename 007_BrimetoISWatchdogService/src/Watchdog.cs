@@ -118,8 +118,9 @@ namespace Brimeto.IS.Watchdog.Service
             // register the TSA object
             try
             {
-                RemotingServices.Marshal(this, myRemoteObjectUri, typeof(IWatchdog));
-                m_MyRemoteObjectUri = myRemoteObjectUri;
+                // Published as the class, not as IWatchdog: monitored objects call back through IRemoteMessageReceiver.
+                RemotingServices.Marshal(this, myRemoteObjectUri, typeof(Watchdog));
+                m_MyRemoteObjectUri = "tcp://" + Dns.GetHostName() + ":" + port + "/" + myRemoteObjectUri;
                 ThreadPool.QueueUserWorkItem(new WaitCallback(this.OpenSocket));
             }
             catch (Exception)
