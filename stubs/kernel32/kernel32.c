@@ -6,8 +6,9 @@
  *
  * Behaviour as on Windows: section and key names are compared case-insensitively,
  * blanks around names and values are ignored, a missing file, section or key yields
- * the default; writing creates the file and the section as needed, a NULL value
- * deletes the key and a NULL key deletes the whole section.
+ * the default, a value in quotes is given without them; writing creates the file and
+ * the section as needed, a NULL value deletes the key and a NULL key deletes
+ * the whole section.
  *
  * Build: cc -shared -fPIC -O2 -o out/libkernel32.so stubs/kernel32/kernel32.c
  */
@@ -119,6 +120,11 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
 			if (is_section(l.v[i], &name, &nlen))
 				in_section = equal_name(name, nlen, section);
 			else if (in_section && is_entry(l.v[i], &k, &klen, &v, &vlen) && equal_name(k, klen, key)) {
+				/* a value in a pair of quotes is given without them */
+				if (vlen >= 2 && (v[0] == '"' || v[0] == '\'') && v[vlen - 1] == v[0]) {
+					v++;
+					vlen -= 2;
+				}
 				result = copy_out(ret, size, v, vlen);
 				free_lines(&l);
 				return (int)result;
