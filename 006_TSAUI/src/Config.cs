@@ -224,7 +224,7 @@ namespace TSA.UI
 				Socket s = new Socket(endpoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 				s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, 0);
 				s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 1000);
-				s.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.KeepAlive, 30);
+				s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, 30);
 				s.Connect(endpoint);
 				byte[] buffer = new byte[8];
 				// Receive returning at all, even with zero bytes when the peer closes, ends the
@@ -446,7 +446,7 @@ namespace TSA.UI
 						IWDObjectState oState = m_AppStates[key];
 						// A down item only sets the not-running flag, and its health is not
 						// checked.
-						if (oState.Running == RunningState.Down)
+						if (oState.Running == RunningState.NotRunning)
 							state |= OverallState.ApplicationsNotRunning;
 						else if (oState.Health == HealthState.Unhealthy)
 							state |= OverallState.ApplicationsUnhealthy;
@@ -463,7 +463,7 @@ namespace TSA.UI
 					if (sProps.Enabled)
 					{
 						IWDObjectState oState = m_ServiceStates[key];
-						if (oState.Running == RunningState.Down)
+						if (oState.Running == RunningState.NotRunning)
 							state |= OverallState.ServicesNotRunning;
 						else if (oState.Health == HealthState.Unhealthy)
 							state |= OverallState.ServicesUnhealthy;

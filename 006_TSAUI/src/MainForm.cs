@@ -85,7 +85,7 @@ namespace TSA.UI
 
 			Visible = false;
 
-			ErrorManager.ErrorOccurred += new EventHandler<ErrorEventArgs>(
+			ErrorManager.ErrorOccurred += new EventHandler<Brimeto.IS.Base.Watchdog.ErrorEventArgs>(
 				ErrorManager_ErrorOccurred);
 
       ConfigFileReader cfgReader = new ConfigFileReader();
@@ -154,7 +154,7 @@ namespace TSA.UI
 		}
 
 		private void ErrorManager_ErrorOccurred(object sender,
-			ErrorEventArgs e)
+			Brimeto.IS.Base.Watchdog.ErrorEventArgs e)
 		{
 			EventLogger.Log(new string[] {
 			  e.Origin,

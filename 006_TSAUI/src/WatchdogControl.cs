@@ -357,7 +357,7 @@ namespace TSA.UI
 					// When the application is stopped only the details text is cleared; the health
 					// cell keeps its last value, matching SetAppState, which blanks health for any
 					// non-running state.
-					if ( m_Config.GetAppState( (String)sender ).Running == RunningState.Stopped )
+					if ( m_Config.GetAppState( (String)sender ).Running == RunningState.NotRunning )
 					{
 						row[m_Cl_App_HCR.ColumnName] = DBNull.Value;
 					}
@@ -453,7 +453,7 @@ namespace TSA.UI
 				m_ServiceDict.TryGetValue( (String)sender, out row );
 				// Health changes for a stopped service are ignored entirely; SetServiceState has
 				// already blanked health and details in that case.
-				if ( row != null && m_Config.GetServiceState( (String)sender ).Running != RunningState.Stopped )
+				if ( row != null && m_Config.GetServiceState( (String)sender ).Running != RunningState.NotRunning )
 				{
 					row[m_Cl_Svc_Health.ColumnName] = e.NewState;
 
