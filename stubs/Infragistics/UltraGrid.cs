@@ -116,15 +116,17 @@ namespace Infragistics.Win.UltraWinGrid
 	/// <summary>
 	/// The grid: a DataGridView showing the table DataMember (or, when that is empty, the table named by the
 	/// first band) of DataSource, with the columns' Hidden, Caption, Width, VisiblePosition, CellActivation,
-	/// Format and EditorControl applied. A change in a cell's editor raises CellChange, then BeforeCellUpdate
-	/// (cancellable) and commits; entering a cell raises MouseEnterElement with the cell as the element's context.
+	/// Format and EditorControl applied. A click on a check box or a pick in a value list raises CellChange,
+	/// then BeforeCellUpdate (cancellable), and writes the new value to the row; entering a cell raises
+	/// MouseEnterElement with the cell as the element's context.
 	/// </summary>
 	public class UltraGrid : DataGridView
 	{
 		private readonly UltraGridLayout m_Layout = new UltraGridLayout();
 		private object m_DataSource;
 		private string m_DataMember = string.Empty;
-		private bool m_InCellChange;
+		private DataGridViewCell m_PendingCell;
+		private object m_PendingValue;
 		private bool m_UpdateCancelled;
 
 		public UltraGrid()
@@ -134,7 +136,8 @@ namespace Infragistics.Win.UltraWinGrid
 			AllowUserToDeleteRows = false;
 			ShowCellToolTips = false;
 			MultiSelect = false;
-			CurrentCellDirtyStateChanged += Grid_CurrentCellDirtyStateChanged;
+			CellContentClick += Grid_CellContentClick;
+			EditingControlShowing += Grid_EditingControlShowing;
 			CellMouseEnter += Grid_CellMouseEnter;
 		}
 
@@ -247,7 +250,8 @@ namespace Infragistics.Win.UltraWinGrid
 				column.DataPropertyName = dc.ColumnName;
 				column.HeaderText = layout.Header.Caption ?? dc.Caption;
 				column.Visible = !layout.Hidden;
-				column.ReadOnly = layout.CellActivation == Activation.NoEdit;
+				// Check boxes are changed by the grid itself on a click (see Grid_CellContentClick).
+				column.ReadOnly = layout.CellActivation == Activation.NoEdit || column is DataGridViewCheckBoxColumn;
 				if (layout.Width >= 0)
 				{
 					column.Width = layout.Width;
@@ -283,70 +287,95 @@ namespace Infragistics.Win.UltraWinGrid
 			base.DataSource = table;
 		}
 
-		/// <summary>The value in the cell's editor: for a value list the item's DataValue.</summary>
+		/// <summary>The value in the cell's editor: the value being changed to while CellChange and
+		/// BeforeCellUpdate run, else the cell's value.</summary>
 		internal object EditorValue(DataGridViewCell cell)
 		{
-			if (cell != CurrentCell || !IsCurrentCellInEditMode)
-			{
-				return cell.Value;
-			}
-			object formatted = cell.EditedFormattedValue;
-			UltraComboEditor combo = LayoutColumn(cell.OwningColumn.Name).EditorControl as UltraComboEditor;
-			if (combo != null)
-			{
-				ValueListItem item = combo.Items.Find(i => i.DisplayText == (string)formatted);
-				return item == null ? cell.Value : item.DataValue;
-			}
-			return formatted;
+			return cell == m_PendingCell ? m_PendingValue : cell.Value;
 		}
 
 		internal void CancelCellUpdate(DataGridViewCell cell)
 		{
-			if (cell == CurrentCell && IsCurrentCellInEditMode)
+			if (cell == m_PendingCell)
 			{
 				m_UpdateCancelled = true;
-				CancelEdit();
-				RefreshEdit();
 			}
 		}
 
-		private void Grid_CurrentCellDirtyStateChanged(object sender, EventArgs e)
+		/// <summary>A click on a check box of an editable column changes its value.</summary>
+		private void Grid_CellContentClick(object sender, DataGridViewCellEventArgs e)
 		{
-			if (m_InCellChange || !IsCurrentCellDirty)
+			if (e.RowIndex < 0 || e.ColumnIndex < 0 || !(Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn))
 			{
 				return;
 			}
-			m_InCellChange = true;
+			DataGridViewCell cell = Rows[e.RowIndex].Cells[e.ColumnIndex];
+			if (LayoutColumn(cell.OwningColumn.Name).CellActivation != Activation.NoEdit)
+			{
+				ChangeCell(cell, !(cell.Value is bool && (bool)cell.Value));
+			}
+		}
+
+		/// <summary>Picking another item in a value list's drop-down changes the cell's value.</summary>
+		private void Grid_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+		{
+			ComboBox box = e.Control as ComboBox;
+			if (box != null)
+			{
+				box.SelectedIndexChanged -= EditingCombo_SelectedIndexChanged;
+				box.SelectedIndexChanged += EditingCombo_SelectedIndexChanged;
+			}
+		}
+
+		private void EditingCombo_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			ValueListItem item = ((ComboBox)sender).SelectedItem as ValueListItem;
+			DataGridViewCell cell = CurrentCell;
+			if (item != null && cell != null && IsCurrentCellInEditMode && !object.Equals(item.DataValue, cell.Value))
+			{
+				ChangeCell(cell, item.DataValue);
+			}
+		}
+
+		/// <summary>
+		/// Raises CellChange with the new value in the cell's editor, then BeforeCellUpdate; unless
+		/// either cancels, the value is written to the bound row.
+		/// </summary>
+		private void ChangeCell(DataGridViewCell cell, object newValue)
+		{
+			if (m_PendingCell != null)
+			{
+				return;
+			}
+			m_PendingCell = cell;
+			m_PendingValue = newValue;
 			m_UpdateCancelled = false;
 			try
 			{
-				UltraGridCell cell = new UltraGridCell(new UltraGridRow(this, CurrentRow), CurrentCell);
+				UltraGridCell ultraCell = new UltraGridCell(new UltraGridRow(this, cell.OwningRow), cell);
 				if (CellChange != null)
 				{
-					CellChange(this, new CellEventArgs(cell));
+					CellChange(this, new CellEventArgs(ultraCell));
 				}
-				if (m_UpdateCancelled)
-				{
-					return;
-				}
-				BeforeCellUpdateEventArgs before = new BeforeCellUpdateEventArgs(cell, EditorValue(CurrentCell));
-				if (BeforeCellUpdate != null)
+				BeforeCellUpdateEventArgs before = new BeforeCellUpdateEventArgs(ultraCell, newValue);
+				if (!m_UpdateCancelled && BeforeCellUpdate != null)
 				{
 					BeforeCellUpdate(this, before);
 				}
-				if (before.Cancel)
+				if (IsCurrentCellInEditMode)
 				{
 					CancelEdit();
-					RefreshEdit();
+					EndEdit();
 				}
-				else
+				if (!m_UpdateCancelled && !before.Cancel)
 				{
-					CommitEdit(DataGridViewDataErrorContexts.Commit);
+					((DataRowView)cell.OwningRow.DataBoundItem).Row[cell.OwningColumn.DataPropertyName] = newValue;
 				}
 			}
 			finally
 			{
-				m_InCellChange = false;
+				m_PendingCell = null;
+				m_PendingValue = null;
 			}
 		}
 
