@@ -1,0 +1,369 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.ServiceProcess;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using Brimeto.IS.Base.Properties;
+using Brimeto.IS.Watchdog.Base;
+using TSA.UI;
+
+namespace Brimeto.IS.Tests
+{
+	/// <summary>
+	/// What the UI tests share: a private service database (the service stand-in's TSA_SERVICE_DATABASE) with TTSA
+	/// installed as the real service program, TSAService.config and TSAUi.config pointed at fresh ports of 19300-19399,
+	/// the UI started as UIApp does (new MainForm(arg)) on the test thread, and a guard that answers the modal dialogs a
+	/// test expects and closes (and records) any other one, so that no test can hang on a dialog.
+	/// Everything is put back in Dispose.
+	/// </summary>
+	public class UiTestEnvironment : IDisposable
+	{
+		public static readonly string AppBase = AppDomain.CurrentDomain.BaseDirectory;
+		private static int s_NextPort = 19300;
+		private static string s_ServiceExe;
+
+		public readonly string Folder = Path.Combine(Path.GetTempPath(), "tsa-uitests-" + Process.GetCurrentProcess().Id);
+		public readonly int ServicePort;
+		public readonly int UiPort;
+		public MainForm Main;
+		public readonly ModalGuard Guard = new ModalGuard();
+
+		private readonly string m_ServiceConfig = Path.Combine(AppBase, "TSAService.config");
+		private readonly string m_UiConfig = Path.Combine(AppBase, "TSAUi.config");
+		private readonly string m_ServiceConfigBackup;
+		private readonly string m_UiConfigBackup;
+		private readonly List<string> m_Services = new List<string>();
+
+		public UiTestEnvironment()
+		{
+			Directory.CreateDirectory(Folder);
+			Environment.SetEnvironmentVariable("TSA_SERVICE_DATABASE", Folder);
+			ServicePort = Interlocked.Add(ref s_NextPort, 2);
+			UiPort = ServicePort + 1;
+			m_ServiceConfigBackup = File.ReadAllText(m_ServiceConfig);
+			m_UiConfigBackup = File.ReadAllText(m_UiConfig);
+			File.WriteAllText(m_ServiceConfig, SetPort(m_ServiceConfigBackup, "TSAServicePort", ServicePort));
+			File.WriteAllText(m_UiConfig, SetPort(SetPort(m_UiConfigBackup, "TSAServicePort", ServicePort), "TSAUiPort", UiPort));
+			InstallService("TTSA", "env MONO_PATH=" + AppBase + " mono " + Path.Combine(AppBase, "Brimeto.IS.Watchdog.Service.exe"));
+			DeleteUiMachines();
+		}
+
+		private static string SetPort(string config, string key, int port)
+		{
+			return Regex.Replace(config, "(key=\"" + key + "\" value=\")\\d+", "${1}" + port);
+		}
+
+		#region Services
+
+		public void InstallService(string name, string commandLine)
+		{
+			File.WriteAllText(Path.Combine(Folder, name + ".service"),
+				"DisplayName=UI test " + name + "\nStartMode=Manual\nCommandLine=" + commandLine + "\n");
+			m_Services.Add(name);
+		}
+
+		/// <summary>
+		/// Installs a service the watchdog takes up (its name has the Brimeto prefix) running a program that only
+		/// calls ServiceBase.Run.
+		/// </summary>
+		public string InstallTestService()
+		{
+			string name = "BrimetoUiTest" + Process.GetCurrentProcess().Id;
+			InstallService(name, "mono " + ServiceExe + " " + name);
+			return name;
+		}
+
+		public static ServiceControllerStatus Status(string name)
+		{
+			using (ServiceController sc = new ServiceController(name))
+			{
+				return sc.Status;
+			}
+		}
+
+		public void StartService()
+		{
+			using (ServiceController sc = new ServiceController("TTSA"))
+			{
+				sc.Start();
+				sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
+			}
+			WaitUntil(() => { using (new TcpClient("localhost", ServicePort)) { return true; } });
+		}
+
+		public void StopService(string name = "TTSA")
+		{
+			using (ServiceController sc = new ServiceController(name))
+			{
+				if (sc.Status != ServiceControllerStatus.Stopped)
+				{
+					sc.Stop();
+					sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
+				}
+			}
+		}
+
+		/// <summary>
+		/// A program that does nothing but run a ServiceBase named by its argument, emitted once per test run beside a
+		/// copy of the service control manager stand-in.
+		/// </summary>
+		private string ServiceExe
+		{
+			get
+			{
+				if (s_ServiceExe != null)
+					return s_ServiceExe;
+				string dir = Path.Combine(Folder, "bin");
+				Directory.CreateDirectory(dir);
+				AssemblyBuilder ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("UiTestService"), AssemblyBuilderAccess.Save, dir);
+				ModuleBuilder mb = ab.DefineDynamicModule("UiTestService", "UiTestService.exe");
+				TypeBuilder tb = mb.DefineType("Program", TypeAttributes.Public | TypeAttributes.Class);
+				MethodBuilder main = tb.DefineMethod("Main", MethodAttributes.Public | MethodAttributes.Static, typeof(void), new Type[] { typeof(string[]) });
+				ILGenerator il = main.GetILGenerator();
+				il.DeclareLocal(typeof(ServiceBase));
+				il.Emit(OpCodes.Newobj, typeof(ServiceBase).GetConstructor(Type.EmptyTypes));
+				il.Emit(OpCodes.Stloc_0);
+				il.Emit(OpCodes.Ldloc_0);
+				il.Emit(OpCodes.Ldarg_0);
+				il.Emit(OpCodes.Ldc_I4_0);
+				il.Emit(OpCodes.Ldelem_Ref);
+				il.Emit(OpCodes.Callvirt, typeof(ServiceBase).GetProperty("ServiceName").GetSetMethod());
+				il.Emit(OpCodes.Ldloc_0);
+				il.Emit(OpCodes.Call, typeof(ServiceBase).GetMethod("Run", new Type[] { typeof(ServiceBase) }));
+				il.Emit(OpCodes.Ret);
+				tb.CreateType();
+				ab.SetEntryPoint(main, PEFileKinds.ConsoleApplication);
+				ab.Save("UiTestService.exe");
+				File.Copy(Path.Combine(AppBase, "System.ServiceProcess.dll"), Path.Combine(dir, "System.ServiceProcess.dll"), true);
+				s_ServiceExe = Path.Combine(dir, "UiTestService.exe");
+				return s_ServiceExe;
+			}
+		}
+
+		#endregion
+
+		#region UI
+
+		/// <summary>
+		/// Starts the UI as UIApp.Main does after its argument check.
+		/// </summary>
+		public MainForm StartUi(Arguments arg = Arguments.noprompt)
+		{
+			Guard.Start();
+			Main = new MainForm(arg);
+			return Main;
+		}
+
+		/// <summary>
+		/// Calls a private handler of a form or control, as its menu item or button does.
+		/// </summary>
+		public static void Invoke(object target, string handler, params object[] args)
+		{
+			MethodInfo mi = target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null,
+				Array.ConvertAll(args.Length == 0 ? new object[] { null, EventArgs.Empty } : args, a => a == null ? typeof(object) : a.GetType()), null)
+				?? target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+			mi.Invoke(target, args.Length == 0 ? new object[] { null, EventArgs.Empty } : args);
+		}
+
+		public static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		public static OverallState UiState(MainForm main)
+		{
+			return Field<OverallState>(main, "m_State");
+		}
+
+		/// <summary>
+		/// Runs the UI thread's messages until the condition holds (false after the timeout).
+		/// </summary>
+		public static bool WaitUntil(Func<bool> condition, int seconds = 20)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+			while (DateTime.UtcNow < end)
+			{
+				Application.DoEvents();
+				try
+				{
+					if (condition())
+						return true;
+				}
+				catch (Exception)
+				{
+				}
+				Thread.Sleep(50);
+			}
+			return condition();
+		}
+
+		/// <summary>
+		/// The machines the UI keeps under the watchdog's UI key: only the default localhost entry is left.
+		/// </summary>
+		private static void DeleteUiMachines()
+		{
+			IPropertyKey root = WatchdogProperties.WatchdogRootKey;
+			IPropertyKey ui = root.Open("UI");
+			foreach (string machine in ui.GetSubKeyNames())
+			{
+				if (machine != "localhost")
+					ui.Delete(machine);
+			}
+			ui.Close();
+			root.Close();
+		}
+
+		#endregion
+
+		public void Dispose()
+		{
+			Guard.Stop();
+			if (Main != null)
+			{
+				foreach (Form f in new List<Form>(OpenForms()))
+					if (f != Main) f.Dispose();
+				// Mono's NotifyIcon(IContainer) does not join the container, so the form's Dispose leaves it to the
+				// finalizer, which fails once the display connection is gone.
+				Field<NotifyIcon>(Main, "m_NotifyIcon").Dispose();
+				Main.Dispose();
+			}
+			if (MainForm.RemoteMessageReceiver != null)
+			{
+				try
+				{
+					RemotingServices.Disconnect(MainForm.RemoteMessageReceiver);
+				}
+				catch (Exception)
+				{
+				}
+			}
+			IChannel channel = ChannelServices.GetChannel("tcp");
+			if (channel != null)
+			{
+				((IChannelReceiver)channel).StopListening(null);
+				ChannelServices.UnregisterChannel(channel);
+			}
+			foreach (string name in m_Services)
+			{
+				try
+				{
+					StopService(name);
+				}
+				catch (Exception)
+				{
+				}
+				File.Delete(Path.Combine(Folder, name + ".service"));
+			}
+			File.WriteAllText(m_ServiceConfig, m_ServiceConfigBackup);
+			File.WriteAllText(m_UiConfig, m_UiConfigBackup);
+			DeleteUiMachines();
+			Application.DoEvents();
+		}
+
+		private static IEnumerable<Form> OpenForms()
+		{
+			foreach (Form f in Application.OpenForms)
+				yield return f;
+		}
+	}
+
+	/// <summary>
+	/// Answers modal dialogs from a WinForms timer, which keeps ticking inside their modal loops: each expected dialog
+	/// (by its caption) gets its answer; any other one is closed after a few seconds and recorded in Unexpected.
+	/// </summary>
+	public class ModalGuard
+	{
+		private readonly System.Windows.Forms.Timer m_Timer = new System.Windows.Forms.Timer();
+		private readonly List<KeyValuePair<string, Action<Form>>> m_Answers = new List<KeyValuePair<string, Action<Form>>>();
+		private readonly Dictionary<Form, DateTime> m_Seen = new Dictionary<Form, DateTime>();
+		public readonly List<string> Unexpected = new List<string>();
+		public readonly List<string> Answered = new List<string>();
+
+		public ModalGuard()
+		{
+			m_Timer.Interval = 100;
+			m_Timer.Tick += Tick;
+		}
+
+		public void Start()
+		{
+			m_Timer.Start();
+		}
+
+		public void Stop()
+		{
+			m_Timer.Stop();
+		}
+
+		/// <summary>
+		/// The next modal dialog whose caption contains the text gets this answer.
+		/// </summary>
+		public void Expect(string caption, Action<Form> answer)
+		{
+			m_Answers.Add(new KeyValuePair<string, Action<Form>>(caption, answer));
+			m_Timer.Start();
+		}
+
+		public void Expect(string caption, string button)
+		{
+			Expect(caption, f => Click(f, button));
+		}
+
+		/// <summary>
+		/// Clicks the button of the form (or of a child) showing this text.
+		/// </summary>
+		public static void Click(Control parent, string text)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c is Button && c.Text.Replace("&", "") == text)
+				{
+					((Button)c).PerformClick();
+					return;
+				}
+				if (c.Controls.Count > 0)
+					Click(c, text);
+			}
+		}
+
+		private void Tick(object sender, EventArgs e)
+		{
+			foreach (Form f in new List<Form>(Forms()))
+			{
+				if (!f.Modal || !f.Visible || f.IsDisposed)
+					continue;
+				int i = m_Answers.FindIndex(a => f.Text.Contains(a.Key));
+				if (i >= 0)
+				{
+					Action<Form> answer = m_Answers[i].Value;
+					m_Answers.RemoveAt(i);
+					Answered.Add(f.Text);
+					answer(f);
+					return;
+				}
+				if (!m_Seen.ContainsKey(f))
+					m_Seen[f] = DateTime.UtcNow;
+				else if (DateTime.UtcNow - m_Seen[f] > TimeSpan.FromSeconds(3))
+				{
+					Unexpected.Add(f.Text);
+					f.DialogResult = DialogResult.Cancel;
+					f.Close();
+				}
+			}
+		}
+
+		private static IEnumerable<Form> Forms()
+		{
+			foreach (Form f in Application.OpenForms)
+				yield return f;
+		}
+	}
+}
