@@ -227,9 +227,10 @@ namespace TSA.UI
 				s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, 30);
 				s.Connect(endpoint);
 				byte[] buffer = new byte[8];
-				// Receive returning at all, even with zero bytes when the peer closes, ends the
-				// monitor; only the exception path changes the state.
+				// Receive returning at all, even with zero bytes when the peer closes, means the
+				// link is lost, as does the exception path.
 				s.Receive(buffer, 0, buffer.Length, SocketFlags.None);
+				State = OverallState.NoWatchdogConnection;
 			}
 			catch (Exception)
 			{

@@ -67,5 +67,95 @@ namespace Brimeto.IS.Tests
 			Assert.Equal(OverallState.EverythingOK, main.ConfigSet.OverallState);
 			Assert.Empty(m_Env.Guard.Unexpected);
 		}
+
+		/// <summary>
+		/// Job 2: "start" on the command line runs the menu's Start at start: the controlled service is started.
+		/// </summary>
+		[Fact]
+		public void Job2_StartOptionStartsTheControlledServices()
+		{
+			string service = m_Env.InstallTestService();
+			m_Env.StartService();
+			Assert.Equal(ServiceControllerStatus.Stopped, UiTestEnvironment.Status(service));
+
+			MainForm main = m_Env.StartUi(Arguments.start);
+
+			Assert.True(UiTestEnvironment.WaitUntil(() => UiTestEnvironment.Status(service) == ServiceControllerStatus.Running));
+			Assert.True(UiTestEnvironment.WaitUntil(() => UiTestEnvironment.UiState(main) == OverallState.EverythingOK));
+			Assert.Empty(m_Env.Guard.Unexpected);
+		}
+
+		/// <summary>
+		/// Job 3: the tray menu's Stop and Start stop and start the controlled services; the icon turns red while a
+		/// service is not running and green again.
+		/// </summary>
+		[Fact]
+		public void Job3_TrayMenuStopAndStartActOnTheServices()
+		{
+			string service = m_Env.InstallTestService();
+			m_Env.StartService();
+			MainForm main = m_Env.StartUi();
+			UiTestEnvironment.Invoke(main, "m_Mn_Start_Click");
+			Assert.True(UiTestEnvironment.WaitUntil(() => UiTestEnvironment.UiState(main) == OverallState.EverythingOK));
+
+			UiTestEnvironment.Invoke(main, "m_Mn_Stop_Click");
+			Assert.True(UiTestEnvironment.WaitUntil(() => UiTestEnvironment.Status(service) == ServiceControllerStatus.Stopped));
+			Assert.True(UiTestEnvironment.WaitUntil(() => UiTestEnvironment.UiState(main) == OverallState.ServicesNotRunning));
+			Assert.Equal(Color.FromArgb(255, 208, 0, 0), IconColor(main));
+
+			UiTestEnvironment.Invoke(main, "m_Mn_Start_Click");
+			Assert.True(UiTestEnvironment.WaitUntil(() => UiTestEnvironment.Status(service) == ServiceControllerStatus.Running));
+			Assert.True(UiTestEnvironment.WaitUntil(() => UiTestEnvironment.UiState(main) == OverallState.EverythingOK));
+			Assert.Empty(m_Env.Guard.Unexpected);
+		}
+
+		/// <summary>
+		/// Job 4: Configure shows a services grid whose running state follows the service's messages live; the
+		/// grid's Start button starts the selected service.
+		/// </summary>
+		[Fact]
+		public void Job4_ConfigureShowsTheServicesLiveAndItsButtonsControlThem()
+		{
+			string service = m_Env.InstallTestService();
+			m_Env.StartService();
+			MainForm main = m_Env.StartUi();
+			using (ConfigForm form = new ConfigForm(main))
+			{
+				form.Show();
+				WatchdogControl control = UiTestEnvironment.Control(form);
+				DataGridView grid = UiTestEnvironment.Field<DataGridView>(control, "m_Grid_Services");
+				Assert.True(UiTestEnvironment.WaitUntil(() => grid.Rows.Count == 1));
+				Assert.Equal(service, grid.Rows[0].Cells["RealName"].Value);
+				Assert.Equal("not running", grid.Rows[0].Cells["RunningStatus"].Value);
+
+				grid.CurrentCell = grid.Rows[0].Cells["Name"];
+				UiTestEnvironment.Invoke(control, "m_Bt_StartService_Click");
+
+				Assert.True(UiTestEnvironment.WaitUntil(() => "running".Equals(grid.Rows[0].Cells["RunningStatus"].Value)));
+				Assert.Equal(ServiceControllerStatus.Running, UiTestEnvironment.Status(service));
+			}
+			Assert.Empty(m_Env.Guard.Unexpected);
+		}
+
+		/// <summary>
+		/// Job 5: when the service stops, the state turns to NoWatchdogConnection; when it is back, the UI reconnects
+		/// by itself.
+		/// </summary>
+		[Fact]
+		public void Job5_LinkLossIsShownAndTheUiReconnectsByItself()
+		{
+			m_Env.StartService();
+			MainForm main = m_Env.StartUi();
+			Assert.Equal(OverallState.EverythingOK, UiTestEnvironment.UiState(main));
+
+			m_Env.StopService();
+			Assert.True(UiTestEnvironment.WaitUntil(() => UiTestEnvironment.UiState(main) == OverallState.NoWatchdogConnection));
+			Assert.Null(main.ConfigSet["localhost"].Watchdog);
+
+			m_Env.StartService();
+			Assert.True(UiTestEnvironment.WaitUntil(() => UiTestEnvironment.UiState(main) == OverallState.EverythingOK));
+			Assert.NotNull(main.ConfigSet["localhost"].Watchdog.GetVersion());
+			Assert.Empty(m_Env.Guard.Unexpected);
+		}
 	}
 }

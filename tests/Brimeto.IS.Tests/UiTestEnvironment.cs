@@ -157,6 +157,9 @@ namespace Brimeto.IS.Tests
 		/// </summary>
 		public MainForm StartUi(Arguments arg = Arguments.noprompt)
 		{
+			// A UI of an earlier test that lost its service keeps reconnecting from a background thread, and remoting
+			// then registers a client channel "tcp" of its own.
+			UnregisterChannel();
 			Guard.Start();
 			Main = new MainForm(arg);
 			return Main;
@@ -176,6 +179,15 @@ namespace Brimeto.IS.Tests
 		public static T Field<T>(object target, string name)
 		{
 			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		/// <summary>
+		/// The WatchdogControl of the configuration form's first tab (localhost).
+		/// </summary>
+		public static WatchdogControl Control(ConfigForm form)
+		{
+			TabControl tabs = Field<TabControl>(form, "m_Tabs");
+			return (WatchdogControl)tabs.TabPages[0].Controls[0];
 		}
 
 		public static OverallState UiState(MainForm main)
@@ -229,43 +241,53 @@ namespace Brimeto.IS.Tests
 			if (Main != null)
 			{
 				foreach (Form f in new List<Form>(OpenForms()))
-					if (f != Main) f.Dispose();
+					if (f != Main)
+						Try(f.Dispose);
 				// Mono's NotifyIcon(IContainer) does not join the container, so the form's Dispose leaves it to the
 				// finalizer, which fails once the display connection is gone.
-				Field<NotifyIcon>(Main, "m_NotifyIcon").Dispose();
-				Main.Dispose();
+				Try(Field<NotifyIcon>(Main, "m_NotifyIcon").Dispose);
+				Try(Main.Dispose);
 			}
 			if (MainForm.RemoteMessageReceiver != null)
-			{
-				try
-				{
-					RemotingServices.Disconnect(MainForm.RemoteMessageReceiver);
-				}
-				catch (Exception)
-				{
-				}
-			}
-			IChannel channel = ChannelServices.GetChannel("tcp");
-			if (channel != null)
-			{
-				((IChannelReceiver)channel).StopListening(null);
-				ChannelServices.UnregisterChannel(channel);
-			}
+				Try(() => RemotingServices.Disconnect(MainForm.RemoteMessageReceiver));
+			Try(UnregisterChannel);
 			foreach (string name in m_Services)
 			{
-				try
-				{
-					StopService(name);
-				}
-				catch (Exception)
-				{
-				}
-				File.Delete(Path.Combine(Folder, name + ".service"));
+				Try(() => StopService(name));
+				Try(() => File.Delete(Path.Combine(Folder, name + ".service")));
+			}
+			if (Main != null)
+			{
+				// The UI is gone: its connections stop reconnecting.
+				Thread.Sleep(200);
+				foreach (Config config in Main.ConfigSet)
+					config.GetType().GetField("m_State", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(config, OverallState.Unknown);
 			}
 			File.WriteAllText(m_ServiceConfig, m_ServiceConfigBackup);
 			File.WriteAllText(m_UiConfig, m_UiConfigBackup);
-			DeleteUiMachines();
+			Try(DeleteUiMachines);
 			Application.DoEvents();
+		}
+
+		private static void UnregisterChannel()
+		{
+			IChannel channel = ChannelServices.GetChannel("tcp");
+			if (channel is IChannelReceiver)
+				((IChannelReceiver)channel).StopListening(null);
+			if (channel != null)
+				ChannelServices.UnregisterChannel(channel);
+		}
+
+		private static void Try(Action action)
+		{
+			try
+			{
+				action();
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("UI test cleanup: " + e.Message);
+			}
 		}
 
 		private static IEnumerable<Form> OpenForms()
