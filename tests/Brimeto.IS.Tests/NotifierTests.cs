@@ -30,17 +30,32 @@ namespace Brimeto.IS.Tests
 			}
 		}
 
-		/// <summary>Hosts a notify server on its own TcpChannel in a second application domain.</summary>
+		/// <summary>
+		/// One side of the notification across a TcpChannel, in an application domain of its own
+		/// (so that its channel is the domain's local channel): a notify server, or a subscriber
+		/// connected to one.
+		/// </summary>
 		public class RemotePeer : MarshalByRefObject
 		{
 			INotifyServer m_Server;
+			INotifyClient m_Client;
 			IChannel m_Channel;
+			readonly Receiver m_Receiver = new Receiver();
 
-			public void Start(int port, string serverUri)
+			public void StartServer(int port, string serverUri)
 			{
-				m_Channel = CreateChannel("geo-notify-peer", port);
+				m_Channel = CreateChannel("geo-notify-server", port);
 				ChannelServices.RegisterChannel(m_Channel, false);
 				m_Server = NotifyActivator.CreateServer(serverUri);
+			}
+
+			public void StartSubscriber(int port, string serverUri, string clientUri)
+			{
+				m_Channel = CreateChannel("geo-notify-subscriber", port);
+				ChannelServices.RegisterChannel(m_Channel, false);
+				m_Server = NotifyActivator.Connect(serverUri, clientUri);
+				m_Client = NotifyActivator.CreateClient(clientUri, null);
+				m_Server.RegisterCallback(typeof(MTest), m_Client, new NotifyCallback(m_Receiver.Callback), false);
 			}
 
 			public void Post(string value)
@@ -48,8 +63,20 @@ namespace Brimeto.IS.Tests
 				m_Server.PostMessage(new MTest(value));
 			}
 
+			/// <summary>The values received so far, after waiting for the next one.</summary>
+			public string[] Received()
+			{
+				m_Receiver.Received.WaitOne(10000);
+				ArrayList values = new ArrayList();
+				foreach (MTest m in m_Receiver.Messages.ToArray())
+					values.Add(m.TestValue);
+				return (string[])values.ToArray(typeof(string));
+			}
+
 			public void Stop()
 			{
+				if (m_Client != null)
+					m_Client.Dispose();
 				NotifyActivator.DisposeAll();
 				ChannelServices.UnregisterChannel(m_Channel);
 			}
@@ -104,42 +131,33 @@ namespace Brimeto.IS.Tests
 		[Fact]
 		public void SubscribersReceiveMessagesOfAServerAcrossATcpChannel()
 		{
-			AppDomain domain = AppDomain.CreateDomain("geo-notify-peer", null, AppDomain.CurrentDomain.SetupInformation);
-			IChannel channel = CreateChannel("geo-notify-local", 19401);
-			ChannelServices.RegisterChannel(channel, false);
-			INotifyServer proxy = null;
-			INotifyClient client = null;
+			AppDomain serverDomain = AppDomain.CreateDomain("geo-notify-server", null, AppDomain.CurrentDomain.SetupInformation);
+			AppDomain subscriberDomain = AppDomain.CreateDomain("geo-notify-subscriber", null, AppDomain.CurrentDomain.SetupInformation);
 			try
 			{
-				RemotePeer peer = (RemotePeer)domain.CreateInstanceAndUnwrap(typeof(RemotePeer).Assembly.FullName, typeof(RemotePeer).FullName);
-				peer.Start(19402, "tcp://localhost:19402/geo-server");
+				RemotePeer server = (RemotePeer)serverDomain.CreateInstanceAndUnwrap(typeof(RemotePeer).Assembly.FullName, typeof(RemotePeer).FullName);
+				RemotePeer subscriber = (RemotePeer)subscriberDomain.CreateInstanceAndUnwrap(typeof(RemotePeer).Assembly.FullName, typeof(RemotePeer).FullName);
+				server.StartServer(19402, "tcp://localhost:19402/geo-server");
+				subscriber.StartSubscriber(19401, "tcp://localhost:19402/geo-server", "tcp://localhost:19401/geo-remote-client");
 
-				proxy = NotifyActivator.Connect("tcp://localhost:19402/geo-server", "tcp://localhost:19401/geo-remote-client");
-				client = NotifyActivator.CreateClient("tcp://localhost:19401/geo-remote-client", null);
-				Receiver r = new Receiver();
-				proxy.RegisterCallback(typeof(MTest), client, new NotifyCallback(r.Callback), false);
-
-				peer.Post("from the other side");
-				Assert.True(r.Received.WaitOne(10000));
-				Assert.Equal("from the other side", ((MTest)r.Messages[0]).TestValue);
+				server.Post("from the other side");
+				Assert.Equal(new string[] { "from the other side" }, subscriber.Received());
 
 				// What the subscriber posts goes to the server, which hands it back to its subscribers.
-				proxy.PostMessage(new MTest("round trip"));
-				Assert.True(r.Received.WaitOne(10000));
-				Assert.Equal("round trip", ((MTest)r.Messages[1]).TestValue);
+				subscriber.Post("round trip");
+				Assert.Equal(new string[] { "from the other side", "round trip" }, subscriber.Received());
 
-				peer.Stop();
+				subscriber.Stop();
+				server.Stop();
 			}
 			finally
 			{
-				if (client != null)
-					client.Dispose();
-				NotifyActivator.DisposeAll();
-				ChannelServices.UnregisterChannel(channel);
-				AppDomain.Unload(domain);
+				AppDomain.Unload(subscriberDomain);
+				AppDomain.Unload(serverDomain);
 			}
 		}
-			[Fact]
+
+		[Fact]
 		public void AClientQueuePastItsLimitDropsItsOldestDataMessages()
 		{
 			INotifyServer previous = NotifyActivator.GetProcessNotify();
