@@ -87,6 +87,10 @@ namespace Brimeto.IS.Tests
 		/// </summary>
 		public void StartService()
 		{
+			// Remoting registers a client channel "tcp" of its own when an earlier test called out without one.
+			IChannel leftover = ChannelServices.GetChannel("tcp");
+			if (leftover != null)
+				ChannelServices.UnregisterChannel(leftover);
 			Port = NextPort();
 			WriteConfig(Port);
 			m_Host = new TestHost();
