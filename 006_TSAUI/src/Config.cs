@@ -224,12 +224,13 @@ namespace TSA.UI
 				Socket s = new Socket(endpoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 				s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, 0);
 				s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 1000);
-				s.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.KeepAlive, 30);
+				s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, 30);
 				s.Connect(endpoint);
 				byte[] buffer = new byte[8];
-				// Receive returning at all, even with zero bytes when the peer closes, ends the
-				// monitor; only the exception path changes the state.
+				// Receive returning at all, even with zero bytes when the peer closes, means the
+				// link is lost, as does the exception path.
 				s.Receive(buffer, 0, buffer.Length, SocketFlags.None);
+				State = OverallState.NoWatchdogConnection;
 			}
 			catch (Exception)
 			{
