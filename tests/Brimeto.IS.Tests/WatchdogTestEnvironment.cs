@@ -35,7 +35,7 @@ namespace Brimeto.IS.Tests
 	{
 		public static readonly string AppBase = AppDomain.CurrentDomain.BaseDirectory;
 		public static readonly string Folder = Path.Combine(Path.GetTempPath(), "tsa-wdtests-" + Process.GetCurrentProcess().Id);
-		private static int s_NextPort = 19201;
+		private static int s_NextPort = 19200 + Process.GetCurrentProcess().Id % 99;
 		private static string s_ServiceExe;
 
 		private readonly string m_ConfigPath = Path.Combine(AppBase, "TSAService.config");
@@ -45,6 +45,12 @@ namespace Brimeto.IS.Tests
 		private readonly List<string> m_Services = new List<string>();
 		private readonly List<string[]> m_Log = new List<string[]>();
 		private TestHost m_Host;
+
+		/// <summary>
+		/// Set by a test whose service polls a monitored object: a ping under way when the service stops may still
+		/// make a call, for which Mono would register a "tcp" client channel without the zipping sinks.
+		/// </summary>
+		public bool Polling;
 
 		public int Port;
 		public IWatchdog Watchdog;
@@ -75,11 +81,53 @@ namespace Brimeto.IS.Tests
 			root.Close();
 
 			EventLogger.AddLoggerFirst(EventLogger.CreateEventLoggerCallback(OnLog));
+			// A client-only "tcp" channel that Mono registers on demand after other tests' calls would keep the
+			// service from registering its own "tcp" channel (and would carry calls without the zipping sinks).
+			DropTcpChannel();
+			RegisterFallbackChannel();
 		}
 
+		/// <summary>
+		/// A client channel of the lowest priority, kept for the whole run: a call that a thread of a stopped service
+		/// still makes goes through it, instead of through a "tcp" channel Mono would register on demand ahead of
+		/// the channels later tests register.
+		/// </summary>
+		private static void RegisterFallbackChannel()
+		{
+			if (ChannelServices.GetChannel("wdtest-fallback") != null)
+				return;
+			Hashtable props = new Hashtable();
+			props.Add("name", "wdtest-fallback");
+			props.Add("priority", "-100");
+			ChannelServices.RegisterChannel(new TcpClientChannel(props, null), false);
+		}
+
+		private static void DropTcpChannel()
+		{
+			IChannel channel = ChannelServices.GetChannel("tcp");
+			if (channel != null)
+				ChannelServices.UnregisterChannel(channel);
+		}
+
+		/// <summary>
+		/// The next port of the range 19201-19299 that is free (another run of these tests may hold some).
+		/// </summary>
 		public static int NextPort()
 		{
-			return Interlocked.Increment(ref s_NextPort);
+			while (true)
+			{
+				int port = 19201 + (Interlocked.Increment(ref s_NextPort) - 19201) % 99;
+				try
+				{
+					TcpListener probe = new TcpListener(IPAddress.Any, port);
+					probe.Start();
+					probe.Stop();
+					return port;
+				}
+				catch (SocketException)
+				{
+				}
+			}
 		}
 
 		/// <summary>
@@ -89,6 +137,7 @@ namespace Brimeto.IS.Tests
 		{
 			Port = NextPort();
 			WriteConfig(Port);
+			// Set first, so that Dispose stops whatever part of the service a failed start left running.
 			m_Host = new TestHost();
 			m_Host.Begin();
 			Watchdog = (IWatchdog)RemotingServices.Connect(typeof(IWatchdog), "tcp://localhost:" + Port + "/TSAService");
@@ -98,14 +147,21 @@ namespace Brimeto.IS.Tests
 
 		public void StopService()
 		{
-			RemotingServices.Disconnect(Receiver);
-			m_Host.End();
+			if (Receiver != null)
+				RemotingServices.Disconnect(Receiver);
+			Receiver = null;
+			TestHost host = m_Host;
 			m_Host = null;
-			// The service process would end here; in the test process its channel is taken down so the next start
-			// can register its own.
-			IChannel channel = ChannelServices.GetChannel("tcp");
-			if (channel != null)
-				ChannelServices.UnregisterChannel(channel);
+			try
+			{
+				host.End();
+			}
+			finally
+			{
+				// The service process would end here; in the test process its channel is taken down so the next
+				// start can register its own.
+				DropTcpChannel();
+			}
 		}
 
 		public void WriteConfig(int port)
@@ -264,6 +320,13 @@ namespace Brimeto.IS.Tests
 						Console.Error.WriteLine("LOG: " + string.Join(" | ", entry));
 			if (Environment.GetEnvironmentVariable("WDTEST_DEBUG") != null && Receiver != null)
 				Receiver.Dump();
+			if (m_Host != null)
+				StopService();
+			if (Polling)
+			{
+				Thread.Sleep(2500);
+				DropTcpChannel();
+			}
 			foreach (string name in m_Services)
 			{
 				try
@@ -277,8 +340,6 @@ namespace Brimeto.IS.Tests
 				}
 				UninstallService(name);
 			}
-			if (m_Host != null)
-				StopService();
 			EventLogger.RemoveLoggerFirst();
 			File.WriteAllText(m_ConfigPath, m_ConfigBackup);
 			m_SavedProps.Write();

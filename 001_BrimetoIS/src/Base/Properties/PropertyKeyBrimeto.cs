@@ -22,6 +22,12 @@ namespace Brimeto.IS.Base.Properties
 		/// Full name of the key, kept after Close.
 		/// </summary>
 		private readonly string m_Path;
+		/// <summary>
+		/// Number of property keys open per registry path. Mono's registry shares one handle among all keys open
+		/// on a path, and closing one of them leaves the others "marked for deletion"; so the registry key is
+		/// closed with the last property key open on its path, the others only flush.
+		/// </summary>
+		private static readonly System.Collections.Generic.Dictionary<string, int> m_OpenCount = new System.Collections.Generic.Dictionary<string, int> (StringComparer.OrdinalIgnoreCase);
 		#endregion
 
 		#region Constructors
@@ -33,6 +39,12 @@ namespace Brimeto.IS.Base.Properties
 		{
 			m_Key = key;
 			m_Path = key.Name;
+			lock (m_OpenCount)
+			{
+				int count;
+				m_OpenCount.TryGetValue (m_Path, out count);
+				m_OpenCount[m_Path] = count + 1;
+			}
 		}
 		#endregion
 
@@ -54,7 +66,20 @@ namespace Brimeto.IS.Base.Properties
 		{
 			if (m_Key != null)
 			{
-				m_Key.Close ();
+				bool last;
+				lock (m_OpenCount)
+				{
+					int count = m_OpenCount[m_Path] - 1;
+					last = count == 0;
+					if (last)
+						m_OpenCount.Remove (m_Path);
+					else
+						m_OpenCount[m_Path] = count;
+				}
+				if (last)
+					m_Key.Close ();
+				else
+					m_Key.Flush ();
 				m_Key = null;
 			}
 		}
