@@ -70,10 +70,11 @@ namespace Brimeto.IS.Watchdog.Base
 			return new ServiceController(serviceName);
 		}
 
+		/// <summary>
+		/// The events are raised under the lock, so that none comes after Stop() has returned.
+		/// </summary>
 		private static void Timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
 		{
-			List<ServiceArgs> added;
-			List<ServiceArgs> removed;
 			lock (m_Lock)
 			{
 				if (m_Timer == null)
@@ -81,33 +82,25 @@ namespace Brimeto.IS.Watchdog.Base
 					return;
 				}
 				Dictionary<string, ServiceArgs> before = new Dictionary<string, ServiceArgs>(m_Services);
-				Scan();
-
-				added = new List<ServiceArgs>();
-				foreach (ServiceArgs x in m_Services.Values)
+				try
 				{
-					if (!before.ContainsKey(x.ServiceName))
-						added.Add(x);
-				}
-				removed = new List<ServiceArgs>();
-				foreach (ServiceArgs x in before.Values)
-				{
-					if (!m_Services.ContainsKey(x.ServiceName))
-						removed.Add(x);
-				}
-				m_Timer.Start();
-			}
+					Scan();
 
-			// Raised outside the lock, the receivers take their own locks.
-			foreach (ServiceArgs x in removed)
-			{
-				if (ServiceRemoved != null)
-					ServiceRemoved(null, x);
-			}
-			foreach (ServiceArgs x in added)
-			{
-				if (ServiceAdded != null)
-					ServiceAdded(null, x);
+					foreach (ServiceArgs x in before.Values)
+					{
+						if (!m_Services.ContainsKey(x.ServiceName) && ServiceRemoved != null)
+							ServiceRemoved(null, x);
+					}
+					foreach (ServiceArgs x in m_Services.Values)
+					{
+						if (!before.ContainsKey(x.ServiceName) && ServiceAdded != null)
+							ServiceAdded(null, x);
+					}
+				}
+				finally
+				{
+					m_Timer.Start();
+				}
 			}
 		}
 
