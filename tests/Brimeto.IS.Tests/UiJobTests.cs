@@ -60,7 +60,8 @@ namespace Brimeto.IS.Tests
 		public void Job1_WithoutServiceTheUiOffersToStartItAndConnects()
 		{
 			m_Env.Guard.Expect("TSA: No Connection", "Yes");
-			MainForm main = m_Env.StartUi();
+			MainForm main = null;
+			m_Env.WithServiceRegistry(() => main = m_Env.StartUi());
 
 			Assert.Contains("TSA: No Connection", m_Env.Guard.Answered);
 			Assert.Equal(ServiceControllerStatus.Running, UiTestEnvironment.Status("TTSA"));

@@ -89,14 +89,39 @@ namespace Brimeto.IS.Tests
 			}
 		}
 
+		/// <summary>
+		/// Starts TTSA with a registry of its own, so that settings other tests leave in the machine's registry do not
+		/// reach it.
+		/// </summary>
 		public void StartService()
 		{
-			using (ServiceController sc = new ServiceController("TTSA"))
+			WithServiceRegistry(() =>
 			{
-				sc.Start();
-				sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
-			}
+				using (ServiceController sc = new ServiceController("TTSA"))
+				{
+					sc.Start();
+					sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
+				}
+			});
 			WaitUntil(() => { using (new TcpClient("localhost", ServicePort)) { return true; } });
+		}
+
+		/// <summary>
+		/// Runs the action with Mono's MONO_REGISTRY_PATH pointed at a registry of the test's own, which a service
+		/// process started meanwhile inherits.
+		/// </summary>
+		public void WithServiceRegistry(Action action)
+		{
+			string registry = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry-" + ServicePort));
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+			}
 		}
 
 		public void StopService(string name = "TTSA")
@@ -258,10 +283,15 @@ namespace Brimeto.IS.Tests
 			}
 			if (Main != null)
 			{
-				// The UI is gone: its connections stop reconnecting.
-				Thread.Sleep(200);
+				// The UI is gone: once its connections have seen the service go (and their reconnect threads have read
+				// the watchdog's settings), they stop reconnecting. (Two threads using one key at a time fail in Mono's
+				// registry, so the test must not touch it meanwhile.)
 				foreach (Config config in Main.ConfigSet)
+				{
+					WaitUntil(() => config.State == OverallState.NoWatchdogConnection, 5);
+					Thread.Sleep(100);
 					config.GetType().GetField("m_State", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(config, OverallState.Unknown);
+				}
 			}
 			File.WriteAllText(m_ServiceConfig, m_ServiceConfigBackup);
 			File.WriteAllText(m_UiConfig, m_UiConfigBackup);

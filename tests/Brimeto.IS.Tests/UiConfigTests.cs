@@ -1,0 +1,327 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using System.Data;
+using Brimeto.IS.Base;
+using Brimeto.IS.TSA.Base;
+using Brimeto.IS.Watchdog;
+using Brimeto.IS.Watchdog.Base;
+using TSA.UI;
+using Xunit;
+
+namespace Brimeto.IS.Tests
+{
+	/// <summary>
+	/// The rules and branches of the configuration form (issue 6, job 4): the grids' cells and buttons, the
+	/// applications dialog, mail, the connection list, and the state texts of the grids.
+	/// </summary>
+	public class UiConfigTests : IDisposable
+	{
+		private readonly UiTestEnvironment m_Env = new UiTestEnvironment();
+		private ConfigForm m_Form;
+		private WatchdogControl m_Control;
+
+		public void Dispose()
+		{
+			if (m_Form != null)
+				m_Form.Dispose();
+			m_Env.Dispose();
+		}
+
+		private MainForm Configure()
+		{
+			MainForm main = m_Env.StartUi();
+			m_Form = new ConfigForm(main);
+			m_Form.Show();
+			m_Control = UiTestEnvironment.Control(m_Form);
+			return main;
+		}
+
+		private DataGridView Grid(string name)
+		{
+			return UiTestEnvironment.Field<DataGridView>(m_Control, name);
+		}
+
+		/// <summary>
+		/// Clicks a check box cell of a grid as the mouse does.
+		/// </summary>
+		private static void ClickCell(DataGridView grid, string column)
+		{
+			grid.CurrentCell = grid.Rows[0].Cells[column];
+			typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns[column].Index, 0) });
+		}
+
+		/// <summary>
+		/// Unchecking Control takes the service out of control (and its automatic restart off); Restart cannot be
+		/// checked then: the user is told, the cell stays unchecked and the service's setting stays off.
+		/// </summary>
+		[Fact]
+		public void ServiceControlAndRestartCells()
+		{
+			string service = m_Env.InstallTestService();
+			m_Env.StartService();
+			MainForm main = Configure();
+			DataGridView grid = Grid("m_Grid_Services");
+			Assert.True(UiTestEnvironment.WaitUntil(() => grid.Rows.Count == 1));
+			IWatchdog watchdog = main.ConfigSet["localhost"].Watchdog;
+
+			ClickCell(grid, "Restart");
+			Assert.True(UiTestEnvironment.WaitUntil(() => watchdog.Services.Find(p => p.Identifier == service).AutoRestart));
+			Assert.True(UiTestEnvironment.WaitUntil(() => true.Equals(grid.Rows[0].Cells["Restart"].Value)));
+
+			ClickCell(grid, "Control");
+			Assert.True(UiTestEnvironment.WaitUntil(() => !watchdog.Services.Find(p => p.Identifier == service).Enabled));
+			Assert.False(watchdog.Services.Find(p => p.Identifier == service).AutoRestart);
+			Assert.True(UiTestEnvironment.WaitUntil(() => false.Equals(grid.Rows[0].Cells["Restart"].Value)));
+
+			m_Env.Guard.Expect("No Automatic Restart", "OK");
+			ClickCell(grid, "Restart");
+			Assert.Single(m_Env.Guard.Answered);
+			Assert.False(true.Equals(grid.Rows[0].Cells["Restart"].Value));
+			Assert.False(watchdog.Services.Find(p => p.Identifier == service).AutoRestart);
+			Assert.Empty(m_Env.Guard.Unexpected);
+		}
+
+		/// <summary>
+		/// Add and Remove of the applications grid go through the application dialog and the confirmation to the
+		/// service, and the grid follows the service's messages.
+		/// </summary>
+		[Fact]
+		public void ApplicationsAddAndRemove()
+		{
+			m_Env.StartService();
+			MainForm main = Configure();
+			DataGridView grid = Grid("m_Grid_Applications");
+			m_Env.Guard.Expect("Add Application", f =>
+			{
+				((ApplicationForm)f).Exe = "/bin/sleep";
+				((ApplicationForm)f).Config = "321";
+				ModalGuard.Click(f, "OK");
+			});
+
+			UiTestEnvironment.Invoke(m_Control, "m_Bt_Add_Click");
+
+			Assert.True(UiTestEnvironment.WaitUntil(() => grid.Rows.Count == 1));
+			Assert.Equal("sleep", grid.Rows[0].Cells["Name"].Value);
+			Assert.Equal("321", grid.Rows[0].Cells["ConfigFile"].Value);
+			Assert.True(main.ConfigSet["localhost"].Watchdog.Processes.Exists(p => p.StartInfo.FileName == "/bin/sleep" && p.Enabled));
+
+			grid.CurrentCell = grid.Rows[0].Cells["Name"];
+			m_Env.Guard.Expect("Confirm Remove", "Yes");
+			UiTestEnvironment.Invoke(m_Control, "m_Bt_Remove_Click");
+
+			Assert.True(UiTestEnvironment.WaitUntil(() => grid.Rows.Count == 0));
+			Assert.Empty(main.ConfigSet["localhost"].Watchdog.Processes);
+			Assert.Empty(m_Env.Guard.Unexpected);
+		}
+
+		/// <summary>
+		/// Enable Mail opens the mail settings; the test mail goes out with the settings being edited; OK gives the
+		/// service the settings, enabled.
+		/// </summary>
+		[Fact]
+		public void EnableMailSendsTheTestMailAndAppliesTheSettings()
+		{
+			m_Env.StartService();
+			MainForm main = Configure();
+			using (SmtpSink smtp = new SmtpSink())
+			{
+				string status = null;
+				m_Env.Guard.Expect("Mail Settings", f =>
+				{
+					MailSettings settings = ((MailFormForGrid)f).MailSettings;
+					settings._01ServerHost = "localhost";
+					settings._02ServerPort = (ushort)smtp.Port;
+					settings._01From = "tsa@localhost";
+					settings._02To = new List<string> { "admin@localhost" }.GetEnumerator();
+					Assert.True(((MailFormForGrid)f).SettingsValid);
+					ModalGuard.Click(f, "Send Test Mail");
+					status = UiTestEnvironment.Field<Label>(f, "m_Lb_Status").Text;
+					ModalGuard.Click(f, "OK");
+				});
+
+				UiTestEnvironment.Invoke(m_Form, "m_Mn_EnableMail_Click", null, EventArgs.Empty);
+
+				Assert.Equal("Test mail sent.", status);
+				Assert.Contains("test mail", smtp.WaitForMessage("admin@localhost"));
+			}
+			MailSettings applied = ((IMailSender)main.ConfigSet["localhost"].Watchdog).MailSettings;
+			Assert.True(applied.Enabled);
+			Assert.Equal("tsa@localhost", applied._01From);
+			Assert.True(UiTestEnvironment.Field<MenuItem>(m_Form, "m_Mn_ConfigureMail").Enabled);
+			Assert.Empty(m_Env.Guard.Unexpected);
+		}
+
+		/// <summary>
+		/// Manage Connections: a machine added in the list gets its own tab and connection (here to a port without
+		/// a service); a machine dropped from the list loses them.
+		/// </summary>
+		[Fact]
+		public void ManageConnectionsAddsAndRemovesMachines()
+		{
+			m_Env.StartService();
+			MainForm main = Configure();
+			TabControl tabs = UiTestEnvironment.Field<TabControl>(m_Form, "m_Tabs");
+			m_Env.Guard.Expect("Manage Connections", f =>
+			{
+				DataGridView list = (DataGridView)f.Controls[0];
+				list.Rows.Add("127.0.0.1", "19398");
+				ModalGuard.Click(f, "OK");
+			});
+
+			UiTestEnvironment.Invoke(m_Form, "m_Mn_ManageConnections_Click");
+
+			Assert.Equal(2, tabs.TabPages.Count);
+			Assert.Equal("127.0.0.1", tabs.TabPages[1].Text);
+			Assert.Equal(OverallState.NoWatchdogConnection, main.ConfigSet["127.0.0.1"].State);
+			Assert.Equal(19398, main.ConfigSet["127.0.0.1"].Port);
+
+			m_Env.Guard.Expect("Manage Connections", f =>
+			{
+				DataGridView list = (DataGridView)f.Controls[0];
+				list.Rows.RemoveAt(1);
+				ModalGuard.Click(f, "OK");
+			});
+			UiTestEnvironment.Invoke(m_Form, "m_Mn_ManageConnections_Click");
+
+			Assert.Single(tabs.TabPages);
+			Assert.Equal(new List<string> { "localhost" }, main.ConfigSet.Machines);
+			Assert.Empty(m_Env.Guard.Unexpected);
+		}
+
+		/// <summary>
+		/// The grids' running, health and details texts come from the string table by the state's names; a planned
+		/// restart is told with its time.
+		/// </summary>
+		[Theory]
+		[InlineData(true, RunningState.Running, HealthState.Unhealthy, HealthChangeReasons.NoConnection, false, "running", "unhealthy", "No Connection")]
+		[InlineData(false, RunningState.Running, HealthState.Unhealthy, HealthChangeReasons.ConsoleCommand, false, "running", "unhealthy", "Console Application")]
+		[InlineData(true, RunningState.Running, HealthState.Healthy, HealthChangeReasons.Unknown, false, "running", "healthy", null)]
+		[InlineData(true, RunningState.NotRunning, HealthState.Unknown, HealthChangeReasons.Unknown, true, "not running", null, "Idle restart at")]
+		[InlineData(false, RunningState.NotRunning, HealthState.Unknown, HealthChangeReasons.Unknown, true, "not running", null, "Idle restart at")]
+		public void StateTexts(bool service, RunningState running, HealthState health, HealthChangeReasons reason, bool restart, string runningText, string healthText, string details)
+		{
+			WatchdogControl control = new WatchdogControl();
+			DataTable table;
+			if (service)
+			{
+				control.AddService(new ServiceProperties("BrimetoX", StartupType.Manual));
+				control.SetServiceState("BrimetoX", new WDObjectState(health, running, reason, restart ? DateTime.UtcNow : (DateTime?)null));
+				table = UiTestEnvironment.Field<DataTable>(control, "m_Services");
+			}
+			else
+			{
+				control.AddApplication(new ProcessProperties("/bin/true", ""));
+				control.SetAppState("/bin/true ", new WDObjectState(health, running, reason, restart ? DateTime.UtcNow : (DateTime?)null));
+				table = UiTestEnvironment.Field<DataTable>(control, "m_Applications");
+			}
+			DataRow row = table.Rows[0];
+			Assert.Equal(runningText, row["RunningStatus"]);
+			Assert.Equal(healthText ?? (object)DBNull.Value, row["HealthStatus"]);
+			if (details == null)
+				Assert.Equal(DBNull.Value, row["HealthChangeReason"]);
+			else
+				Assert.StartsWith(details, (string)row["HealthChangeReason"]);
+			control.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// A minimal SMTP server on a loopback port of the UI tests' range: accepts every message and keeps its text.
+	/// </summary>
+	public class SmtpSink : IDisposable
+	{
+		private readonly TcpListener m_Listener;
+		private readonly List<string> m_Messages = new List<string>();
+		public readonly int Port = 19399;
+
+		public SmtpSink()
+		{
+			m_Listener = new TcpListener(IPAddress.Loopback, Port);
+			m_Listener.Start();
+			Thread t = new Thread(Serve);
+			t.IsBackground = true;
+			t.Start();
+		}
+
+		private void Serve()
+		{
+			try
+			{
+				while (true)
+				{
+					using (TcpClient client = m_Listener.AcceptTcpClient())
+					using (NetworkStream stream = client.GetStream())
+					using (StreamReader reader = new StreamReader(stream, Encoding.ASCII))
+					using (StreamWriter writer = new StreamWriter(stream, Encoding.ASCII))
+					{
+						writer.NewLine = "\r\n";
+						writer.AutoFlush = true;
+						writer.WriteLine("220 localhost SMTP");
+						string line;
+						while ((line = reader.ReadLine()) != null)
+						{
+							string cmd = line.Length >= 4 ? line.Substring(0, 4).ToUpperInvariant() : line;
+							if (cmd == "DATA")
+							{
+								writer.WriteLine("354 End data with <CR><LF>.<CR><LF>");
+								StringBuilder text = new StringBuilder();
+								while ((line = reader.ReadLine()) != null && line != ".")
+									text.AppendLine(line);
+								lock (m_Messages)
+								{
+									m_Messages.Add(text.ToString());
+									Monitor.PulseAll(m_Messages);
+								}
+								writer.WriteLine("250 OK");
+							}
+							else if (cmd == "QUIT")
+							{
+								writer.WriteLine("221 Bye");
+								break;
+							}
+							else
+							{
+								writer.WriteLine("250 OK");
+							}
+						}
+					}
+				}
+			}
+			catch (Exception)
+			{
+				// listener stopped
+			}
+		}
+
+		public string WaitForMessage(string containing)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(15);
+			lock (m_Messages)
+			{
+				while (true)
+				{
+					foreach (string m in m_Messages)
+						if (m.Contains(containing))
+							return m;
+					TimeSpan left = end - DateTime.UtcNow;
+					if (left <= TimeSpan.Zero)
+						return null;
+					Monitor.Wait(m_Messages, left);
+				}
+			}
+		}
+
+		public void Dispose()
+		{
+			m_Listener.Stop();
+		}
+	}
+}
