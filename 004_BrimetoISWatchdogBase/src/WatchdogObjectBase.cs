@@ -192,13 +192,13 @@ namespace Brimeto.IS.Watchdog.Base
 						this.RunningStateChanging(this, args);
 					}
 
-					// Entering Running starts the attach and polling; it runs before the state is
-					// stored, but Poll only loops while RunningState is Running.
+					// Stored before entering Running starts the attach and polling, as Poll only
+					// loops while RunningState is Running.
+					this.m_CurrentRunningState = value;
 					if (value == RunningState.Running)
 					{
 						this.ReAttachMonitoredObject();
 					}
-					this.m_CurrentRunningState = value;
 				}
 			}
 		}

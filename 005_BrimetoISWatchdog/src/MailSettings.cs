@@ -149,7 +149,7 @@ namespace Brimeto.IS.Watchdog
         /// </summary>
         public static MailSettings Read(IPropertyKey watchdogRootKey)
         {
-            if (Array.IndexOf(watchdogRootKey.GetSubKeyNames(), MailKeyName) < 0)
+            if (!watchdogRootKey.KeyExists(MailKeyName))
             {
                 return null;
             }
