@@ -131,7 +131,7 @@ namespace Brimeto.IS.Tests
 		{
 			m_Env.StartService();
 			MainForm main = Configure();
-			using (SmtpSink smtp = new SmtpSink())
+			using (UiSmtpSink smtp = new UiSmtpSink())
 			{
 				string status = null;
 				m_Env.Guard.Expect("Mail Settings", f =>
@@ -236,13 +236,13 @@ namespace Brimeto.IS.Tests
 	/// <summary>
 	/// A minimal SMTP server on a loopback port of the UI tests' range: accepts every message and keeps its text.
 	/// </summary>
-	public class SmtpSink : IDisposable
+	public class UiSmtpSink : IDisposable
 	{
 		private readonly TcpListener m_Listener;
 		private readonly List<string> m_Messages = new List<string>();
 		public readonly int Port = 19399;
 
-		public SmtpSink()
+		public UiSmtpSink()
 		{
 			m_Listener = new TcpListener(IPAddress.Loopback, Port);
 			m_Listener.Start();

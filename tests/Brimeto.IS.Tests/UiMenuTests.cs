@@ -24,7 +24,15 @@ namespace Brimeto.IS.Tests
 		private static void RunUiApp(params string[] args)
 		{
 			Type app = typeof(MainForm).Assembly.GetType("TSA.UI.UIApp");
-			app.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
+			try
+			{
+				app.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
+			}
+			finally
+			{
+				// Main keeps the UI's own settings under HKEY_CURRENT_USER; the other tests' programs do not.
+				Brimeto.IS.Base.Properties.PropertyAdmin.SetRootLocation(false);
+			}
 		}
 
 		/// <summary>

@@ -52,7 +52,7 @@ namespace Brimeto.IS.Tests
 			m_UiConfigBackup = File.ReadAllText(m_UiConfig);
 			File.WriteAllText(m_ServiceConfig, SetPort(m_ServiceConfigBackup, "TSAServicePort", ServicePort));
 			File.WriteAllText(m_UiConfig, SetPort(SetPort(m_UiConfigBackup, "TSAServicePort", ServicePort), "TSAUiPort", UiPort));
-			InstallService("TTSA", "env MONO_PATH=" + AppBase + " mono " + Path.Combine(AppBase, "Brimeto.IS.Watchdog.Service.exe"));
+			InstallService("TTSA", "mono " + Path.Combine(AppBase, "Brimeto.IS.Watchdog.Service.exe"));
 			DeleteUiMachines();
 		}
 
