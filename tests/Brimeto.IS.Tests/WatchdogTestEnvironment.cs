@@ -58,7 +58,11 @@ namespace Brimeto.IS.Tests
 
 		public WatchdogTestEnvironment()
 		{
-			Directory.CreateDirectory(Folder);
+			if (!Directory.Exists(Folder))
+			{
+				Directory.CreateDirectory(Folder);
+				AppDomain.CurrentDomain.DomainUnload += delegate { try { Directory.Delete(Folder, true); } catch (Exception) { } };
+			}
 			Environment.SetEnvironmentVariable("TSA_SERVICE_DATABASE", Folder);
 			m_ConfigBackup = File.ReadAllText(m_ConfigPath);
 
