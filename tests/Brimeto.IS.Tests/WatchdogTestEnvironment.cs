@@ -140,9 +140,7 @@ namespace Brimeto.IS.Tests
 		public void StartService()
 		{
 			// Remoting registers a client channel "tcp" of its own when an earlier test called out without one.
-			IChannel leftover = ChannelServices.GetChannel("tcp");
-			if (leftover != null)
-				ChannelServices.UnregisterChannel(leftover);
+			DropTcpChannel();
 			Port = NextPort();
 			WriteConfig(Port);
 			// Set first, so that Dispose stops whatever part of the service a failed start left running.
