@@ -90,11 +90,11 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
-		/// Add and Remove of the applications grid go through the application dialog and the confirmation to the
-		/// service, and the grid follows the service's messages.
+		/// Add, Modify (a double-click) and Remove of the applications grid go through the application dialog and
+		/// the confirmation to the service, and the grid follows the service's messages.
 		/// </summary>
 		[Fact]
-		public void ApplicationsAddAndRemove()
+		public void ApplicationsAddModifyAndRemove()
 		{
 			m_Env.StartService();
 			MainForm main = Configure();
@@ -114,11 +114,56 @@ namespace Brimeto.IS.Tests
 			Assert.True(main.ConfigSet["localhost"].Watchdog.Processes.Exists(p => p.StartInfo.FileName == "/bin/sleep" && p.Enabled));
 
 			grid.CurrentCell = grid.Rows[0].Cells["Name"];
+			m_Env.Guard.Expect("Modify Application", f =>
+			{
+				Assert.Equal("/bin/sleep", ((ApplicationForm)f).Exe);
+				((ApplicationForm)f).Config = "322";
+				ModalGuard.Click(f, "OK");
+			});
+			UiTestEnvironment.Invoke(m_Control, "m_Grid_Applications_DoubleClick");
+			Assert.True(UiTestEnvironment.WaitUntil(() => grid.Rows.Count == 1 && "322".Equals(grid.Rows[0].Cells["ConfigFile"].Value)));
+			Assert.True(main.ConfigSet["localhost"].Watchdog.Processes.TrueForAll(p => p.StartInfo.Arguments == "322"));
+
+			grid.CurrentCell = grid.Rows[0].Cells["Name"];
 			m_Env.Guard.Expect("Confirm Remove", "Yes");
 			UiTestEnvironment.Invoke(m_Control, "m_Bt_Remove_Click");
 
 			Assert.True(UiTestEnvironment.WaitUntil(() => grid.Rows.Count == 0));
 			Assert.Empty(main.ConfigSet["localhost"].Watchdog.Processes);
+			Assert.Empty(m_Env.Guard.Unexpected);
+		}
+
+		/// <summary>
+		/// On localhost the applications grid's Start starts the selected application itself; the service then
+		/// reports it running.
+		/// </summary>
+		[Fact]
+		public void ApplicationStartOnLocalhost()
+		{
+			m_Env.StartService();
+			MainForm main = Configure();
+			DataGridView grid = Grid("m_Grid_Applications");
+			ProcessProperties props = new ProcessProperties("/usr/bin/sleep", "3219");
+			props.Enabled = true;
+			main.ConfigSet["localhost"].AddApplication(props);
+			Assert.True(UiTestEnvironment.WaitUntil(() => grid.Rows.Count == 1));
+			Assert.Equal("not running", grid.Rows[0].Cells["RunningStatus"].Value);
+
+			grid.CurrentCell = grid.Rows[0].Cells["Name"];
+			UiTestEnvironment.Invoke(m_Control, "m_Bt_StartApp_Click");
+
+			System.Diagnostics.Process proc = null;
+			try
+			{
+				Assert.True(UiTestEnvironment.WaitUntil(() => WatchdogProcess.IsProcessRunning("/usr/bin/sleep", "3219", out proc)));
+				Assert.True(UiTestEnvironment.WaitUntil(() => "running".Equals(grid.Rows[0].Cells["RunningStatus"].Value)));
+			}
+			finally
+			{
+				if (proc != null)
+					proc.Kill();
+				main.ConfigSet["localhost"].RemoveApplication("/usr/bin/sleep", "3219");
+			}
 			Assert.Empty(m_Env.Guard.Unexpected);
 		}
 
