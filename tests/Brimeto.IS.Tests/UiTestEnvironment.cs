@@ -49,7 +49,9 @@ namespace Brimeto.IS.Tests
 			ServicePort = Interlocked.Add(ref s_NextPort, 2);
 			UiPort = ServicePort + 1;
 			m_ServiceConfigBackup = File.ReadAllText(m_ServiceConfig);
-			m_UiConfigBackup = File.ReadAllText(m_UiConfig);
+			// The shipped file where the sources are beside out/ (a test run that was killed leaves its ports behind).
+			string shipped = Path.Combine(AppBase, "..", "006_TSAUI", "TSAUi.config");
+			m_UiConfigBackup = File.ReadAllText(File.Exists(shipped) ? shipped : m_UiConfig);
 			File.WriteAllText(m_ServiceConfig, SetPort(m_ServiceConfigBackup, "TSAServicePort", ServicePort));
 			File.WriteAllText(m_UiConfig, SetPort(SetPort(m_UiConfigBackup, "TSAServicePort", ServicePort), "TSAUiPort", UiPort));
 			InstallService("TTSA", "mono " + Path.Combine(AppBase, "Brimeto.IS.Watchdog.Service.exe"));
