@@ -185,7 +185,10 @@ namespace Brimeto.IS.Tests
 					settings._01ServerHost = "localhost";
 					settings._02ServerPort = (ushort)smtp.Port;
 					settings._01From = "tsa@localhost";
-					settings._02To = new List<string> { "admin@localhost" }.GetEnumerator();
+					// The addresses as the property grid sets them: text through the property's converter.
+					System.ComponentModel.PropertyDescriptor to = System.ComponentModel.TypeDescriptor.GetProperties(settings)["_02To"];
+					to.SetValue(settings, to.Converter.ConvertFromString("admin@localhost; ops@localhost"));
+					Assert.Equal("admin@localhost; ops@localhost", to.Converter.ConvertToString(to.GetValue(settings)));
 					Assert.True(((MailFormForGrid)f).SettingsValid);
 					ModalGuard.Click(f, "Send Test Mail");
 					status = UiTestEnvironment.Field<Label>(f, "m_Lb_Status").Text;
@@ -195,7 +198,7 @@ namespace Brimeto.IS.Tests
 				UiTestEnvironment.Invoke(m_Form, "m_Mn_EnableMail_Click", null, EventArgs.Empty);
 
 				Assert.Equal("Test mail sent.", status);
-				Assert.Contains("test mail", smtp.WaitForMessage("admin@localhost"));
+				Assert.Contains("test mail", smtp.WaitForMessage("ops@localhost"));
 			}
 			MailSettings applied = ((IMailSender)main.ConfigSet["localhost"].Watchdog).MailSettings;
 			Assert.True(applied.Enabled);
