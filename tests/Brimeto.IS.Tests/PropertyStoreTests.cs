@@ -91,6 +91,30 @@ namespace Brimeto.IS.Tests
 		}
 
 		[Fact]
+		public void KeyStaysUsableWhileAnotherKeyOfTheSameNameIsOpenedClosedAndItsSubKeyDeleted()
+		{
+			// The watchdog walks its processes key while adding a process through a second one.
+			using (IPropertyKey walking = PropertyAdmin.OpenTDE(m_Name + PropertyAdmin.KeySeparator + "Processes"))
+			{
+				using (IPropertyKey root = PropertyAdmin.OpenTDE(m_Name))
+				using (IPropertyKey adding = root.Open("Processes"))
+				{
+					adding.Open("p1").Close();
+					adding.Open("p2").Close();
+				}
+				Assert.Equal(new[] { "p1", "p2" }, walking.GetSubKeyNames().OrderBy(n => n));
+
+				IPropertyKey p1 = walking.Open("p1");
+				using (IPropertyKey other = PropertyAdmin.OpenTDE(m_Name + PropertyAdmin.KeySeparator + "Processes"))
+					Assert.True(other.Delete("p1"));
+				p1.Close();
+				using (IPropertyKey again = walking.Open("p1"))
+					again.Write("FileName", "/bin/sleep");
+				Assert.Equal("/bin/sleep", walking.Open("p1").Read("FileName", string.Empty));
+			}
+		}
+
+		[Fact]
 		public void EncryptedValueComesBackAndIsStoredUnreadable()
 		{
 			using (IPropertyKey key = PropertyAdmin.OpenTDE(m_Name))

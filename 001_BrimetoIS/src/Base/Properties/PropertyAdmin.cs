@@ -75,7 +75,7 @@ namespace Brimeto.IS.Base.Properties
 		///	<param name="path">Path below the TDE root; may hold several levels.</param>
 		public static IPropertyKey OpenTDE (string path)
 		{
-			return new PropertyKeyBrimeto (Registry.LocalMachine.CreateSubKey (TDERoot + KeySeparator + path));
+			return PropertyKeyBrimeto.Open (Registry.LocalMachine, TDERoot + KeySeparator + path);
 		}
 		///	<summary>
 		///	Opens a key of the settings of the running application; missing keys are created.
@@ -84,7 +84,7 @@ namespace Brimeto.IS.Base.Properties
 		public static IPropertyKey OpenApp (string path)
 		{
 			RegistryKey hive = m_UserRoot ? Registry.CurrentUser : Registry.LocalMachine;
-			return new PropertyKeyBrimeto (hive.CreateSubKey (AppRoot + KeySeparator + path));
+			return PropertyKeyBrimeto.Open (hive, AppRoot + KeySeparator + path);
 		}
 		#endregion
 	}

@@ -2,6 +2,7 @@ namespace Brimeto.IS.Base.Properties
 {
 	using System;
 	using System.Collections;
+	using System.Collections.Generic;
 	using System.Globalization;
 	using Microsoft.Win32;
 
@@ -15,6 +16,27 @@ namespace Brimeto.IS.Base.Properties
 	{
 		#region Fields
 		/// <summary>
+		/// The registry keys open in this process, by full name. Mono's registry lets a RegistryKey
+		/// share its handle with every other RegistryKey of the same key in the process, so closing
+		/// one would cut off the others (e.g. the watchdog's processes key while it adds a process
+		/// through a second one); therefore all property keys of one registry key share one
+		/// RegistryKey, closed with the last of them.
+		/// </summary>
+		private static readonly Dictionary<string, SharedKey> s_OpenKeys = new Dictionary<string, SharedKey> (StringComparer.OrdinalIgnoreCase);
+		/// <summary>
+		/// An open registry key and the number of open property keys using it.
+		/// </summary>
+		private sealed class SharedKey
+		{
+			public RegistryKey Key;
+			public string Name;
+			public int Users;
+		}
+		/// <summary>
+		/// The shared registry key; null once closed.
+		/// </summary>
+		private SharedKey m_Shared;
+		/// <summary>
 		/// The open registry key; null once closed.
 		/// </summary>
 		private RegistryKey m_Key;
@@ -26,13 +48,36 @@ namespace Brimeto.IS.Base.Properties
 
 		#region Constructors
 		///	<summary>
-		///	Returns a property key over an open registry key; the property key owns it.
+		///	Returns a property key over a shared open registry key.
 		///	</summary>
-		///	<param name="key">The open, writable registry key.</param>
-		public PropertyKeyBrimeto (RegistryKey key)
+		private PropertyKeyBrimeto (SharedKey shared)
 		{
-			m_Key = key;
-			m_Path = key.Name;
+			m_Shared = shared;
+			m_Key = shared.Key;
+			m_Path = shared.Key.Name;
+		}
+		///	<summary>
+		///	Opens a sub key of a registry key, creating it when it is missing.
+		///	</summary>
+		///	<param name="parent">The open registry key (or hive) the path starts at.</param>
+		///	<param name="keyName">The path below parent; may hold several levels.</param>
+		///	<returns>The opened key.</returns>
+		internal static PropertyKeyBrimeto Open (RegistryKey parent, string keyName)
+		{
+			string name = parent.Name + @"\" + keyName;
+			lock (s_OpenKeys)
+			{
+				SharedKey shared;
+				if (!s_OpenKeys.TryGetValue (name, out shared))
+				{
+					shared = new SharedKey ();
+					shared.Key = parent.CreateSubKey (keyName);
+					shared.Name = name;
+					s_OpenKeys.Add (name, shared);
+				}
+				shared.Users++;
+				return new PropertyKeyBrimeto (shared);
+			}
 		}
 		#endregion
 
@@ -48,14 +93,25 @@ namespace Brimeto.IS.Base.Properties
 			}
 		}
 		///	<summary>
-		///	Closes the registry key; its changes are written to the store.
+		///	Closes the property key; the registry key is closed, and its changes written to the
+		///	store, with the last property key using it.
 		///	</summary>
 		public override void Close ()
 		{
-			if (m_Key != null)
+			lock (s_OpenKeys)
 			{
-				m_Key.Close ();
-				m_Key = null;
+				if (m_Shared != null)
+				{
+					if (--m_Shared.Users == 0)
+					{
+						SharedKey open;
+						if (s_OpenKeys.TryGetValue (m_Shared.Name, out open) && open == m_Shared)
+							s_OpenKeys.Remove (m_Shared.Name);
+						m_Shared.Key.Close ();
+					}
+					m_Shared = null;
+					m_Key = null;
+				}
 			}
 		}
 		///	<summary>
@@ -68,6 +124,19 @@ namespace Brimeto.IS.Base.Properties
 			if (!KeyExists (keyName))
 				return false;
 			m_Key.DeleteSubKeyTree (keyName);
+			// Registry keys open on the deleted keys are gone with them: later opens make new ones.
+			string name = m_Shared.Name + @"\" + keyName;
+			lock (s_OpenKeys)
+			{
+				List<string> deleted = new List<string> ();
+				foreach (string open in s_OpenKeys.Keys)
+				{
+					if (string.Equals (open, name, StringComparison.OrdinalIgnoreCase) || open.StartsWith (name + @"\", StringComparison.OrdinalIgnoreCase))
+						deleted.Add (open);
+				}
+				foreach (string open in deleted)
+					s_OpenKeys.Remove (open);
+			}
 			return true;
 		}
 		///	<summary>
@@ -85,7 +154,7 @@ namespace Brimeto.IS.Base.Properties
 		///	<returns>The opened key.</returns>
 		public override IPropertyKey Open (string keyName)
 		{
-			return new PropertyKeyBrimeto (m_Key.CreateSubKey (keyName));
+			return Open (m_Key, keyName);
 		}
 		///	<summary>
 		///	Stores a value.
