@@ -27,7 +27,9 @@ namespace Brimeto.IS.Tests
 	public class UiTestEnvironment : IDisposable
 	{
 		public static readonly string AppBase = AppDomain.CurrentDomain.BaseDirectory;
-		private static int s_NextPort = 19300;
+		// Ports 19300-19395 in pairs (service, UI), starting at a place of its own per test run, so that runs in other
+		// work trees on this machine seldom meet.
+		private static int s_NextPort = 2 * (Process.GetCurrentProcess().Id % 48);
 		private static string s_ServiceExe;
 
 		public readonly string Folder = Path.Combine(Path.GetTempPath(), "tsa-uitests-" + Process.GetCurrentProcess().Id);
@@ -42,11 +44,20 @@ namespace Brimeto.IS.Tests
 		private readonly string m_UiConfigBackup;
 		private readonly List<string> m_Services = new List<string>();
 
+		static UiTestEnvironment()
+		{
+			// The temporary folder (service database, test service program, the services' registries) goes with the
+			// test run.
+			string folder = Path.Combine(Path.GetTempPath(), "tsa-uitests-" + Process.GetCurrentProcess().Id);
+			AppDomain.CurrentDomain.DomainUnload += (sender, e) => Try(() => Directory.Delete(folder, true));
+			AppDomain.CurrentDomain.ProcessExit += (sender, e) => Try(() => Directory.Delete(folder, true));
+		}
+
 		public UiTestEnvironment()
 		{
 			Directory.CreateDirectory(Folder);
 			Environment.SetEnvironmentVariable("TSA_SERVICE_DATABASE", Folder);
-			ServicePort = Interlocked.Add(ref s_NextPort, 2);
+			ServicePort = 19300 + Interlocked.Add(ref s_NextPort, 2) % 96;
 			UiPort = ServicePort + 1;
 			m_ServiceConfigBackup = File.ReadAllText(m_ServiceConfig);
 			// The shipped file where the sources are beside out/ (a test run that was killed leaves its ports behind).
