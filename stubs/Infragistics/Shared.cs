@@ -3,11 +3,9 @@
 namespace Infragistics.Shared
 {
 	/// <summary>
-	/// Base of the layout sub-objects (appearances, bands, columns): each may carry a user tag.
+	/// Base of the layout sub-objects (appearances, bands, columns, headers).
 	/// </summary>
 	public abstract class SubObjectBase
 	{
-		/// <summary>Free data attached to the object.</summary>
-		public object Tag { get; set; }
 	}
 }

@@ -21,14 +21,12 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class BeforeCellUpdateEventArgs : CancelEventArgs
 	{
-		public BeforeCellUpdateEventArgs(UltraGridCell cell, object newValue)
+		public BeforeCellUpdateEventArgs(UltraGridCell cell)
 		{
 			Cell = cell;
-			NewValue = newValue;
 		}
 
 		public UltraGridCell Cell { get; private set; }
-		public object NewValue { get; private set; }
 	}
 
 	public delegate void CellEventHandler(object sender, CellEventArgs e);
@@ -357,7 +355,7 @@ namespace Infragistics.Win.UltraWinGrid
 				{
 					CellChange(this, new CellEventArgs(ultraCell));
 				}
-				BeforeCellUpdateEventArgs before = new BeforeCellUpdateEventArgs(ultraCell, newValue);
+				BeforeCellUpdateEventArgs before = new BeforeCellUpdateEventArgs(ultraCell);
 				if (!m_UpdateCancelled && BeforeCellUpdate != null)
 				{
 					BeforeCellUpdate(this, before);

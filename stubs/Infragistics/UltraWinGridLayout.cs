@@ -52,7 +52,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public UltraGridColumn(string key, int index, object valueList, int sortPosition, SortIndicator sortIndicator, bool hidden)
 			: this(key)
 		{
-			SortIndicator = sortIndicator;
 			Hidden = hidden;
 		}
 
@@ -65,7 +64,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public bool Hidden { get; set; }
 		/// <summary>Width in pixels; -1 leaves the grid's default.</summary>
 		public int Width { get; set; }
-		public SortIndicator SortIndicator { get; set; }
 	}
 
 	public class ColumnsCollection : List<UltraGridColumn>

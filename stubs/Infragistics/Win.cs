@@ -22,8 +22,8 @@ namespace Infragistics.Win
 	public enum UIElementBorderStyle { Default, None, Solid, Dotted }
 
 	/// <summary>
-	/// Colours and alignment of a grid part. The stand-in grid applies BackColor, ForeColor and
-	/// TextHAlign where it uses an appearance; the gradient settings are kept only.
+	/// Colours and alignment of a grid part. The stand-in grid applies only a column header's
+	/// centred TextHAlign; the other settings are kept, not drawn.
 	/// </summary>
 	public class Appearance : Infragistics.Shared.SubObjectBase
 	{
@@ -44,11 +44,6 @@ namespace Infragistics.Win
 	{
 		public object DataValue { get; set; }
 		public string DisplayText { get; set; }
-
-		public override string ToString()
-		{
-			return DisplayText;
-		}
 	}
 
 	/// <summary>
