@@ -76,7 +76,7 @@ namespace Brimeto.IS.Tests
 			props.TimeoutSeconds_PollResponsiveness = 1;
 			props.FailThreshold_ConsecutivePolls = 2;
 			props.TimeoutSeconds_Restart = 1;
-			props.TimeoutSeconds_StopService = 10;
+			props.TimeoutSeconds_StopService = 2;
 			props.DefaultValue_AutoRestart = false;
 			props.Write();
 			IPropertyKey root = WatchdogProperties.WatchdogRootKey;
