@@ -148,17 +148,16 @@ namespace Brimeto.IS.Watchdog.Base
 			{
 				if (this.m_CurrentHealthState != value)
 				{
+					// The restart is scheduled first, so the event for this change carries the new RestartUtc.
+					if (value == HealthState.Unhealthy)
+					{
+						AutoRestartIfNecessary();
+					}
 					HealthEventArgs args = new HealthEventArgs(value, this.m_CurrentHealthState, this.m_HealthChangeReason);
 					args.RestartUtc = this.RestartUtc;
 					if (this.HealthChanging != null)
 					{
 						this.HealthChanging(this, args);
-					}
-					// Runs before the new state is stored, so a restart is scheduled even though
-					// HealthState still reads the old value during the call.
-					if (value == HealthState.Unhealthy)
-					{
-						AutoRestartIfNecessary();
 					}
 					this.m_CurrentHealthState = value;
 				}
