@@ -508,7 +508,8 @@ namespace Brimeto.IS.Logging
 		/// <summary>Datatype TEXT. The value is of data type String.</summary>
 		Text,
 		/// <summary>Datatype VARCHAR. The value is of data type String.</summary>
-		vString,	}
+		vString,
+	}
 	
 	/// <summary>
 	/// Represents the available SQL operators for building SQL where clause expressions.
