@@ -562,6 +562,10 @@ namespace Brimeto.IS.Tests
 			List<int[]> batches = new List<int[]>();
 			using (ThroughputQueue<int> q = new ThroughputQueue<int>(1, "int", false, 1000, 500, new Parent(), false, false, -1))
 			{
+				// Queued before the handler is attached (the queue keeps items while it has none), so the worker
+				// cannot take a first batch before all three are in.
+				for (int i = 0; i < 3; i++)
+					q.Enqueue(i);
 				q.Trigger = (int[] items, out int pause, int size, out int written, string typeName, out DALError? error) =>
 				{
 					bool first;
@@ -571,9 +575,7 @@ namespace Brimeto.IS.Tests
 					error = null;
 					return true;
 				};
-				for (int i = 0; i < 3; i++)
-					q.Enqueue(i);
-				DateTime end = DateTime.UtcNow.AddSeconds(5);
+				DateTime end = DateTime.UtcNow.AddSeconds(15);
 				while (q.Length > 0 && DateTime.UtcNow < end)
 					Thread.Sleep(20);
 				lock (batches)

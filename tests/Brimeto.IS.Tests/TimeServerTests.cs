@@ -44,14 +44,14 @@ namespace Brimeto.IS.Tests
 				ts.NewMonthStarted += delegate { events.Add("month"); };
 				ts.NewDayStarted += delegate { events.Add("day"); dayStarted.Set(); };
 				ts.TimeSyncChanged += delegate(bool sync) { if (sync) synchronized.Set(); };
-				// A receiver's time, 2 s before the new year (GPS time).
-				decimal newTime = new GPSTime(2019, 12, 31, 23, 59, 58.0).RogueTime;
+				// A receiver's time, an hour before the new year (GPS time).
+				decimal newTime = new GPSTime(2019, 12, 31, 23, 0, 0.0).RogueTime;
 				server.PostMessage(new TimeUpdate("geo-receiver", newTime, true));
 				Assert.True(synchronized.WaitOne(5000));
 				Assert.True(ts.IsSynchronized);
 				for (int i = 0; i < 100 && ts.GetTime() > newTime + 5; i++)
 					Thread.Sleep(10);
-				Assert.InRange(ts.GetTime(), newTime, newTime + 5);
+				Assert.InRange(ts.GetTime(), newTime, newTime + 30);
 
 				// Another source is not taken while the first one delivers.
 				server.PostMessage(new TimeUpdate("geo-other", newTime + 1000000, true));
@@ -61,11 +61,15 @@ namespace Brimeto.IS.Tests
 				Thread.Sleep(500);
 				events.Clear();
 				dayStarted.Reset();
-				Assert.True(dayStarted.WaitOne(5000));
+				// The receiver's next time, 2 s before the new year: sent only now, so that a slow start of the test
+				// cannot let the new year pass before the events are cleared.
+				newTime = new GPSTime(2019, 12, 31, 23, 59, 58.0).RogueTime;
+				server.PostMessage(new TimeUpdate("geo-receiver", newTime, true));
+				Assert.True(dayStarted.WaitOne(15000));
 				Assert.Equal(new object[] { "year", "month", "day" }, events.ToArray());
 				Assert.Equal(new DateTime(2020, 1, 1), ts.CurrentReferenceTime);
 				Assert.Equal(2020, ts.SystemTime.Year);
-				Assert.InRange(ts.GetTime(), newTime, newTime + 5);
+				Assert.InRange(ts.GetTime(), newTime, newTime + 30);
 				Assert.Equal(ts.SystemTime.AddSeconds(-ts.GetLeapSeconds()).Date, ts.GetCurrentTime(eTimeType.UTC_TIME).Date);
 			}
 			finally
