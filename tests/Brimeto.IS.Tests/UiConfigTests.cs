@@ -143,7 +143,9 @@ namespace Brimeto.IS.Tests
 			m_Env.StartService();
 			MainForm main = Configure();
 			DataGridView grid = Grid("m_Grid_Applications");
-			ProcessProperties props = new ProcessProperties("/usr/bin/sleep", "3219");
+			// An argument of this run's own: a sleep left by an earlier run must not count as started.
+			string args = "3" + (System.Diagnostics.Process.GetCurrentProcess().Id % 1000) + ".19";
+			ProcessProperties props = new ProcessProperties("/usr/bin/sleep", args);
 			props.Enabled = true;
 			main.ConfigSet["localhost"].AddApplication(props);
 			Assert.True(UiTestEnvironment.WaitUntil(() => grid.Rows.Count == 1));
@@ -155,14 +157,14 @@ namespace Brimeto.IS.Tests
 			System.Diagnostics.Process proc = null;
 			try
 			{
-				Assert.True(UiTestEnvironment.WaitUntil(() => WatchdogProcess.IsProcessRunning("/usr/bin/sleep", "3219", out proc)));
+				Assert.True(UiTestEnvironment.WaitUntil(() => WatchdogProcess.IsProcessRunning("/usr/bin/sleep", args, out proc)));
 				Assert.True(UiTestEnvironment.WaitUntil(() => "running".Equals(grid.Rows[0].Cells["RunningStatus"].Value)));
 			}
 			finally
 			{
 				if (proc != null)
 					proc.Kill();
-				main.ConfigSet["localhost"].RemoveApplication("/usr/bin/sleep", "3219");
+				main.ConfigSet["localhost"].RemoveApplication("/usr/bin/sleep", args);
 			}
 			Assert.Empty(m_Env.Guard.Unexpected);
 		}

@@ -57,7 +57,13 @@ namespace Brimeto.IS.Tests
 		{
 			Directory.CreateDirectory(Folder);
 			Environment.SetEnvironmentVariable("TSA_SERVICE_DATABASE", Folder);
-			ServicePort = 19300 + Interlocked.Add(ref s_NextPort, 2) % 96;
+			// The next pair that is free: a service left running by a killed run may hold a port.
+			for (int tries = 0; tries < 48; tries++)
+			{
+				ServicePort = 19300 + Interlocked.Add(ref s_NextPort, 2) % 96;
+				if (Free(ServicePort) && Free(ServicePort + 1))
+					break;
+			}
 			UiPort = ServicePort + 1;
 			m_ServiceConfigBackup = File.ReadAllText(m_ServiceConfig);
 			// The shipped file where the sources are beside out/ (a test run that was killed leaves its ports behind).
@@ -67,6 +73,21 @@ namespace Brimeto.IS.Tests
 			File.WriteAllText(m_UiConfig, SetPort(SetPort(m_UiConfigBackup, "TSAServicePort", ServicePort), "TSAUiPort", UiPort));
 			InstallService("TTSA", "mono " + Path.Combine(AppBase, "Brimeto.IS.Watchdog.Service.exe"));
 			DeleteUiMachines();
+		}
+
+		private static bool Free(int port)
+		{
+			try
+			{
+				TcpListener probe = new TcpListener(System.Net.IPAddress.Any, port);
+				probe.Start();
+				probe.Stop();
+				return true;
+			}
+			catch (SocketException)
+			{
+				return false;
+			}
 		}
 
 		private static string SetPort(string config, string key, int port)
@@ -108,14 +129,14 @@ namespace Brimeto.IS.Tests
 		/// </summary>
 		public void StartService()
 		{
-			WithServiceRegistry(() =>
+			WithServiceRegistry(() => Pumping(() =>
 			{
 				using (ServiceController sc = new ServiceController("TTSA"))
 				{
 					sc.Start();
 					sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
 				}
-			});
+			}));
 			WaitUntil(() => { using (new TcpClient("localhost", ServicePort)) { return true; } });
 		}
 
@@ -139,14 +160,17 @@ namespace Brimeto.IS.Tests
 
 		public void StopService(string name = "TTSA")
 		{
-			using (ServiceController sc = new ServiceController(name))
+			Pumping(() =>
 			{
-				if (sc.Status != ServiceControllerStatus.Stopped)
+				using (ServiceController sc = new ServiceController(name))
 				{
-					sc.Stop();
-					sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
+					if (sc.Status != ServiceControllerStatus.Stopped)
+					{
+						sc.Stop();
+						sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
+					}
 				}
-			}
+			});
 		}
 
 		/// <summary>
@@ -256,6 +280,41 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
+		/// Runs the action on a thread of its own while this, the UI thread, keeps running its messages; the action's
+		/// exception is thrown here. A message the service sends to the UI meanwhile ends in MainForm.State, whose
+		/// NotifyIcon calls Mono marshals to the UI thread, while the service holds its message sender's lock until
+		/// the call returns: an action that waits for the service (a release of the UI's handlers, which takes that
+		/// lock, or a stop) would otherwise never end.
+		/// </summary>
+		public static void Pumping(Action action)
+		{
+			Exception error = null;
+			Thread worker = new Thread(() =>
+			{
+				try
+				{
+					action();
+				}
+				catch (Exception e)
+				{
+					error = e;
+				}
+			});
+			worker.IsBackground = true;
+			worker.Start();
+			// Bounded, so that what still hangs fails its test instead of the whole run.
+			DateTime end = DateTime.UtcNow.AddMinutes(2);
+			while (!worker.Join(20))
+			{
+				if (DateTime.UtcNow > end)
+					throw new System.TimeoutException("The UI test's action did not end in 2 minutes.");
+				Application.DoEvents();
+			}
+			if (error != null)
+				throw new TargetInvocationException(error.Message, error);
+		}
+
+		/// <summary>
 		/// The machines the UI keeps under the watchdog's UI key: only the default localhost entry is left.
 		/// </summary>
 		private static void DeleteUiMachines()
@@ -278,6 +337,10 @@ namespace Brimeto.IS.Tests
 			Guard.Stop();
 			if (Main != null)
 			{
+				// MainForm.Dispose releases the UI's handlers at the service (ConfigSet.Dispose → Config.Disconnect):
+				// that is done first, while the UI thread runs its messages, so Dispose finds nothing left to release.
+				foreach (Config config in Main.ConfigSet)
+					Try(() => Pumping(config.Disconnect));
 				foreach (Form f in new List<Form>(OpenForms()))
 					if (f != Main)
 						Try(f.Dispose);
