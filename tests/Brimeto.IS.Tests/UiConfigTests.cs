@@ -178,7 +178,7 @@ namespace Brimeto.IS.Tests
 		{
 			m_Env.StartService();
 			MainForm main = Configure();
-			using (UiSmtpSink smtp = new UiSmtpSink())
+			using (SmtpSink smtp = new SmtpSink())
 			{
 				string status = null;
 				m_Env.Guard.Expect("Mail Settings", f =>
@@ -280,98 +280,6 @@ namespace Brimeto.IS.Tests
 			else
 				Assert.StartsWith(details, (string)row["HealthChangeReason"]);
 			control.Dispose();
-		}
-	}
-
-	/// <summary>
-	/// A minimal SMTP server on a loopback port of the UI tests' range: accepts every message and keeps its text.
-	/// </summary>
-	public class UiSmtpSink : IDisposable
-	{
-		private readonly TcpListener m_Listener;
-		private readonly List<string> m_Messages = new List<string>();
-		public readonly int Port = 19399;
-
-		public UiSmtpSink()
-		{
-			m_Listener = new TcpListener(IPAddress.Loopback, Port);
-			m_Listener.Start();
-			Thread t = new Thread(Serve);
-			t.IsBackground = true;
-			t.Start();
-		}
-
-		private void Serve()
-		{
-			try
-			{
-				while (true)
-				{
-					using (TcpClient client = m_Listener.AcceptTcpClient())
-					using (NetworkStream stream = client.GetStream())
-					using (StreamReader reader = new StreamReader(stream, Encoding.ASCII))
-					using (StreamWriter writer = new StreamWriter(stream, Encoding.ASCII))
-					{
-						writer.NewLine = "\r\n";
-						writer.AutoFlush = true;
-						writer.WriteLine("220 localhost SMTP");
-						string line;
-						while ((line = reader.ReadLine()) != null)
-						{
-							string cmd = line.Length >= 4 ? line.Substring(0, 4).ToUpperInvariant() : line;
-							if (cmd == "DATA")
-							{
-								writer.WriteLine("354 End data with <CR><LF>.<CR><LF>");
-								StringBuilder text = new StringBuilder();
-								while ((line = reader.ReadLine()) != null && line != ".")
-									text.AppendLine(line);
-								lock (m_Messages)
-								{
-									m_Messages.Add(text.ToString());
-									Monitor.PulseAll(m_Messages);
-								}
-								writer.WriteLine("250 OK");
-							}
-							else if (cmd == "QUIT")
-							{
-								writer.WriteLine("221 Bye");
-								break;
-							}
-							else
-							{
-								writer.WriteLine("250 OK");
-							}
-						}
-					}
-				}
-			}
-			catch (Exception)
-			{
-				// listener stopped
-			}
-		}
-
-		public string WaitForMessage(string containing)
-		{
-			DateTime end = DateTime.UtcNow.AddSeconds(15);
-			lock (m_Messages)
-			{
-				while (true)
-				{
-					foreach (string m in m_Messages)
-						if (m.Contains(containing))
-							return m;
-					TimeSpan left = end - DateTime.UtcNow;
-					if (left <= TimeSpan.Zero)
-						return null;
-					Monitor.Wait(m_Messages, left);
-				}
-			}
-		}
-
-		public void Dispose()
-		{
-			m_Listener.Stop();
 		}
 	}
 }

@@ -231,33 +231,39 @@ namespace Brimeto.IS.Tests
 		{
 			get
 			{
-				if (s_ServiceExe != null)
-					return s_ServiceExe;
-				string dir = Path.Combine(Folder, "bin");
-				Directory.CreateDirectory(dir);
-				AssemblyBuilder ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("WdTestService"), AssemblyBuilderAccess.Save, dir);
-				ModuleBuilder mb = ab.DefineDynamicModule("WdTestService", "WdTestService.exe");
-				TypeBuilder tb = mb.DefineType("Program", TypeAttributes.Public | TypeAttributes.Class);
-				MethodBuilder main = tb.DefineMethod("Main", MethodAttributes.Public | MethodAttributes.Static, typeof(void), new Type[] { typeof(string[]) });
-				ILGenerator il = main.GetILGenerator();
-				il.DeclareLocal(typeof(ServiceBase));
-				il.Emit(OpCodes.Newobj, typeof(ServiceBase).GetConstructor(Type.EmptyTypes));
-				il.Emit(OpCodes.Stloc_0);
-				il.Emit(OpCodes.Ldloc_0);
-				il.Emit(OpCodes.Ldarg_0);
-				il.Emit(OpCodes.Ldc_I4_0);
-				il.Emit(OpCodes.Ldelem_Ref);
-				il.Emit(OpCodes.Callvirt, typeof(ServiceBase).GetProperty("ServiceName").GetSetMethod());
-				il.Emit(OpCodes.Ldloc_0);
-				il.Emit(OpCodes.Call, typeof(ServiceBase).GetMethod("Run", new Type[] { typeof(ServiceBase) }));
-				il.Emit(OpCodes.Ret);
-				tb.CreateType();
-				ab.SetEntryPoint(main, PEFileKinds.ConsoleApplication);
-				ab.Save("WdTestService.exe");
-				File.Copy(Path.Combine(AppBase, "System.ServiceProcess.dll"), Path.Combine(dir, "System.ServiceProcess.dll"), true);
-				s_ServiceExe = Path.Combine(dir, "WdTestService.exe");
+				if (s_ServiceExe == null)
+					s_ServiceExe = EmitServiceExe(Path.Combine(Folder, "bin"), "WdTestService");
 				return s_ServiceExe;
 			}
+		}
+
+		/// <summary>
+		/// Emits the program named <paramref name="name"/> into <paramref name="dir"/> beside a copy of the stand-in.
+		/// </summary>
+		public static string EmitServiceExe(string dir, string name)
+		{
+			Directory.CreateDirectory(dir);
+			AssemblyBuilder ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName(name), AssemblyBuilderAccess.Save, dir);
+			ModuleBuilder mb = ab.DefineDynamicModule(name, name + ".exe");
+			TypeBuilder tb = mb.DefineType("Program", TypeAttributes.Public | TypeAttributes.Class);
+			MethodBuilder main = tb.DefineMethod("Main", MethodAttributes.Public | MethodAttributes.Static, typeof(void), new Type[] { typeof(string[]) });
+			ILGenerator il = main.GetILGenerator();
+			il.DeclareLocal(typeof(ServiceBase));
+			il.Emit(OpCodes.Newobj, typeof(ServiceBase).GetConstructor(Type.EmptyTypes));
+			il.Emit(OpCodes.Stloc_0);
+			il.Emit(OpCodes.Ldloc_0);
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldc_I4_0);
+			il.Emit(OpCodes.Ldelem_Ref);
+			il.Emit(OpCodes.Callvirt, typeof(ServiceBase).GetProperty("ServiceName").GetSetMethod());
+			il.Emit(OpCodes.Ldloc_0);
+			il.Emit(OpCodes.Call, typeof(ServiceBase).GetMethod("Run", new Type[] { typeof(ServiceBase) }));
+			il.Emit(OpCodes.Ret);
+			tb.CreateType();
+			ab.SetEntryPoint(main, PEFileKinds.ConsoleApplication);
+			ab.Save(name + ".exe");
+			File.Copy(Path.Combine(AppBase, "System.ServiceProcess.dll"), Path.Combine(dir, "System.ServiceProcess.dll"), true);
+			return Path.Combine(dir, name + ".exe");
 		}
 
 		#endregion
