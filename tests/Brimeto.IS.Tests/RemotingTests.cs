@@ -52,6 +52,11 @@ namespace Brimeto.IS.Tests
 			// Only the tests add a channel name, so that no other test's channel named "tcp" clashes.
 			props.Add("name", "remoting-tests");
 
+			// Remoting registers a client channel "tcp" of its own (no zipping sinks) when an earlier test called
+			// out without a channel; calls would go through it instead of this one.
+			IChannel leftover = ChannelServices.GetChannel("tcp");
+			if (leftover != null)
+				ChannelServices.UnregisterChannel(leftover);
 			m_Channel = new TcpChannel(props, formatterSinkProvider, serverSinkProvider);
 			ChannelServices.RegisterChannel(m_Channel, false);
 		}
