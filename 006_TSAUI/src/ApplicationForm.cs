@@ -83,8 +83,8 @@ namespace TSA.UI
 			m_Lb_Exe.Location = new System.Drawing.Point(12, 15);
 			m_Lb_Exe.Text = "Program:";
 
-			m_Tb_Exe.Location = new System.Drawing.Point(120, 12);
-			m_Tb_Exe.Size = new System.Drawing.Size(300, 20);
+			m_Tb_Exe.Location = new System.Drawing.Point(140, 12);
+			m_Tb_Exe.Size = new System.Drawing.Size(280, 20);
 			m_Tb_Exe.TextChanged += new EventHandler(m_Tb_Exe_TextChanged);
 
 			m_Bt_Browse.Location = new System.Drawing.Point(426, 10);
@@ -96,8 +96,8 @@ namespace TSA.UI
 			m_Lb_Config.Location = new System.Drawing.Point(12, 44);
 			m_Lb_Config.Text = "Program Arguments:";
 
-			m_Tb_Config.Location = new System.Drawing.Point(120, 41);
-			m_Tb_Config.Size = new System.Drawing.Size(381, 20);
+			m_Tb_Config.Location = new System.Drawing.Point(140, 41);
+			m_Tb_Config.Size = new System.Drawing.Size(361, 20);
 
 			m_Bt_OK.DialogResult = DialogResult.OK;
 			m_Bt_OK.Enabled = false;

@@ -539,6 +539,8 @@ namespace TSA.UI
 			}
 			lock (m_ConnectLock)
 			{
+				// Disconnected, so the socket monitor's report of the closed link changes nothing.
+				m_State = OverallState.NoWatchdogConnection;
 				// The null check makes a second Disconnect, such as one from Dispose, release
 				// nothing twice.
 				if (m_Watchdog != null)

@@ -101,15 +101,11 @@ namespace TSA.UI
             this.m_Tabs.TabPages.Add(machine, machine);
             TabPage page = this.m_Tabs.TabPages[machine];
             WatchdogControl watchdog = new WatchdogControl(this.m_Main.ConfigSet[machine]);
-            watchdog.Location = new Point(5, 5);
             // Inset the control by 5 pixels on every side. For example, a 200×100 client area
-            // gives a 190×90 control at (5,5). Anchoring to all four sides keeps that margin when
-            // the page resizes.
-            Size size = page.ClientSize;
-            size.Width -= 10;
-            size.Height -= 10;
-            watchdog.Size = size;
-            watchdog.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            // gives a 190×90 control at (5,5). Docking keeps it filling the page when the page
+            // resizes or the form is scaled to its font.
+            page.Padding = new Padding(5);
+            watchdog.Dock = DockStyle.Fill;
             page.Controls.Add(watchdog);
         }
 

@@ -478,6 +478,8 @@ namespace TSA.UI
 			m_ConfigSet.OverallStateChanged
 				-= new EventHandler<StateEventArgs>(m_ConfigSet_OverallStateChanged);
 			m_ConfigSet.Dispose();
+			// Mono's NotifyIcon does not join the container: left to its finalizer, it hangs or fails the exit.
+			m_NotifyIcon.Dispose();
 
 			if (disposing && (components != null))
 			{

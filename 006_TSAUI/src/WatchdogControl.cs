@@ -134,9 +134,9 @@ namespace TSA.UI
 						}
 						if ( state.RestartUtc.HasValue )
 						{
-							// The restart time is printed as HH:mm:ss of the UTC value as given,
-							// without conversion to local time.
-							message += " " + String.Format( StringTable.ResourceManager.GetString( "Details_Srv_RestartAt" ), state.RestartUtc.Value.ToString( "HH:mm:ss" ) );
+							// The string prints the minutes and seconds of the UTC restart time as
+							// given, without conversion to local time.
+							message += " " + String.Format( StringTable.ResourceManager.GetString( "Details_Srv_RestartAt" ), state.RestartUtc.Value );
 						}
 						row[m_Cl_Svc_HCR.ColumnName] = message;
 					}
@@ -151,7 +151,7 @@ namespace TSA.UI
 					if ( state.RestartUtc.HasValue )
 					{
 						row[m_Cl_Svc_HCR.ColumnName] = String.Format( StringTable.ResourceManager.GetString( "Details_Srv_RestartAt" ),
-							state.RestartUtc.Value.ToString( "HH:mm:ss" ) );
+							state.RestartUtc.Value );
 					}
 					else
 					{
@@ -181,7 +181,7 @@ namespace TSA.UI
 						}
 						if ( state.RestartUtc.HasValue )
 						{
-							message += " " + String.Format( StringTable.ResourceManager.GetString( "Details_App_RestartAt" ), state.RestartUtc.Value.ToString( "HH:mm:ss" ) );
+							message += " " + String.Format( StringTable.ResourceManager.GetString( "Details_App_RestartAt" ), state.RestartUtc.Value );
 						}
 						row[m_Cl_App_HCR.ColumnName] = message;
 					}
@@ -196,7 +196,7 @@ namespace TSA.UI
 					if ( state.RestartUtc.HasValue )
 					{
 						row[m_Cl_App_HCR.ColumnName] = String.Format( StringTable.ResourceManager.GetString( "Details_App_RestartAt" ),
-							state.RestartUtc.Value.ToString( "HH:mm:ss" ) );
+							state.RestartUtc.Value );
 					}
 					else
 					{
@@ -376,7 +376,7 @@ namespace TSA.UI
 							}
 							if ( e.RestartUtc.HasValue )
 							{
-								message += " " + String.Format( StringTable.ResourceManager.GetString( "Details_App_RestartAt" ), e.RestartUtc.Value.ToString( "HH:mm:ss" ) );
+								message += " " + String.Format( StringTable.ResourceManager.GetString( "Details_App_RestartAt" ), e.RestartUtc.Value );
 							}
 							row[m_Cl_App_HCR.ColumnName] = message;
 						}
@@ -466,7 +466,7 @@ namespace TSA.UI
 						}
 						if ( e.RestartUtc.HasValue )
 						{
-							message += " " + String.Format( StringTable.ResourceManager.GetString( "Details_Srv_RestartAt" ), e.RestartUtc.Value.ToString( "HH:mm:ss" ) );
+							message += " " + String.Format( StringTable.ResourceManager.GetString( "Details_Srv_RestartAt" ), e.RestartUtc.Value );
 						}
 						row[m_Cl_Svc_HCR.ColumnName] = message;
 					}

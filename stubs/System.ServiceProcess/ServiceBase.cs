@@ -65,10 +65,18 @@ namespace System.ServiceProcess
 			}
 		}
 
+		/// <summary>
+		/// Records pid's state for each service, but leaves alone the record of a service whose other process lives.
+		/// </summary>
 		static void Record(ServiceBase[] services, int pid, ServiceControllerStatus state)
 		{
+			string recorded;
 			foreach (ServiceBase service in services)
-				ServiceDatabase.Record(service.ServiceName, pid, state.ToString());
+			{
+				int other = ServiceDatabase.ProcessId(service.ServiceName, out recorded);
+				if (other == 0 || other == pid)
+					ServiceDatabase.Record(service.ServiceName, pid, state.ToString());
+			}
 		}
 	}
 }

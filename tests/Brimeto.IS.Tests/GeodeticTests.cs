@@ -191,17 +191,21 @@ namespace Brimeto.IS.Tests
 		[Fact]
 		public void CoordinateTransformationGivesGeographicCoordinatesOnTheEllipsoid()
 		{
-			// 48 degrees north, 11 degrees east, 500 m above the GRS80 ellipsoid.
+			// 48 degrees north, 11 degrees east, 500 m above the GRS80 ellipsoid; and 100 m above it near the pole,
+			// where a height from any but the final latitude is millimetres off.
 			double a = 6378137.0, f = 1 / 298.257222101, e2 = f * (2 - f);
-			double lat = 48.0 * Math.PI / 180, lon = 11.0 * Math.PI / 180, h = 500.0;
-			double n = a / Math.Sqrt(1 - e2 * Math.Sin(lat) * Math.Sin(lat));
-			Position p = new Position((n + h) * Math.Cos(lat) * Math.Cos(lon), (n + h) * Math.Cos(lat) * Math.Sin(lon), (n * (1 - e2) + h) * Math.Sin(lat));
+			foreach (double[] point in new[] { new[] { 48.0, 11.0, 500.0 }, new[] { 89.99, 11.0, 100.0 } })
+			{
+				double lat = point[0] * Math.PI / 180, lon = point[1] * Math.PI / 180, h = point[2];
+				double n = a / Math.Sqrt(1 - e2 * Math.Sin(lat) * Math.Sin(lat));
+				Position p = new Position((n + h) * Math.Cos(lat) * Math.Cos(lon), (n + h) * Math.Cos(lat) * Math.Sin(lon), (n * (1 - e2) + h) * Math.Sin(lat));
 
-			double phi = 0, lambda = 0, height = 0;
-			new CoordinateTransformation().CartesianToGeographicCoord(p, ref phi, ref lambda, ref height);
-			Assert.Equal(lat, phi, 10);
-			Assert.Equal(lon, lambda, 10);
-			Assert.Equal(h, height, 4);
+				double phi = 0, lambda = 0, height = 0;
+				new CoordinateTransformation().CartesianToGeographicCoord(p, ref phi, ref lambda, ref height);
+				Assert.Equal(lat, phi, 10);
+				Assert.Equal(lon, lambda, 10);
+				Assert.True(Math.Abs(h - height) < 1e-4, "height " + height + " for " + h + " at latitude " + point[0]);
+			}
 			Assert.Equal(-(10 + 30 / 60.0) * Math.PI / 180, CoordinateTransformation.GetRadians(-11, 30, 0.0), 12);
 		}
 

@@ -78,6 +78,8 @@ namespace GeoTestModule
 				IPropertyFactory factory = InterfaceActivator.GetPropertyFactory("GeoTestModule.IGeoTestModule");
 				Assert.Equal(new string[] { "GeoType" }, factory.Type());
 				Assert.Same(factory, InterfaceActivator.GetPropertyFactory("GeoTestModule.IGeoTestModule"));
+				// A name no interface assembly declares has no factory (not the last one loaded).
+				Assert.Null(InterfaceActivator.GetPropertyFactory("No.Such.Interface"));
 			}
 			finally
 			{

@@ -90,8 +90,8 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
-		/// Add, Modify (a double-click) and Remove of the applications grid go through the application dialog and
-		/// the confirmation to the service, and the grid follows the service's messages.
+		/// Add, Modify (a double-click) and Remove of the applications grid go through the application dialog (its
+		/// labels clear of their boxes) and the confirmation to the service, and the grid follows the service's messages.
 		/// </summary>
 		[Fact]
 		public void ApplicationsAddModifyAndRemove()
@@ -99,8 +99,12 @@ namespace Brimeto.IS.Tests
 			m_Env.StartService();
 			MainForm main = Configure();
 			DataGridView grid = Grid("m_Grid_Applications");
+			bool labelsClear = false;
 			m_Env.Guard.Expect("Add Application", f =>
 			{
+				// Each label ends before its text box.
+				labelsClear = UiTestEnvironment.Field<Label>(f, "m_Lb_Exe").Right < UiTestEnvironment.Field<TextBox>(f, "m_Tb_Exe").Left
+					&& UiTestEnvironment.Field<Label>(f, "m_Lb_Config").Right < UiTestEnvironment.Field<TextBox>(f, "m_Tb_Config").Left;
 				((ApplicationForm)f).Exe = "/bin/sleep";
 				((ApplicationForm)f).Config = "321";
 				ModalGuard.Click(f, "OK");
@@ -108,6 +112,7 @@ namespace Brimeto.IS.Tests
 
 			UiTestEnvironment.Invoke(m_Control, "m_Bt_Add_Click");
 
+			Assert.True(labelsClear);
 			Assert.True(UiTestEnvironment.WaitUntil(() => grid.Rows.Count == 1));
 			Assert.Equal("sleep", grid.Rows[0].Cells["Name"].Value);
 			Assert.Equal("321", grid.Rows[0].Cells["ConfigFile"].Value);
@@ -248,14 +253,14 @@ namespace Brimeto.IS.Tests
 
 		/// <summary>
 		/// The grids' running, health and details texts come from the string table by the state's names; a planned
-		/// restart is told with its time.
+		/// restart is told with its time (minutes and seconds).
 		/// </summary>
 		[Theory]
 		[InlineData(true, RunningState.Running, HealthState.Unhealthy, HealthChangeReasons.NoConnection, false, "running", "unhealthy", "No Connection")]
 		[InlineData(false, RunningState.Running, HealthState.Unhealthy, HealthChangeReasons.ConsoleCommand, false, "running", "unhealthy", "Console Application")]
 		[InlineData(true, RunningState.Running, HealthState.Healthy, HealthChangeReasons.Unknown, false, "running", "healthy", null)]
-		[InlineData(true, RunningState.NotRunning, HealthState.Unknown, HealthChangeReasons.Unknown, true, "not running", null, "Idle restart at")]
-		[InlineData(false, RunningState.NotRunning, HealthState.Unknown, HealthChangeReasons.Unknown, true, "not running", null, "Idle restart at")]
+		[InlineData(true, RunningState.NotRunning, HealthState.Unknown, HealthChangeReasons.Unknown, true, "not running", null, "Idle restart at 06 minutes 51 seconds")]
+		[InlineData(false, RunningState.NotRunning, HealthState.Unknown, HealthChangeReasons.Unknown, true, "not running", null, "Idle restart at 06 minutes 51 seconds")]
 		public void StateTexts(bool service, RunningState running, HealthState health, HealthChangeReasons reason, bool restart, string runningText, string healthText, string details)
 		{
 			WatchdogControl control = new WatchdogControl();
@@ -263,13 +268,13 @@ namespace Brimeto.IS.Tests
 			if (service)
 			{
 				control.AddService(new ServiceProperties("BrimetoX", StartupType.Manual));
-				control.SetServiceState("BrimetoX", new WDObjectState(health, running, reason, restart ? DateTime.UtcNow : (DateTime?)null));
+				control.SetServiceState("BrimetoX", new WDObjectState(health, running, reason, restart ? new DateTime(2026, 12, 13, 15, 6, 51, DateTimeKind.Utc) : (DateTime?)null));
 				table = UiTestEnvironment.Field<DataTable>(control, "m_Services");
 			}
 			else
 			{
 				control.AddApplication(new ProcessProperties("/bin/true", ""));
-				control.SetAppState("/bin/true ", new WDObjectState(health, running, reason, restart ? DateTime.UtcNow : (DateTime?)null));
+				control.SetAppState("/bin/true ", new WDObjectState(health, running, reason, restart ? new DateTime(2026, 12, 13, 15, 6, 51, DateTimeKind.Utc) : (DateTime?)null));
 				table = UiTestEnvironment.Field<DataTable>(control, "m_Applications");
 			}
 			DataRow row = table.Rows[0];
@@ -278,7 +283,7 @@ namespace Brimeto.IS.Tests
 			if (details == null)
 				Assert.Equal(DBNull.Value, row["HealthChangeReason"]);
 			else
-				Assert.StartsWith(details, (string)row["HealthChangeReason"]);
+				Assert.Equal(details, row["HealthChangeReason"]);
 			control.Dispose();
 		}
 	}

@@ -111,8 +111,8 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
-		/// Job 4: Configure shows a services grid whose running state follows the service's messages live; the
-		/// grid's Start button starts the selected service.
+		/// Job 4: Configure shows a services grid whose running state follows the service's messages live, with all
+		/// buttons inside the window; the grid's Start button starts the selected service.
 		/// </summary>
 		[Fact]
 		public void Job4_ConfigureShowsTheServicesLiveAndItsButtonsControlThem()
@@ -124,6 +124,12 @@ namespace Brimeto.IS.Tests
 			{
 				form.Show();
 				WatchdogControl control = UiTestEnvironment.Control(form);
+				// Each button of the control lies inside its page, where the user can reach it.
+				TabPage page = (TabPage)control.Parent;
+				foreach (Control group in control.Controls)
+					foreach (Control button in group.Controls)
+						if (button is Button)
+							Assert.True(page.ClientRectangle.Contains(page.RectangleToClient(button.RectangleToScreen(button.ClientRectangle))), button.Text + " outside its page");
 				DataGridView grid = UiTestEnvironment.Field<DataGridView>(control, "m_Grid_Services");
 				Assert.True(UiTestEnvironment.WaitUntil(() => grid.Rows.Count == 1));
 				Assert.Equal(service, grid.Rows[0].Cells["RealName"].Value);

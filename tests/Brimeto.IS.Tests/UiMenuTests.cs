@@ -168,7 +168,8 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
-		/// Hide tells how to get the icon back and drops the connections.
+		/// Hide tells how to get the icon back and drops the connections: the link that closes afterwards (at the
+		/// exit) starts no reconnect.
 		/// </summary>
 		[Fact]
 		public void HideDisconnects()
@@ -180,7 +181,24 @@ namespace Brimeto.IS.Tests
 			UiTestEnvironment.Invoke(main, "m_Mn_Hide_Click");
 
 			Assert.Null(main.ConfigSet["localhost"].Watchdog);
+			m_Env.StopService();
+			UiTestEnvironment.WaitUntil(() => false, 1);
+			Assert.Null(UiTestEnvironment.Field<Thread>(main.ConfigSet["localhost"], "m_AutoReconnectThread"));
 			Assert.Single(m_Env.Guard.Answered);
+			Assert.Empty(m_Env.Guard.Unexpected);
+		}
+
+		/// <summary>
+		/// No at "Do you want to start the TSA service?" ends the UI with its tray icon.
+		/// </summary>
+		[Fact]
+		public void DecliningToStartTheServiceEndsTheUi()
+		{
+			m_Env.Guard.Expect("TSA: No Connection", "No");
+			MainForm main = m_Env.StartUi();
+
+			Assert.True(main.IsDisposed);
+			Assert.Null(UiTestEnvironment.Field<NotifyIcon>(main, "m_NotifyIcon").Icon);
 			Assert.Empty(m_Env.Guard.Unexpected);
 		}
 	}

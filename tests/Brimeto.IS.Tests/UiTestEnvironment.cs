@@ -321,9 +321,6 @@ namespace Brimeto.IS.Tests
 				foreach (Form f in new List<Form>(OpenForms()))
 					if (f != Main)
 						Try(f.Dispose);
-				// Mono's NotifyIcon(IContainer) does not join the container, so the form's Dispose leaves it to the
-				// finalizer, which fails once the display connection is gone.
-				Try(Field<NotifyIcon>(Main, "m_NotifyIcon").Dispose);
 				Try(Main.Dispose);
 			}
 			if (MainForm.RemoteMessageReceiver != null)

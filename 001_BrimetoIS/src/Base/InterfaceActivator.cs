@@ -201,9 +201,7 @@ namespace Brimeto.IS.Base
 					}
 				}	
 			}
-			// Reaching here means no match, but this returns whatever the last library loaded,
-			// which may be a non-null factory for another interface.
-			return propInterface;				
+			return null;
 		}
 
 		/// <summary>

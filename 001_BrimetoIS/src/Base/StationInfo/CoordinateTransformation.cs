@@ -62,6 +62,9 @@ namespace Brimeto.IS.Base.StationInfo
 				if (converged)
 					break;
 			}
+			// the height from the final latitude
+			double sinLat = Math.Sin(latitude);
+			height = p * Math.Cos(latitude) + z * sinLat - SEMI_MAJOR_AXIS * Math.Sqrt(1.0 - e2 * sinLat * sinLat);
 		}
 	}
 
