@@ -123,6 +123,18 @@ namespace Brimeto.IS.Watchdog.Base
 			}
 		}
 		private object m_MonitoredComponentLock = new Object();
+		/// <summary>
+		/// Takes the component out in one step, so of two callers only one gets it.
+		/// </summary>
+		protected IDisposable TakeMonitoredComponent()
+		{
+			lock (this.m_MonitoredComponentLock)
+			{
+				IDisposable component = this.m_MonitoredComponent;
+				this.m_MonitoredComponent = null;
+				return component;
+			}
+		}
 		public HealthChangeReasons HealthChangeReason
 		{
 			get { return this.m_HealthChangeReason; }

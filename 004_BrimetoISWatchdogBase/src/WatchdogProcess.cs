@@ -43,17 +43,20 @@ namespace Brimeto.IS.Watchdog.Base
 		}
 
 		/// <summary>
-		/// Raised on a thread-pool thread by Process. The counter is reset so a rerun starts
-		/// polling from zero failures.
+		/// Raised on a thread-pool thread by Process. The process is taken out and disposed before
+		/// NotRunning is reported, unless Dispose took it first. The counter is reset so a rerun
+		/// starts polling from zero failures.
 		/// </summary>
 		private void MonitoredProcess_Exited(object sender, EventArgs e)
 		{
+			Process proc = (Process)this.TakeMonitoredComponent();
+			if (proc != null)
+			{
+				proc.Exited -= new EventHandler(this.MonitoredProcess_Exited);
+				proc.Dispose();
+			}
 			this.ResetPollingFailCounter();
 			this.RunningState = RunningState.NotRunning;
-			Process proc = (Process)this.MonitoredComponent;
-			proc.Exited -= new EventHandler(this.MonitoredProcess_Exited);
-			proc.Dispose();
-			this.MonitoredComponent = null;
 			this.StartThreadWaitingForProcessToRun();
 		}
 
@@ -197,15 +200,17 @@ namespace Brimeto.IS.Watchdog.Base
 		#region IDisposable Members
 
 		/// <summary>
-		/// Unhooks Exited first so an exit during disposal does not start another wait thread.
+		/// Takes the process out, unless the Exited handler took it first, and unhooks Exited
+		/// before disposing it, so an exit during disposal does not start another wait thread.
 		/// </summary>
 		public override void Dispose()
 		{
 			this.m_Disposed = true;
-			Process proc = (Process)this.MonitoredComponent;
+			Process proc = (Process)this.TakeMonitoredComponent();
 			if (proc != null)
 			{
 				proc.Exited -= new EventHandler(this.MonitoredProcess_Exited);
+				proc.Dispose();
 			}
 			base.Dispose();
 		}
