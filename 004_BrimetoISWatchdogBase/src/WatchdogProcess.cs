@@ -49,15 +49,24 @@ namespace Brimeto.IS.Watchdog.Base
 		/// </summary>
 		private void MonitoredProcess_Exited(object sender, EventArgs e)
 		{
+			this.TakeAndDisposeProcess();
+			this.ResetPollingFailCounter();
+			this.RunningState = RunningState.NotRunning;
+			this.StartThreadWaitingForProcessToRun();
+		}
+
+		/// <summary>
+		/// Of the Exited handler and Dispose, only the one that takes the process out unhooks
+		/// Exited and disposes it.
+		/// </summary>
+		private void TakeAndDisposeProcess()
+		{
 			Process proc = (Process)this.TakeMonitoredComponent();
 			if (proc != null)
 			{
 				proc.Exited -= new EventHandler(this.MonitoredProcess_Exited);
 				proc.Dispose();
 			}
-			this.ResetPollingFailCounter();
-			this.RunningState = RunningState.NotRunning;
-			this.StartThreadWaitingForProcessToRun();
 		}
 
 		private void StartThreadWaitingForProcessToRun()
@@ -206,12 +215,7 @@ namespace Brimeto.IS.Watchdog.Base
 		public override void Dispose()
 		{
 			this.m_Disposed = true;
-			Process proc = (Process)this.TakeMonitoredComponent();
-			if (proc != null)
-			{
-				proc.Exited -= new EventHandler(this.MonitoredProcess_Exited);
-				proc.Dispose();
-			}
+			this.TakeAndDisposeProcess();
 			base.Dispose();
 		}
 		#endregion
