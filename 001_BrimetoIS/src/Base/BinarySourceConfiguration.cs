@@ -32,8 +32,10 @@ namespace Brimeto.IS.Base
         public override bool Equals(object obj)
         {
             if (obj == null) return false;
-            // Equality is against a plain string holding the description, not against another
-            // BinarySourceConfiguration. Equals is therefore not symmetric.
+            // Equality is against a plain string holding the description, or against another
+            // BinarySourceConfiguration with the same description. Equals is therefore not symmetric.
+            if (obj is BinarySourceConfiguration)
+                return ((BinarySourceConfiguration)obj).m_SourceDescription == m_SourceDescription;
             if (!(obj is string)) return false;
 
             return ((string)obj).Equals(m_SourceDescription);
