@@ -278,7 +278,7 @@ namespace Brimeto.IS.Base {
       ComponentTable synchTable = (ComponentTable)settingToSynch;
       ArrayList linkLostIdentity;
       lock (m_ContainerTable.SyncRoot) {
-        lock (m_ModuleTable) {
+        lock (m_ModuleTable.SyncRoot) {
           // A table without containers takes over the partner's whole table, posting a create
           // message for each copied entry, and does no further comparison.
           if (IsEmpty()) {
@@ -330,7 +330,7 @@ namespace Brimeto.IS.Base {
       ComponentTable synchTable = (ComponentTable)result;
       ArrayList linkLostIdentity = new ArrayList();
       lock (m_ContainerTable.SyncRoot) {
-        lock (m_ModuleTable) {
+        lock (m_ModuleTable.SyncRoot) {
           // Evaluate found containers
           foreach (Identity containerIdentity in synchTable.ContainerTable.Values) {
             Identity myContIdentity = null;
