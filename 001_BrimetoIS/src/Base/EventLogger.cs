@@ -118,17 +118,16 @@ namespace Brimeto.IS.Base
                 return Log(paramList, Severity.Error, source, group, "EventLogger_Exception_Shutdown", eventTimeUTC);
         }
         /// <summary>
-        /// The GPS time taken by this overload is not passed on. Events logged through it go out
-        /// with a null GPS time, just as in the overload without it.
+        /// The GPS time taken by this overload is passed on with the event.
         /// </summary>
         public static bool Log(Exception x, bool willContinue, string source, string group, DateTime eventTimeUTC, GPSTime eventTimeGPS)
         {
             string[] paramList = { x.GetType().ToString(), source, group, x.Message, GetFullStackTrace(x), eventTimeUTC.ToString("yyyy-MM-dd HH:mm:ss") };
 
             if (willContinue)
-                return Log(paramList, Severity.Error, source, group, "EventLogger_Exception_Continue", eventTimeUTC);
+                return Log(paramList, Severity.Error, source, group, "EventLogger_Exception_Continue", eventTimeUTC, eventTimeGPS);
             else
-                return Log(paramList, Severity.Error, source, group, "EventLogger_Exception_Shutdown", eventTimeUTC);
+                return Log(paramList, Severity.Error, source, group, "EventLogger_Exception_Shutdown", eventTimeUTC, eventTimeGPS);
         }
         /// <summary>
         /// Find the ELL event logger in the m_Loggers list if there is one.
