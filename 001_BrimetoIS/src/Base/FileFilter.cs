@@ -204,9 +204,8 @@ namespace Brimeto.IS.Base
 		/// <returns></returns>
 		public override int GetHashCode()
 		{
-			// This is reference-based even though Equals compares text, so equal filters can hash
-			// differently in dictionaries and sets.
-			return base.GetHashCode();
+			// This is based on the filter text, matching Equals.
+			return m_Filter.GetHashCode();
 		}
 		#endregion
 	}
