@@ -206,12 +206,11 @@ namespace Brimeto.IS.Base.GNSS
             return false;
         }
         /// <summary>
-        /// Hash is per instance although Equals compares values, so equal pairs can hash
-        /// differently.
+        /// Hash is built from the same values that Equals compares, so equal pairs hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.Combined;
         }
     }
 }
