@@ -100,40 +100,47 @@ namespace Brimeto.IS.Base
 			
 			IBinaryProvider bin=null;
 			if(identity == null) return bin;
-			// This path takes no lock, unlike Request, so it is not serialized with it.
-			ModInterface modInfo = (ModInterface)m_InterfaceTable[identity.Uri];
-			if (modInfo != null) 
+			// This path takes the same lock as Request, so it is serialized with it.
+			lock (this.m_SyncObject) 
 			{
-				modInfo.RequestCounter++;
-				return (IBinaryProvider)modInfo.ModuleInterface;;
-			} 
-			else if (identity.MyContainer != null && identity.MyContainer.Equals(this.m_ParentIdentity)) 
-			{
-				// The indexer throws if the identity is not in the local table, whereas Request
-				// returns null in that case.
-				bin=(IBinaryProvider)m_LocalModuleTable[identity];	
-			} 
-			else 
-			{
-				bin=(IBinaryProvider)RemotingServices.Connect(typeof(IModule), identity.Uri);
-				ModInterface interaz= new ModInterface(type, (IModule)bin, identity, true);
-				interaz.RequestCounter++; 
-				m_InterfaceTable.Add(identity.Uri, interaz);
-			} //end local or remote else
+				ModInterface modInfo = (ModInterface)m_InterfaceTable[identity.Uri];
+				if (modInfo != null) 
+				{
+					modInfo.RequestCounter++;
+					return (IBinaryProvider)modInfo.ModuleInterface;;
+				} 
+				else if (identity.MyContainer != null && identity.MyContainer.Equals(this.m_ParentIdentity)) 
+				{
+					// Like Request, an identity missing from the local table yields null.
+					IModule localModule;
+					m_LocalModuleTable.TryGetValue(identity, out localModule);
+					bin=(IBinaryProvider)localModule;	
+				} 
+				else 
+				{
+					bin=(IBinaryProvider)RemotingServices.Connect(typeof(IModule), identity.Uri);
+					ModInterface interaz= new ModInterface(type, (IModule)bin, identity, true);
+					interaz.RequestCounter++; 
+					m_InterfaceTable.Add(identity.Uri, interaz);
+				} //end local or remote else
+			}
 			return bin;
 		}
 
 		public void Release(Identity identity) 
 		{
-			ModInterface modInfo = (ModInterface)m_InterfaceTable[identity.Uri];
-			if (modInfo==null)
-				return;
-			modInfo.RequestCounter--;
-			// Only cached remote entries are counted; releasing a local module or an unknown
-			// identity does nothing.
-			if (modInfo.RequestCounter == 0) 
+			lock (this.m_SyncObject) 
 			{
-				m_InterfaceTable.Remove(modInfo.Identity.Uri);
+				ModInterface modInfo = (ModInterface)m_InterfaceTable[identity.Uri];
+				if (modInfo==null)
+					return;
+				modInfo.RequestCounter--;
+				// Only cached remote entries are counted; releasing a local module or an unknown
+				// identity does nothing.
+				if (modInfo.RequestCounter == 0) 
+				{
+					m_InterfaceTable.Remove(modInfo.Identity.Uri);
+				}
 			}
 		}
 		
@@ -149,10 +156,13 @@ namespace Brimeto.IS.Base
 		public void Remove(Identity identity) 
 		{
 			// Removes the entry whatever its count, so later Release calls for it do nothing.
-			ModInterface modInfo = (ModInterface)m_InterfaceTable[identity.Uri];
-			if (modInfo==null)
-				return;
-			m_InterfaceTable.Remove(modInfo.Identity.Uri);
+			lock (this.m_SyncObject) 
+			{
+				ModInterface modInfo = (ModInterface)m_InterfaceTable[identity.Uri];
+				if (modInfo==null)
+					return;
+				m_InterfaceTable.Remove(modInfo.Identity.Uri);
+			}
 		}
 		/// <summary>
 		/// Returns the type of the module object
@@ -165,8 +175,8 @@ namespace Brimeto.IS.Base
 			ModInterface modInfo = (ModInterface)m_InterfaceTable[identity.Uri];
 			if (modInfo==null)
 				return null;
-			// This returns the type of the ModInterface wrapper, not of the module.
-			Type remoteResult = modInfo.GetType();
+			// This returns the type of the module held by the cache entry.
+			Type remoteResult = modInfo.ModuleInterface.GetType();
 			return remoteResult;
 		}
 		
