@@ -397,7 +397,26 @@ namespace Brimeto.IS.Base.Messages
         /// </returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = m_StationId.GetHashCode();
+                hash = (hash * 31) + m_ItrfYear.GetHashCode();
+                hash = (hash * 31) + m_IsGps.GetHashCode();
+                hash = (hash * 31) + m_IsGlonass.GetHashCode();
+                hash = (hash * 31) + m_IsGalileo.GetHashCode();
+                hash = (hash * 31) + m_IsNonPhysical.GetHashCode();
+                hash = (hash * 31) + m_HasSingleOscillator.GetHashCode();
+                hash = (hash * 31) + m_Ecef_X.GetHashCode();
+                hash = (hash * 31) + m_Ecef_Y.GetHashCode();
+                hash = (hash * 31) + m_Ecef_Z.GetHashCode();
+                hash = (hash * 31) + m_HeightAvailable.GetHashCode();
+                if (m_HeightAvailable)
+                {
+                    hash = (hash * 31) + m_Height.GetHashCode();
+                }
+
+                return hash;
+            }
         }
 
         /// <summary>
@@ -481,7 +500,7 @@ namespace Brimeto.IS.Base.Messages
                 // HeightAvailable is set on the result.
                 if (names.Contains("Height"))
                 {
-                    double height = double.Parse((string)key.Read("Height", (object)string.Empty));
+                    double height = Convert.ToDouble(key.Read("Height", (object)string.Empty), CultureInfo.InvariantCulture);
 
                     return new AntennaReferencePointDescriptor(stationId, itrfYear, isGps, isGlonass, isGalileo, isNonPhysical, hasSingleOscillator, ecef_x, ecef_y, ecef_z, height);
                 }
@@ -515,7 +534,7 @@ namespace Brimeto.IS.Base.Messages
             // selects the constructor that leaves the flag cleared.
             if (HeightAvailable)
             {
-                key.Write("Height", (object)m_Height);
+                key.Write("Height", (object)m_Height.ToString(CultureInfo.InvariantCulture));
             }
         }
     }
