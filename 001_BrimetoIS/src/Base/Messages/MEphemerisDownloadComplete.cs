@@ -22,7 +22,7 @@ namespace Brimeto.IS.Base.Messages
 			}
 		}
 		/// <summary>
-		/// Leaves FileList null; copying such a message throws.
+		/// Leaves FileList null.
 		/// </summary>
 		public MEphemerisDownloadComplete()
 		{}
@@ -36,12 +36,12 @@ namespace Brimeto.IS.Base.Messages
 		}
 
 		/// <summary>
-		/// Does not call the base copy constructor, so base message state is not copied; a null
-		/// FileList throws.
+		/// Calls the base copy constructor, so base message state is copied; a null
+		/// FileList stays null.
 		/// </summary>
-		public MEphemerisDownloadComplete(MEphemerisDownloadComplete mes)
+		public MEphemerisDownloadComplete(MEphemerisDownloadComplete mes) : base(mes)
 		{
-			m_FileList = (ArrayList)mes.FileList.Clone();
+			m_FileList = mes.FileList == null ? null : (ArrayList)mes.FileList.Clone();
 		}
 		public override object Clone()
 		{
