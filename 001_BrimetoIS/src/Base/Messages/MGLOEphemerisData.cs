@@ -44,7 +44,7 @@ namespace Brimeto.IS.Base.Messages
 
 		public MGLOEphemerisData ( MGLOEphemerisData source ) : base ( source )
 		{
-			m_MyGLOEphemerisData = source.m_MyGLOEphemerisData;
+			m_MyGLOEphemerisData = ( GLOEphemerisData ) source.m_MyGLOEphemerisData.Clone ();
 		}
 
 		#endregion Constructors
