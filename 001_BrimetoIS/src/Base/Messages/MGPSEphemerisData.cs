@@ -44,7 +44,7 @@ namespace Brimeto.IS.Base.Messages
 
 		public MGPSEphemerisData ( MGPSEphemerisData source ) : base ( source )
 		{
-			m_MyGPSEphemerisData = source.m_MyGPSEphemerisData;
+			m_MyGPSEphemerisData = ( GPSEphemerisData ) source.m_MyGPSEphemerisData.Clone ();
 		}
 
 		#endregion Constructors
