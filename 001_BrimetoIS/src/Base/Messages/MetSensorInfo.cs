@@ -119,6 +119,7 @@ namespace Brimeto.IS.Base.Messages
         }
 
         public MMetSensorInfo(MMetSensorInfo Src)
+            : base(Src)
         {
             m_MyMetSensorInfo = new MetSensorInfo(Src.MyMetSensorInfo);
         }
