@@ -144,7 +144,7 @@ namespace System.Management
 				}
 				else
 				{
-					mo["Name"] = ni.Name;
+					mo["NetConnectionID"] = ni.Name;
 					mo["ConfigManagerErrorCode"] = up ? 0u : 22u;
 				}
 				list.Add(mo);

@@ -98,8 +98,8 @@ namespace Brimeto.IS.Base
 
                 NetworkAdapter na = (NetworkAdapter)adapterTable[(uint)indexObject];
 
-                // The Name property is stored as the connection id.
-                string connectionId = (string)m["Name"];
+                // The NetConnectionID property is stored as the connection id.
+                string connectionId = (string)m["NetConnectionID"];
                 if (connectionId == null || connectionId == string.Empty)
                   continue;
                 na.SetNetConnectionId(connectionId);
