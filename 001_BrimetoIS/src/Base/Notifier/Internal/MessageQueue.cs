@@ -218,7 +218,7 @@ namespace Brimeto.IS.Base.Notifier.Internal
       {
         // The item is removed only if it is still at the head, so a message that was already
         // dropped or taken is not removed twice.
-        if (item == queue.Peek())
+        if (queue.Count > 0 && item == queue.Peek())
         {
           queue.Dequeue();
         }
