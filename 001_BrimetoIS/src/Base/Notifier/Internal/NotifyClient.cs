@@ -186,7 +186,7 @@ namespace Brimeto.IS.Base.Notifier.Internal
                     MessageQueueItem mqi = m_WaitingMessageQueue.Dequeue();
                     INotifyMessage message = mqi.Message;
                     if ((message is Brimeto.IS.Base.Messages.MEphemerisProcessResultMessage) || (message is Brimeto.IS.Base.Messages.MObservationBlock)
-                        || (message is DAPosition) || (message is Brimeto.IS.Base.Messages.MDAPositions))
+                        || (message is Brimeto.IS.Base.Messages.MDAPosition) || (message is Brimeto.IS.Base.Messages.MDAPositions))
                     {
                         DataCount++;
                         //Delete just the configured percentage of these messages,becuase they stay at the head of the queue
