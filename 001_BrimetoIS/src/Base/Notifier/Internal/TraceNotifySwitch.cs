@@ -159,6 +159,7 @@ namespace Brimeto.IS.Base.Notifier.Internal
 
 		private static string RemoveNamespacePrefix(object obj)
 		{
+			if (obj == null) return "null";
 			string objAsString = obj.ToString();
 			// Types, and objects whose ToString is just their type name, are shortened to the last
 			// dotted segment; other values stay as they are.
