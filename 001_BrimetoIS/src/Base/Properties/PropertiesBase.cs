@@ -215,9 +215,8 @@ namespace Brimeto.IS.Base.Properties
 
         public override int GetHashCode()
         {
-            // Uses the reference hash while Equals compares names, so equal objects can hash
-            // differently in a dictionary or set.
-            return base.GetHashCode();
+            // Hashes the name, matching Equals, so equal objects hash alike in a dictionary or set.
+            return (null == m_Name) ? 0 : m_Name.GetHashCode();
         }
         #endregion
     }
