@@ -363,9 +363,12 @@ namespace Brimeto.IS.Base.Properties
         }
         public override int GetHashCode()
         {
-            // Uses reference identity while Equals compares content, so two equal containers can
-            // have different hash codes.
-            return base.GetHashCode();
+            // Built from the same configuration, module name and block count that Equals compares,
+            // so equal containers have equal hash codes.
+            int hash = Count;
+            if (m_Configuration != null) hash = hash * 31 + m_Configuration.GetHashCode();
+            if (m_ModuleName != null) hash = hash * 31 + m_ModuleName.GetHashCode();
+            return hash;
         }
         #endregion
     }
