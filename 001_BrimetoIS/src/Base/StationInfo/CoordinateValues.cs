@@ -59,7 +59,14 @@ namespace Brimeto.IS.Base.StationInfo
         /// <returns></returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + m_X.GetHashCode();
+                hash = hash * 31 + m_Y.GetHashCode();
+                hash = hash * 31 + m_Z.GetHashCode();
+                return hash;
+            }
         }
 
         /// <summary>
