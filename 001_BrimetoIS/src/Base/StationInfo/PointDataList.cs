@@ -81,39 +81,44 @@ namespace Brimeto.IS.Base.StationInfo
         /// </summary>
         public void Add(PointData pd)
         {
-            if(pd.UniqueID == -1)
+            lock (m_LockPointList)
             {
-                IncreaseUniqueIDCounter();
-                pd.UniqueID = m_UniqueIDCounter;
-            }
-            else //check if used already - then change to a new UniqueID
-            {
-                lock (m_LockPointList)
+                if(pd.UniqueID == -1)
                 {
-                    foreach (PointData pt in m_PointDataListToSearch.Values)
+                    IncreaseUniqueIDCounter();
+                    pd.UniqueID = m_UniqueIDCounter;
+                }
+                else //check if used already - then change to a new UniqueID
+                {
+                    lock (m_LockPointList)
                     {
-                        if (pt.UniqueID == pd.UniqueID)
+                        foreach (PointData pt in m_PointDataListToSearch.Values)
                         {
-                            IncreaseUniqueIDCounter();
-                            pd.UniqueID = m_UniqueIDCounter;
-                            break;
+                            if (pt.UniqueID == pd.UniqueID)
+                            {
+                                IncreaseUniqueIDCounter();
+                                pd.UniqueID = m_UniqueIDCounter;
+                                break;
+                            }
                         }
                     }
                 }
-            }
 
-            //set station ID if not used yet
-            if(pd.StationId == -1 || !IsStationIDUnique(pd.StationId))
-            {
-                // A missing or already used station id takes the UniqueID.
-                pd.StationId = pd.UniqueID;
-            }
+                //set station ID if not used yet
+                if(pd.StationId == -1 || !IsStationIDUnique(pd.StationId))
+                {
+                    // A missing or already used station id takes the UniqueID, or the next free id above it.
+                    pd.StationId = pd.UniqueID;
+                    while (!IsStationIDUnique(pd.StationId))
+                        pd.StationId++;
+                }
 
-            lock(m_LockPointList)
-            {
-                // Dictionary.Add throws on a duplicate key, so the id must be unique by this
-                // point.
-                m_PointDataListToSearch.Add(pd.UniqueID, pd); 
+                lock(m_LockPointList)
+                {
+                    // Dictionary.Add throws on a duplicate key, so the id must be unique by this
+                    // point.
+                    m_PointDataListToSearch.Add(pd.UniqueID, pd); 
+                }
             }
         }
 
@@ -245,6 +250,14 @@ namespace Brimeto.IS.Base.StationInfo
 			}
 		}
 
+        private List<PointData> SnapshotValues()
+        {
+            lock (m_LockPointList)
+            {
+                return new List<PointData>(m_PointDataListToSearch.Values);
+            }
+        }
+
         public override object Clone()
         {
             PointDataList pl = new PointDataList(this);
@@ -265,7 +278,7 @@ namespace Brimeto.IS.Base.StationInfo
             {
 				m_PointDataListToSearch.Clear();
 
-				foreach(PointData pt in s.Values)
+				foreach(PointData pt in s.SnapshotValues())
 				{
 					PointData src = (PointData)pt.Clone();
                     m_PointDataListToSearch.Add(src.UniqueID, src);
@@ -352,13 +365,13 @@ namespace Brimeto.IS.Base.StationInfo
 			if(Count != pl.Count)
 				return false;
 
-			foreach(PointData pt in pl.Values)
+			foreach(PointData pt in pl.SnapshotValues())
 			{
 				if(!ContainsKey(pt.UniqueID))
 					return false;
 			}
 			
-            foreach (PointData pt2 in Values)
+            foreach (PointData pt2 in SnapshotValues())
             {
                 if (!pl.ContainsKey(pt2.UniqueID))
                     return false;
@@ -473,8 +486,9 @@ namespace Brimeto.IS.Base.StationInfo
             lock (m_LockPointList)
             {
                 PointDataList pds = (PointDataList)newStationData;
-                foreach (PointData pt in pds.Values)
+                foreach (PointData srcPt in pds.Values)
                 {
+                    PointData pt = (PointData)srcPt.Clone();
                     if (ContainsOwnerStationName(pt.PointNameWithOwnerConfig) == false)
                     {
                         Add(pt);
