@@ -248,7 +248,15 @@ namespace Brimeto.IS.Base.StationInfo
 		/// <returns></returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			// Adding 0.0 turns -0.0 into +0.0, so coordinates that Equals treats as equal hash alike.
+			unchecked
+			{
+				int hash = (this.XCoordinate + 0.0).GetHashCode();
+				hash = hash * 31 + (this.YCoordinate + 0.0).GetHashCode();
+				hash = hash * 31 + (this.ZCoordinate + 0.0).GetHashCode();
+				hash = hash * 31 + m_PositionReferenceTime.GetHashCode();
+				return hash;
+			}
 		}
 #endregion
 
