@@ -1024,10 +1024,9 @@ namespace Brimeto.IS.Base.StationInfo
 				StationData prop = (StationData)source;
 				m_CurrentType = prop.CurrentType;
 				m_InstrumentHeight = prop.InstrumentHeight;
-                // The plate position is shared by reference, not cloned. The next recalculation
-                // replaces the reference rather than mutating it, so both stations keep matching
-                // values until one of them recalculates.
-                m_CurrentPosOnSelectedPlate = prop.CurrentPosOnSelectedPlate;
+                // The plate position is cloned, so a later recalculation on either station
+                // leaves the other station's plate position untouched.
+                m_CurrentPosOnSelectedPlate = prop.CurrentPosOnSelectedPlate.Clone();
                 m_CurrentReferenceTime = prop.m_CurrentReferenceTime;
                 m_ITRFCurrentARP = prop.ITRFCurrentARP.Clone();
                 m_ITRFCurrentAGP = prop.ITRFCurrentAGP.Clone();
