@@ -201,9 +201,9 @@ namespace Brimeto.IS.Base
 		public SystemProperties(string refFrame, ReferenceTimeCurrentEpoch refTimeType,
 			StationDataList stationTable) : base(TYPE)
 		{
-            m_SelectedReferenceFrame = String.Empty;
+            m_SelectedReferenceFrame = refFrame;
 			m_DefaultTectonicPlate = String.Empty;
-			m_SelectedReferenceTimeType = ReferenceTimeCurrentEpoch.CurrentYear;
+			m_SelectedReferenceTimeType = refTimeType;
 			m_SelectedReferenceTimeTypeName = AssemblyContext.GetResourceString(
 				Groups.Group_Framework,
 				"ReferenceTimeTypeConverter_" + m_SelectedReferenceTimeType.ToString()
@@ -337,6 +337,7 @@ namespace Brimeto.IS.Base
 				);
 			/// read the leap seconds also
 			m_LeapSeconds = (int) s1Key.Read("LeapSeconds", m_LeapSeconds);
+			m_StaticLeapSecondsForExternalAccess = m_LeapSeconds;
 			base.Read(s1Key);
 			s1Key.Close();
 		}
