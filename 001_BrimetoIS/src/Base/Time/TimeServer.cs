@@ -393,9 +393,9 @@ namespace Brimeto.IS.Base.Time
 		{
 			System.TimeZone tzc = System.TimeZone.CurrentTimeZone;
 			System.TimeSpan ts = tzc.GetUtcOffset( System.DateTime.Now );
-			// Local time = GPS time - leap seconds - zone offset. Example: GPS 1000, 18 leap
-			// seconds, UTC+2 (7200) gives 1000 - 18 - 7200 = -6218.
-			return m_GPSTime - GetLeapSeconds() - Convert.ToDecimal( ts.TotalSeconds );
+			// Local time = GPS time - leap seconds + zone offset. Example: GPS 1000, 18 leap
+			// seconds, UTC+2 (7200) gives 1000 - 18 + 7200 = 8182.
+			return m_GPSTime - GetLeapSeconds() + Convert.ToDecimal( ts.TotalSeconds );
 		}
 
 		/// <summary>
@@ -531,6 +531,13 @@ namespace Brimeto.IS.Base.Time
 			get { return m_Configuration.TimeLapseRatio;}
 			set
 			{
+				// Re-anchor at the current time so the new ratio applies only from now on.
+				lock ( m_LockOffsetCalc )
+				{
+					decimal nowRogue		= new GPSTime( DateTime.UtcNow ).RogueTime;
+					m_OffsetSeconds			= m_GPSTime - nowRogue;
+					m_LastGPSTimeUpdate		= nowRogue;
+				}
 				// A ratio of zero freezes time by stopping the tick timer; moving from zero to a
 				// positive ratio starts it again.
 				if (value == 0.0)
@@ -590,9 +597,14 @@ namespace Brimeto.IS.Base.Time
 		/// <param name="secondsToPush">Seconds to push. Can be negative if push back is required.</param>
 		public void PushAhead( double secondsToPush )
 		{
-			// This shift lasts only until the next tick, which recomputes m_GPSTime from the
-			// offset.
-			this.m_GPSTime				+= Convert.ToDecimal( secondsToPush );
+			// The offset and the previous time are shifted too, so the push persists across
+			// ticks.
+			lock ( m_LockOffsetCalc )
+			{
+				this.m_OffsetSeconds		+= Convert.ToDecimal( secondsToPush );
+				this.m_PreviousGPSTime		+= Convert.ToDecimal( secondsToPush );
+				this.m_GPSTime				+= Convert.ToDecimal( secondsToPush );
+			}
 		}
 
 
