@@ -115,20 +115,20 @@ namespace Brimeto.IS.Base.Time
 			string keyName							= "TimeServerSettings" + PropertyAdmin.KeySeparator + keyIdent;
 			IPropertyKey p							= PropertyAdmin.OpenTDE( keyName );
 
-			p.Write("TimerInterval", m_InternalTimerInterval);
+			p.Write("TimerInterval", newSet.m_InternalTimerInterval);
 
 			// Save only if specified, obtain global default value if not.
-			if ( m_TimeLapseRatio != 0 )
-				p.Write("TimeLapseRatio", m_TimeLapseRatio.ToString( System.Globalization.NumberFormatInfo.InvariantInfo ) );
+			if ( newSet.m_TimeLapseRatio != 0 )
+				p.Write("TimeLapseRatio", newSet.m_TimeLapseRatio.ToString( System.Globalization.NumberFormatInfo.InvariantInfo ) );
 
-			p.Write("ApplyPeriod", m_ApplyRunPeriod );
+			p.Write("ApplyPeriod", newSet.m_ApplyRunPeriod );
 
 			// Start and end are written only when the period is applied; otherwise the earlier
 			// stored values stay untouched.
-			if ( m_ApplyRunPeriod )
+			if ( newSet.m_ApplyRunPeriod )
 			{
-				p.Write("StartTime", m_StartTime.Ticks );
-				p.Write("EndTime", m_EndTime.Ticks );
+				p.Write("StartTime", newSet.m_StartTime.Ticks );
+				p.Write("EndTime", newSet.m_EndTime.Ticks );
 			}
 			p.Close();
 			return true;
