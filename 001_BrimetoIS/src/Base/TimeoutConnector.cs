@@ -25,6 +25,11 @@ namespace Brimeto.IS.Base
         /// </summary>
         AutoResetEvent m_ConnectSignal = new AutoResetEvent(false);
 
+        /// <summary>
+        /// Set by DoConnect when AnswerPing returned without an exception.
+        /// </summary>
+        private volatile bool m_Answered = false;
+
         private IMonitoredObject m_Target = null; 
 
         /// <summary>
@@ -55,13 +60,15 @@ namespace Brimeto.IS.Base
         {
             // The ping runs on its own thread so the caller waits at most m_Timeout. The thread is
             // foreground, so it keeps the process alive until AnswerPing returns.
+            m_Answered = false;
+            m_ConnectSignal.Reset();
             ThreadStart tStart = new ThreadStart(DoConnect);
             Thread t = new Thread(tStart);
             t.Name = "TimeoutConnector Thread";
             t.IsBackground = false;
             t.Start();
-            // Returns true when DoConnect signalled within the timeout.
-            if (m_ConnectSignal.WaitOne(m_Timeout,true))
+            // Returns true when DoConnect signalled within the timeout and the ping was answered.
+            if (m_ConnectSignal.WaitOne(m_Timeout,true) && m_Answered)
                 return true;
             else
                 return false;
@@ -74,6 +81,7 @@ namespace Brimeto.IS.Base
                 // Socket and remoting exceptions are swallowed without logging. Other exceptions
                 // are logged. The finally block signals in every case.
                 m_Target.AnswerPing();
+                m_Answered = true;
             }
             catch (System.Net.Sockets.SocketException)
             {
