@@ -429,21 +429,20 @@ namespace Brimeto.IS.Base
             this.m_InstrumentID = (int) key.Read("Instrument ID", this.m_InstrumentID);
             this.m_InstrumentKey = (int) key.Read("Instrument Key", this.m_InstrumentKey);
             this.m_InstrumentName = (string) key.Read("Instrument Name", this.m_InstrumentName);
-            // The default here is formatted with the current culture but parsed with the invariant
-            // one; both agree only where the culture uses a dot as decimal separator.
-            string temp = (string) key.Read("Instrument Height [m]", this.m_InstrumentHeight.ToString());
+            // The default here is formatted and parsed with the invariant culture, matching Write.
+            string temp = (string) key.Read("Instrument Height [m]", this.m_InstrumentHeight.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             this.m_InstrumentHeight = Double.Parse(temp,System.Globalization.NumberFormatInfo.InvariantInfo);
-            temp = (string) key.Read("HzCollimation", this.m_HzCollimation.ToString());
+            temp = (string) key.Read("HzCollimation", this.m_HzCollimation.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             this.m_HzCollimation = Double.Parse(temp,System.Globalization.NumberFormatInfo.InvariantInfo);
-            temp = (string) key.Read("JConstant", this.m_JConstant.ToString());
+            temp = (string) key.Read("JConstant", this.m_JConstant.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             this.m_JConstant = Double.Parse(temp,System.Globalization.NumberFormatInfo.InvariantInfo);
-            temp = (string) key.Read("NConstant", this.m_NConstant.ToString());
+            temp = (string) key.Read("NConstant", this.m_NConstant.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             this.m_NConstant = Double.Parse(temp,System.Globalization.NumberFormatInfo.InvariantInfo);
-            temp = (string) key.Read("ScaleFactor", this.m_ScaleFactor.ToString());
+            temp = (string) key.Read("ScaleFactor", this.m_ScaleFactor.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             this.m_ScaleFactor = Double.Parse(temp,System.Globalization.NumberFormatInfo.InvariantInfo);
-            temp = (string) key.Read("VCollimation", this.m_VCollimation.ToString());
+            temp = (string) key.Read("VCollimation", this.m_VCollimation.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             this.m_VCollimation = Double.Parse(temp,System.Globalization.NumberFormatInfo.InvariantInfo);
-            temp = (string) key.Read("RefractionCoeff", this.m_RefractionCoeff.ToString());
+            temp = (string) key.Read("RefractionCoeff", this.m_RefractionCoeff.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             this.m_RefractionCoeff = Double.Parse(temp,System.Globalization.NumberFormatInfo.InvariantInfo);
             // The casts assume the key returns the same type it was written with; a mismatched
             // type throws InvalidCastException.
