@@ -187,7 +187,7 @@ namespace Brimeto.IS.Base.Watchdog
 				if ( string.IsNullOrEmpty(key) ) { throw new ArgumentException(); }
 
 				Uri = uri;
-				LastSucceedCallUtc = DateTime.MinValue;
+				LastSucceedCallUtc = DateTime.UtcNow;
 				FailCount = 0;
 				Key = key;
 			}
