@@ -39,7 +39,7 @@ namespace Brimeto.IS.Base.ZippingSinks
 
 					host = hostEntry.HostName.ToUpper();
 
-					m_Ip2Host[ipAddress] = host;
+					lock ( m_Ip2Host.SyncRoot ) m_Ip2Host[ipAddress] = host;
 				}
 				catch ( SocketException )
 				{
@@ -58,15 +58,18 @@ namespace Brimeto.IS.Base.ZippingSinks
 				}
 			}
 
-			ZipState zState = Host2Zip(host);
+			lock ( m_Host2Zip.SyncRoot )
+			{
+				ZipState zState = Host2Zip(host);
 
-			if ( zState == null ) m_Host2Zip[host] = new ZipState(doZip); else ( ( ZipState ) m_Host2Zip[host] ).Set(doZip);
+				if ( zState == null ) m_Host2Zip[host] = new ZipState(doZip); else ( ( ZipState ) m_Host2Zip[host] ).Set(doZip);
+			}
 		}
 
 		public static void Clear()
 		{
-			m_Ip2Host.Clear();
-			m_Host2Zip.Clear();
+			lock ( m_Ip2Host.SyncRoot ) m_Ip2Host.Clear();
+			lock ( m_Host2Zip.SyncRoot ) m_Host2Zip.Clear();
 		}
 	}
 }
