@@ -179,6 +179,7 @@ namespace Brimeto.IS.Logging
     /// </summary>
     public BpsLogItem(BpsLogItem i) : base(i.Source, i.Group, i.Resource, i.EventTime)
     {
+      AddBpsFields();
       m_NumDataSets           = 1;
       m_MeanSent              = i.Sent;
       m_MeanReceived          = i.Received;
@@ -208,6 +209,7 @@ namespace Brimeto.IS.Logging
       )
     )
     {
+      AddBpsFields();
       // create mean x
       double meanSentValues = 0;
       double meanReceivedValues = 0;
@@ -241,6 +243,7 @@ namespace Brimeto.IS.Logging
     /// </summary>
     public BpsLogItem(DateTime meanTime, EventLogItemCollection temp) : base(string.Empty, string.Empty, string.Empty, meanTime)
     {
+      AddBpsFields();
       double sentSum = 0;
       double receivedSum = 0;
       // Placeholders still widen the time range, because the time bounds are updated before they
@@ -258,12 +261,16 @@ namespace Brimeto.IS.Logging
         BpsLogItem temp_item = (BpsLogItem)e;
         sentSum += temp_item.Sent;
         receivedSum += temp_item.Received;
+        m_SumOfSquaredValuesSent += Math.Pow((double)temp_item.Sent, 2);
+        m_SumOfSquaredValuesReceived += Math.Pow((double)temp_item.Received, 2);
         if (m_MaxSent     < temp_item.Sent)       {m_MaxSent = temp_item.Sent;}
         if (m_MaxReceived < temp_item.Received)   {m_MaxReceived = temp_item.Received;}
         if (m_MinSent     > temp_item.Sent)       {m_MinSent = temp_item.Sent;}
         if (m_MinReceived > temp_item.Received)   {m_MinReceived = temp_item.Received;}
         m_NumDataSets++;
       }
+      m_SumOfValuesSent = sentSum;
+      m_SumOfValuesReceived = receivedSum;
       // create mean x
       double mx1 = sentSum      / (double)m_NumDataSets;
       double mx2 = receivedSum  / (double)m_NumDataSets;
@@ -278,6 +285,11 @@ namespace Brimeto.IS.Logging
     /// The station, sent and received fields are NOT NULL Int32 fields that default to 0.
     /// </summary>
     public BpsLogItem() 
+    {
+      AddBpsFields();
+    }
+
+    private void AddBpsFields()
     {
       Dictionary<string, FieldDescriptor> table = Fields;
       table.Add(KEY_STATIONID, new FieldDescriptor(KEY_STATIONID, 0, new FieldType(DALDataTypes.Int32,true,false)));
