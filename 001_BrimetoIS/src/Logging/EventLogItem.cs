@@ -138,7 +138,8 @@ namespace Brimeto.IS.Logging
     /// </summary>
     public EventLogItem(SerializationInfo info, StreamingContext context) : this()
     {
-      // Reads only the flag. Field values are not restored by this constructor.
+      // Restores the field values first, then the flag.
+      base.SetObjectData(info, context);
       m_IsRemainder = info.GetBoolean("r");
     }
 		/// <summary>
