@@ -27,17 +27,17 @@ namespace Brimeto.IS.Logging
                 (long)0L, new FieldType(DALDataTypes.SQLInteger, true, false)));
             fields.Add(KEY_GPSTIME, new FieldDescriptor(KEY_GPSTIME,
                 (long) 0L, new FieldType(DALDataTypes.SQLInteger, true, false)));
-            // Smallint fields are seeded with long values, but their properties store and unbox
-            // them as int. Reading one before it is set, or after a row filled it with another
-            // type, throws InvalidCastException.
+            // Smallint fields are seeded with int values, as their properties store and unbox
+            // them as int. Reading one after a row filled it with another type throws
+            // InvalidCastException.
             fields.Add(KEY_MODE, new FieldDescriptor(KEY_MODE,
-                (long) 0L, new FieldType(DALDataTypes.SQLSmallint, true, false)));
+                (int) 0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
             fields.Add(KEY_REFERENCESTATIONID, new FieldDescriptor(KEY_REFERENCESTATIONID,
-                (long) 0L, new FieldType(DALDataTypes.SQLSmallint, true, false)));
+                (int) 0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
             fields.Add(KEY_SATELLITES, new FieldDescriptor(KEY_SATELLITES,
-                (long) 0L, new FieldType(DALDataTypes.SQLSmallint, true, false)));
+                (int) 0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
             fields.Add(KEY_ROVERSOLUTION, new FieldDescriptor(KEY_ROVERSOLUTION,
-                (long) 0L, new FieldType(DALDataTypes.SQLSmallint, true, false)));
+                (int) 0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
         }
 
         /// <summary>
