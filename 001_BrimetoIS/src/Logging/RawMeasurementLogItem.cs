@@ -343,8 +343,14 @@ namespace Brimeto.IS.Logging
             }
         }
 
+        private double GetRealOrNaN(string key)
+        {
+            object v = Fields[key].Value;
+            return (v is DBNull) ? double.NaN : (double)v;
+        }
+
         /// <summary>
-        /// The getter fails on any field holding DBNull, because the (double) cast cannot unbox it;
+        /// The getter reads any field holding DBNull back as NaN;
         /// the setter stores DBNull for NaN inputs.
         /// </summary>
         public RawMeasurementData RawMeasurement
@@ -353,28 +359,28 @@ namespace Brimeto.IS.Logging
             {
                 RawMeasurementData rmd = new RawMeasurementData(GPSTime, "", new GPSTime(StartOfRound), new GPSTime(EndOfRound));
 
-                rmd.DistancePPM = DistancePPM;
+                rmd.DistancePPM = GetRealOrNaN(KEY_DIST_PPM);
                 rmd.Face = Face;
-                rmd.HorizontalCircleReading = HorizontalCircleReading;
+                rmd.HorizontalCircleReading = GetRealOrNaN(KEY_CIRCLE_HA);
                 rmd.InstrumentID = InstrumentID;
                 rmd.InstrumentKey = InstrumentKey;
                 rmd.IsFixed = IsFixed;
                 rmd.PointID = PointID;
                 rmd.PointKey = PointKey;
                 rmd.PointName = PointName;
-                rmd.Pressure = Pressure;
-                rmd.PrismConstant = PrismConstant;
-                rmd.PrismOffset = PrismOffset;
-                rmd.EDMDistance = EDMDistance;
+                rmd.Pressure = GetRealOrNaN(KEY_PRESSURE);
+                rmd.PrismConstant = GetRealOrNaN(KEY_PRISM_CONST);
+                rmd.PrismOffset = GetRealOrNaN(KEY_PRISM_OFFSET);
+                rmd.EDMDistance = GetRealOrNaN(KEY_EDM_DIST);
                 // Derived, not stored; for example EDM 120.500 and prism constant -0.030 give
                 // slope 120.470.
-                rmd.SlopeDistance = EDMDistance + PrismConstant;
-                rmd.StdDevHorizontalCircleReading = StdDevHorizontalCircleReading;
-                rmd.StdDevSlopeDistance = StdDevSlopeDistance;
-                rmd.StdDevVerticalAngle = StdDevVerticalAngle;
+                rmd.SlopeDistance = GetRealOrNaN(KEY_EDM_DIST) + GetRealOrNaN(KEY_PRISM_CONST);
+                rmd.StdDevHorizontalCircleReading = GetRealOrNaN(KEY_HC_SD);
+                rmd.StdDevSlopeDistance = GetRealOrNaN(KEY_SLOPE_SD);
+                rmd.StdDevVerticalAngle = GetRealOrNaN(KEY_VA_SD);
                 rmd.TargetHeight = TargetHeight;
-                rmd.Temperature = Temperature;
-                rmd.VerticalAngle = VerticalAngle;
+                rmd.Temperature = GetRealOrNaN(KEY_TEMPERATURE);
+                rmd.VerticalAngle = GetRealOrNaN(KEY_ANGLE_VA);
 
                 return rmd;
             }
