@@ -343,6 +343,7 @@ namespace Brimeto.IS.Logging
 						if (fiValue == null)
 							throw new ArgumentException("The field " + fi.Name + " is not initialized and therefore cannot be set by FillProperties.");
 						FillPropsRecursive(fi.FieldType, fiValue, dbFields);
+						fi.SetValue(props, fiValue);
 					}
 					else
 					{
@@ -374,6 +375,7 @@ namespace Brimeto.IS.Logging
 						if (fiValue == null)
 							throw new ArgumentException("The field " + fi.Name + " is not initialized and therefore cannot be set by FillProperties.");
 						FillPropsRecursive(fi.FieldType, fiValue, dbFields);
+						fi.SetValue(o, fiValue);
 					}
 					else
 					{
