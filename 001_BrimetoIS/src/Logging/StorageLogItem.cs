@@ -262,7 +262,7 @@ namespace Brimeto.IS.Logging {
             Fields.Add(KEY_FILESTARTDATE,new FieldDescriptor(KEY_FILESTARTDATE, 0L, new FieldType(DALDataTypes.Long, true, false)));
             Fields.Add(KEY_PATH,new FieldDescriptor(KEY_PATH, string.Empty, new FieldType(DALDataTypes.Memo, true, false)));
             Fields.Add(KEY_UNIQUEIDENTIFIER,new FieldDescriptor(KEY_UNIQUEIDENTIFIER, String.Empty, new FieldType(DALDataTypes.Text, true, false)));
-	    Fields.Add(KEY_STORAGEINTEGRITY, new FieldDescriptor(KEY_STORAGEINTEGRITY, false, new FieldType(DALDataTypes.Int, true, false)));
+	    Fields.Add(KEY_STORAGEINTEGRITY, new FieldDescriptor(KEY_STORAGEINTEGRITY, 0, new FieldType(DALDataTypes.Int, true, false)));
         }
 
         /// <summary>
