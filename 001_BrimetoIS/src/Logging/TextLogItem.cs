@@ -75,8 +75,8 @@ namespace Brimeto.IS.Logging {
         }
 
         private string[] String2Array(string paramListString) {
-            // Only the exact empty string yields no parameters. A lone "," still yields one
-            // element.
+            // Only the exact empty string yields no parameters. A lone "," yields two empty
+            // elements.
             if (paramListString == string.Empty) {
                 return new string[] { };
             }
@@ -91,8 +91,7 @@ namespace Brimeto.IS.Logging {
                     //catch end limits
                     try {
                         // Looking one past the last character throws, and the catch ends the
-                        // lookahead there. A trailing single comma therefore stays inside the last
-                        // parameter instead of opening a new one.
+                        // lookahead there. A trailing single comma opens an empty last parameter.
                         if (chars[i + 1] == m_Separator) {
                             //escaped separator, do not add an index
                             i++;
@@ -100,7 +99,7 @@ namespace Brimeto.IS.Logging {
                             separatorsFound.Add(i + 1);
                         }
                     } catch (IndexOutOfRangeException) {
-                        //intentionally left empty
+                        separatorsFound.Add(i + 1);
                     }
                 }
             }
