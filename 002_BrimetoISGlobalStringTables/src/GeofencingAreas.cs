@@ -64,6 +64,8 @@ namespace Brimeto.IS.GlobalStringTables
                     while (r.Peek() >= 0)
                     {
                         Data = r.ReadLine();
+                        if (Data.Trim().Length == 0)
+                            continue;
                         Fields = Data.Split(',');
                         // Each line must hold at least two comma-separated numbers in invariant
                         // format (dot decimal); a line without a comma throws
