@@ -100,7 +100,8 @@ namespace Brimeto.IS.Watchdog.Base
                 {
 					if (ex is UnauthorizedAccessException || ex is Win32Exception)
 					{
-						System.Diagnostics.Debugger.Break();
+						if (System.Diagnostics.Debugger.IsAttached)
+							System.Diagnostics.Debugger.Break();
 						Win32Exception winEx = ex as Win32Exception;
 						UnauthorizedAccessException unAuthEx = ex as UnauthorizedAccessException;
 						if (winEx != null)
@@ -149,7 +150,7 @@ namespace Brimeto.IS.Watchdog.Base
 			// Backslashes are doubled because WQL string literals use backslash as an escape.
 			string wmiFile = file.Replace(@"\", @"\\");
 			
-			using (ManagementObjectSearcher mom = new ManagementObjectSearcher("SELECT ProcessId, CommandLine FROM Win32_Process WHERE (ExecutablePath = " + wmiFile + ")"))
+			using (ManagementObjectSearcher mom = new ManagementObjectSearcher("SELECT ProcessId, CommandLine FROM Win32_Process WHERE (ExecutablePath = '" + wmiFile + "')"))
 			{
 				using (ManagementObjectCollection moc = mom.Get())
 				{
