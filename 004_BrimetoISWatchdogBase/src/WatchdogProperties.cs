@@ -421,12 +421,13 @@ namespace Brimeto.IS.Watchdog.Base
 			key.Write("UpdateRateSeconds_ProcessRunning", m_UpdateRateSeconds_ProcessRunning.ToString());
 			key.Write("UpdateRateSeconds_ServiceRunning", m_UpdateRateSeconds_ServiceRunning.ToString());
 			key.Write("UpdateRateSeconds_ScanServices", m_UpdateRateSeconds_ScanServices.ToString());
-			// All existing prefix values are deleted before the current list is written, so a
-			// prefix removed from the array also disappears from the registry; every written entry
-			// is stored as true.
+			// Existing prefix values stored as true are deleted before the current list is written, so a
+			// prefix removed from the array also disappears from the registry; entries stored as false
+			// are kept so disabled prefixes stay disabled, and every written entry is stored as true.
 			IPropertyKey BrimetoServicePrefixesKey = root.Open("BrimetoServicePrefixes");
 			foreach (string TSPName in BrimetoServicePrefixesKey.GetValueNames())
-				BrimetoServicePrefixesKey.DeleteValue(TSPName);
+				if (BrimetoServicePrefixesKey.Read(TSPName, true))
+					BrimetoServicePrefixesKey.DeleteValue(TSPName);
 			foreach (string TSPName in m_BrimetoServicePrefixes)
 				BrimetoServicePrefixesKey.Write(TSPName, true);
 			BrimetoServicePrefixesKey.Close();
