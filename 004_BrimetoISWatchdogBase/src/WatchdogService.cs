@@ -175,7 +175,7 @@ namespace Brimeto.IS.Watchdog.Base
 			{
 				// An "already running" error is ignored, and a logon failure is reported with a
 				// readable explanation. Other Win32 errors wrapped in InvalidOperationException
-				// fall through without any report.
+				// are reported as they are.
 				if (ex is System.InvalidOperationException && ex.InnerException != null && ex.InnerException is System.ComponentModel.Win32Exception)
 				{
 					System.ComponentModel.Win32Exception w32ex = (System.ComponentModel.Win32Exception) ex.InnerException;
@@ -194,6 +194,7 @@ namespace Brimeto.IS.Watchdog.Base
 								ServiceName)));
 							return;
 						}
+						ErrorManager.FireErrorOccurred(ServiceName, WatchdogAction.StartService, "Exception_StartService", ex);
 					}
 				}
 				else
