@@ -388,7 +388,7 @@ namespace TSA.UI
                                
       	BinaryServerFormatterSinkProvider bssp =
           new BinaryServerFormatterSinkProvider();
-        bssp.TypeFilterLevel = TypeFilterLevel.Full;
+        bssp.TypeFilterLevel = TypeFilterLevel.Low;
         cssp.Next = bssp;
 
         Hashtable cht = new Hashtable();
@@ -399,7 +399,7 @@ namespace TSA.UI
         ChannelServices.RegisterChannel(tcp, false);
 
         System.Runtime.Remoting.RemotingConfiguration.CustomErrorsMode =
-          System.Runtime.Remoting.CustomErrorsModes.Off;
+          System.Runtime.Remoting.CustomErrorsModes.RemoteOnly;
     }
 
 
