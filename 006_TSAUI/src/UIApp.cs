@@ -83,6 +83,7 @@ namespace TSA.UI
 								}
 							}
 							catch (Win32Exception) { }
+							catch (InvalidOperationException) { }
 						}
 					}
 					else if (arg != Arguments.noprompt)
