@@ -302,8 +302,22 @@ namespace TSA.UI
 			catch ( Exception ) { }
 		}
 
+		/// <summary>
+		/// Config events may arrive on a remoting thread. Such a call is posted to the control's
+		/// thread, where the grid tables live, and true tells the handler to return at once.
+		/// </summary>
+		private bool PostToControlThread<T>( EventHandler<T> handler, Object sender, T e )
+		{
+			if ( !this.InvokeRequired )
+				return false;
+			this.BeginInvoke( handler, sender, e );
+			return true;
+		}
+
 		private void Config_ProcessAdded( Object sender, ConfEventArgs e )
 		{
+			if ( PostToControlThread( Config_ProcessAdded, sender, e ) )
+				return;
 			// All config events take the same lock so row and dictionary updates from different
 			// callers do not interleave.
 			lock ( m_EventLock )
@@ -316,6 +330,8 @@ namespace TSA.UI
 
 		private void Config_ProcessRemoved( Object sender, ConfEventArgs e )
 		{
+			if ( PostToControlThread( Config_ProcessRemoved, sender, e ) )
+				return;
 			lock ( m_EventLock )
 			{
 				DataRow row;
@@ -333,6 +349,8 @@ namespace TSA.UI
 
 		private void Config_ProcessConfChanged( Object sender, ConfEventArgs e )
 		{
+			if ( PostToControlThread( Config_ProcessConfChanged, sender, e ) )
+				return;
 			lock ( m_EventLock )
 			{
 				DataRow row;
@@ -348,6 +366,8 @@ namespace TSA.UI
 
 		private void Config_ProcessHealthChanging( Object sender, HealthEventArgs e )
 		{
+			if ( PostToControlThread( Config_ProcessHealthChanging, sender, e ) )
+				return;
 			lock ( m_EventLock )
 			{
 				DataRow row;
@@ -391,6 +411,8 @@ namespace TSA.UI
 
 		private void Config_ProcessRunningStateChanging( Object sender, RunningEventArgs e )
 		{
+			if ( PostToControlThread( Config_ProcessRunningStateChanging, sender, e ) )
+				return;
 			lock ( m_EventLock )
 			{
 				DataRow row;
@@ -404,6 +426,8 @@ namespace TSA.UI
 
 		private void Config_ServiceAdded( Object sender, ConfEventArgs e )
 		{
+			if ( PostToControlThread( Config_ServiceAdded, sender, e ) )
+				return;
 			lock ( m_EventLock )
 			{
 				var props = (ServiceProperties)e.NewProps;
@@ -414,6 +438,8 @@ namespace TSA.UI
 
 		private void Config_ServiceRemoved( Object sender, ConfEventArgs e )
 		{
+			if ( PostToControlThread( Config_ServiceRemoved, sender, e ) )
+				return;
 			lock ( m_EventLock )
 			{
 				DataRow row;
@@ -430,6 +456,8 @@ namespace TSA.UI
 
 		private void Config_ServiceConfChanged( Object sender, ConfEventArgs e )
 		{
+			if ( PostToControlThread( Config_ServiceConfChanged, sender, e ) )
+				return;
 			lock ( m_EventLock )
 			{
 				DataRow row;
@@ -447,6 +475,8 @@ namespace TSA.UI
 
 		private void Config_ServiceHealthChanging( Object sender, HealthEventArgs e )
 		{
+			if ( PostToControlThread( Config_ServiceHealthChanging, sender, e ) )
+				return;
 			lock ( m_EventLock )
 			{
 				DataRow row;
@@ -480,6 +510,8 @@ namespace TSA.UI
 
 		private void Config_ServiceRunningStateChanging( Object sender, RunningEventArgs e )
 		{
+			if ( PostToControlThread( Config_ServiceRunningStateChanging, sender, e ) )
+				return;
 			lock ( m_EventLock )
 			{
 				DataRow row;
