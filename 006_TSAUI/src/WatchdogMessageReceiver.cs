@@ -27,46 +27,52 @@ namespace TSA.UI
 
 		public void RegisterDelegate(MessageType msgType, string key, Delegate d)
 		{
-			Dictionary<string, Delegate> dicDelegate;
-			m_MonitoredObjectCallbacks.TryGetValue(msgType, out dicDelegate);
-			if (dicDelegate == null)
+			lock (m_MonitoredObjectCallbacks)
 			{
-				dicDelegate = new Dictionary<string, Delegate>();
-				m_MonitoredObjectCallbacks.Add(msgType, dicDelegate);
-			}
+				Dictionary<string, Delegate> dicDelegate;
+				m_MonitoredObjectCallbacks.TryGetValue(msgType, out dicDelegate);
+				if (dicDelegate == null)
+				{
+					dicDelegate = new Dictionary<string, Delegate>();
+					m_MonitoredObjectCallbacks.Add(msgType, dicDelegate);
+				}
 
-			if (dicDelegate.ContainsKey(key))
-			{
-				// Registering under an existing key chains the delegate, so the same handler added
-				// twice runs twice.
-				dicDelegate[key] = Delegate.Combine(dicDelegate[key], d);
-			}
-			else
-			{
-				dicDelegate.Add(key, d);
+				if (dicDelegate.ContainsKey(key))
+				{
+					// Registering under an existing key chains the delegate, so the same handler added
+					// twice runs twice.
+					dicDelegate[key] = Delegate.Combine(dicDelegate[key], d);
+				}
+				else
+				{
+					dicDelegate.Add(key, d);
+				}
 			}
 		}
 
 		public void ReleaseDelegate(MessageType msgType, string key, Delegate d)
 		{
-			Dictionary<string, Delegate> dicDelegate;
-			m_MonitoredObjectCallbacks.TryGetValue(msgType, out dicDelegate);
-
-			if (dicDelegate != null)
+			lock (m_MonitoredObjectCallbacks)
 			{
-				if (dicDelegate.ContainsKey(key))
+				Dictionary<string, Delegate> dicDelegate;
+				m_MonitoredObjectCallbacks.TryGetValue(msgType, out dicDelegate);
+
+				if (dicDelegate != null)
 				{
-					Delegate del = dicDelegate[key];
-					del = Delegate.Remove(del, d);
-					// Removing the last handler drops the key, so Call finds nothing instead of an
-					// empty delegate.
-					if (del == null)
+					if (dicDelegate.ContainsKey(key))
 					{
-						dicDelegate.Remove(key);
-					}
-					else
-					{
-						dicDelegate[key] = del;
+						Delegate del = dicDelegate[key];
+						del = Delegate.Remove(del, d);
+						// Removing the last handler drops the key, so Call finds nothing instead of an
+						// empty delegate.
+						if (del == null)
+						{
+							dicDelegate.Remove(key);
+						}
+						else
+						{
+							dicDelegate[key] = del;
+						}
 					}
 				}
 			}
@@ -75,12 +81,14 @@ namespace TSA.UI
 		public override void Call(object sender, EventArgs e, MessageType msgType, string key)
 		{
 			Dictionary<string, Delegate> dicDelegate;
-			m_MonitoredObjectCallbacks.TryGetValue(msgType, out dicDelegate);
+			lock (m_MonitoredObjectCallbacks)
+				m_MonitoredObjectCallbacks.TryGetValue(msgType, out dicDelegate);
 
 			if (dicDelegate != null)
 			{
 				Delegate del;
-				dicDelegate.TryGetValue(key, out del);
+				lock (m_MonitoredObjectCallbacks)
+					dicDelegate.TryGetValue(key, out del);
 
 				if (del != null)
 				{
