@@ -102,7 +102,7 @@ namespace Brimeto.IS.Watchdog.Service
             CustomServerSinkProvider serverSinkProvider = new CustomServerSinkProvider(propsServerSink, providerDataClientSink);
 
             BinaryServerFormatterSinkProvider sinkProvider = new BinaryServerFormatterSinkProvider();
-            sinkProvider.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+            sinkProvider.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
             serverSinkProvider.Next = sinkProvider;
 
             // register a tcp channel and marshal this object
