@@ -49,7 +49,7 @@ namespace Brimeto.IS.Example.MonitoredService
 			propsServerSink.Add("customSinkType", "Brimeto.IS.Base.ZippingSinks.ZippingServerSink, Brimeto.IS.Base");
 			CustomServerSinkProvider serverSinkProvider = new CustomServerSinkProvider(propsServerSink, providerData);
 			BinaryServerFormatterSinkProvider sinkProvider = new BinaryServerFormatterSinkProvider();
-			sinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+			sinkProvider.TypeFilterLevel = TypeFilterLevel.Low;
 			serverSinkProvider.Next = sinkProvider;
 
 			// Port 0: any free port; the URI written below tells the watchdog which one.
