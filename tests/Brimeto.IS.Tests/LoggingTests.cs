@@ -262,6 +262,7 @@ namespace Brimeto.IS.Tests
 			week.Value = DBNull.Value;
 			Assert.Null(week.Value);
 			Assert.Equal(new[] { "a,b", "c" }, item.ParamList);
+			Assert.Equal(new[] { "a", "" }, new TextLogItem("src", "grp", DateTime.UtcNow, null, "res", Severity.Warning, "a", "").ParamList);
 		}
 	}
 
@@ -414,6 +415,10 @@ namespace Brimeto.IS.Tests
 				Assert.InRange((mean.EventTime - T0.AddSeconds(10 * k + 5.5)).Duration(), TimeSpan.Zero, TimeSpan.FromMilliseconds(1));
 				Assert.False(mean.IsRemainder);
 			}
+			// Two means merged give the deviation of all their values, 0 to 19; a mean made from one item has its fields.
+			BpsLogItem merged = new BpsLogItem((BpsLogItem)result[0], (BpsLogItem)result[1]);
+			Assert.Equal(Math.Sqrt(35.0), merged.DevSent, 6);
+			Assert.Equal(0, new BpsLogItem(merged).Sent);
 		}
 
 		[Fact]

@@ -183,8 +183,15 @@ namespace GeoTestModule
 		class PingTarget : IMonitoredObject
 		{
 			public int Delay;
+			public bool Unreachable;
 			public bool Healthy { get { return true; } }
-			public bool AnswerPing() { Thread.Sleep(Delay); return true; }
+			public bool AnswerPing()
+			{
+				Thread.Sleep(Delay);
+				if (Unreachable)
+					throw new System.Runtime.Remoting.RemotingException("unreachable");
+				return true;
+			}
 			public void RegisterEventHandler(MessageType msgType, string uri, string key) { }
 			public void ReleaseEventHandler(MessageType msgType, string uri, string key) { }
 		}
@@ -195,6 +202,13 @@ namespace GeoTestModule
 			Assert.True(new TimeoutConnector(new PingTarget(), 2000).Connect());
 			Assert.False(new TimeoutConnector(new PingTarget { Delay = 500 }, 50).Connect());
 			Assert.Throws<ArgumentException>(() => new TimeoutConnector(null, 10));
+
+			// A ping that fails is no answer, and a late answer to an earlier call does not answer the next one.
+			Assert.False(new TimeoutConnector(new PingTarget { Unreachable = true }, 2000).Connect());
+			TimeoutConnector slow = new TimeoutConnector(new PingTarget { Delay = 300 }, 50);
+			Assert.False(slow.Connect());
+			Thread.Sleep(500);
+			Assert.False(slow.Connect());
 		}
 	}
 }

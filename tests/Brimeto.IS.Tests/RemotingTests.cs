@@ -225,12 +225,14 @@ namespace Brimeto.IS.Tests
 		}
 
 		[Theory]
-		[InlineData(1, true)]
-		[InlineData(2, false)]
-		public void UnreachableReceiverIsDroppedAfterMoreFailuresThanAllowed(int failures, bool stillRegistered)
+		[InlineData(1, true, false)]
+		[InlineData(2, false, false)]
+		[InlineData(1, true, true)]
+		public void UnreachableReceiverIsDroppedAfterMoreFailuresThanAllowed(int failures, bool stillRegistered, bool withTimeout)
 		{
-			string name = "late-receiver-" + failures;
-			RemoteMessageSender sender = new RemoteMessageSender(1);
+			string name = "late-receiver-" + failures + withTimeout;
+			// With a timeout of 30 days, as the monitored objects have, one failure of a new receiver is within it.
+			RemoteMessageSender sender = withTimeout ? new RemoteMessageSender(new TimeSpan(30, 0, 0, 0), 1) : new RemoteMessageSender(1);
 			sender.RegisterEventHandler(MessageType.ServiceHealthChanging, ZippingChannelFixture.Uri("localhost", name), "service-2");
 			for ( int i = 0; i < failures; i++ )
 			{

@@ -146,6 +146,14 @@ namespace Brimeto.IS.Tests
 			list.Add(a); list.Add(b); list.Add(c);
 			Assert.Equal(new int[] { 1, 7, 8 }, new int[] { a.UniqueID, b.UniqueID, c.UniqueID });
 			Assert.Equal(8, c.StationId);
+			// A new point whose id another point holds as station id gets the next free station id.
+			PointData d = Point("Site", "PT4", 4.0);
+			d.StationId = 2;
+			PointData e = Point("Site", "PT5", 5.0);
+			PointDataList ids = new PointDataList();
+			ids.Add(d); ids.Add(e);
+			Assert.Equal(2, e.UniqueID);
+			Assert.Equal(3, e.StationId);
 
 			// Points of a product: new ones are added with a code of their own, known ones move.
 			PointDataList product = new PointDataList();
@@ -155,6 +163,7 @@ namespace Brimeto.IS.Tests
 			Assert.Equal(4, list.Count);
 			Assert.Equal(20.0, list.GetPointDataByOwnerStationName("Site_PT2").Northing);
 			PointData added = list.GetPointDataByOwnerStationName("Other_PT1");
+			Assert.NotSame(product.GetPointDataByOwnerStationName("Other_PT1"), added);
 			Assert.NotEqual("PT1", added.StationCode);
 			Assert.True(list.IsPointAvailable("Other_PT1"));
 

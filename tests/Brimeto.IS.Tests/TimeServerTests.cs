@@ -71,6 +71,12 @@ namespace Brimeto.IS.Tests
 				Assert.Equal(2020, ts.SystemTime.Year);
 				Assert.InRange(ts.GetTime(), newTime, newTime + 30);
 				Assert.Equal(ts.SystemTime.AddSeconds(-ts.GetLeapSeconds()).Date, ts.GetCurrentTime(eTimeType.UTC_TIME).Date);
+
+				// A push moves the time for good, not only until the next tick.
+				decimal pushed = ts.GetTime() + 3600;
+				ts.PushAhead(3600);
+				Thread.Sleep(200);
+				Assert.InRange(ts.GetTime(), pushed, pushed + 30);
 			}
 			finally
 			{
@@ -94,7 +100,7 @@ namespace Brimeto.IS.Tests
 				s.ApplyRunPeriod = true;
 				s.StartTime = new DateTime(2020, 3, 1, 12, 0, 0);
 				s.EndTime = new DateTime(2020, 3, 2, 12, 0, 0);
-				Assert.True(s.Save(s, ident));
+				Assert.True(new TimeServerSettings().Save(s, ident));
 
 				TimeServerSettings read = new TimeServerSettings().Load(ident);
 				Assert.Equal(2.5, read.TimeLapseRatio);
