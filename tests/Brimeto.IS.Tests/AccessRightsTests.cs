@@ -5,7 +5,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: access rights (AccessRights.Granted for the current access level).
+	/// Access rights (AccessRights.Granted for the current access level).
 	/// </summary>
 	public class AccessRightsTests
 	{

@@ -9,7 +9,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: disk space (DiskManager), file filters (FileFilter, FileFilterList kept in the
+	/// Disk space (DiskManager), file filters (FileFilter, FileFilterList kept in the
 	/// store) and file-size formatting (FileSizeConversion).
 	/// </summary>
 	public class DiskAndFileTests

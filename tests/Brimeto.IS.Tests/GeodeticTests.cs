@@ -7,7 +7,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: GPS time, the moving weighted mean and station data (velocities, rotation to the
+	/// GPS time, the moving weighted mean and station data (velocities, rotation to the
 	/// local system, unique ids, changes).
 	/// </summary>
 	public class GeodeticTests

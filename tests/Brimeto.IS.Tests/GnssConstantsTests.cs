@@ -6,7 +6,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: GNSS constants (signal frequencies and wavelengths, GLONASS channel wavelengths,
+	/// GNSS constants (signal frequencies and wavelengths, GLONASS channel wavelengths,
 	/// angle conversion, the frequency/track pair).
 	/// </summary>
 	public class GnssConstantsTests

@@ -5,7 +5,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: INI files through IniFileReader (kernel32's profile functions; under Mono the
+	/// INI files through IniFileReader (kernel32's profile functions; under Mono the
 	/// stand-in libkernel32.so of stubs/kernel32).
 	/// </summary>
 	public class IniFileTests

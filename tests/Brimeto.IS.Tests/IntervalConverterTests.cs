@@ -5,7 +5,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: the interval converters (tracking interval names and seconds, session delays).
+	/// The interval converters (tracking interval names and seconds, session delays).
 	/// </summary>
 	public class IntervalConverterTests
 	{

@@ -15,7 +15,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: the module framework — identities, the component table and its synchronisation,
+	/// The module framework — identities, the component table and its synchronisation,
 	/// the interface provider, the interface activator over the *.Interface.dll assemblies of the
 	/// module directory, the timeout connector.
 	/// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: the network adapters of the machine through WMI (under Mono the System.Management
+	/// The network adapters of the machine through WMI (under Mono the System.Management
 	/// stand-in of stubs/).
 	/// </summary>
 	public class NetworkAdapterTests

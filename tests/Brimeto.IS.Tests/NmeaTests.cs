@@ -5,7 +5,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: NMEA parsing by MNMEARecord (GGA, GGK, the $PTNL sentences, invalid sentences).
+	/// NMEA parsing by MNMEARecord (GGA, GGK, the $PTNL sentences, invalid sentences).
 	/// </summary>
 	public class NmeaTests
 	{

@@ -13,7 +13,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: publish/subscribe notification through NotifyActivator, in process and across a
+	/// Publish/subscribe notification through NotifyActivator, in process and across a
 	/// TcpChannel to a notify server in another application domain.
 	/// </summary>
 	public class NotifierTests

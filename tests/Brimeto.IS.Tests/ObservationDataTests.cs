@@ -10,7 +10,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: observation data through a serialisation round trip (ObservationData with its
+	/// Observation data through a serialisation round trip (ObservationData with its
 	/// SatelliteData and FrequencyData blocks, ObservationUpdate, MaxFrequencyDescriptor).
 	/// </summary>
 	public class ObservationDataTests

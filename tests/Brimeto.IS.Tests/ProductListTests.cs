@@ -7,7 +7,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: the product package list (ProductList catalogue, PackageOption descriptions).
+	/// The product package list (ProductList catalogue, PackageOption descriptions).
 	/// </summary>
 	public class ProductListTests
 	{

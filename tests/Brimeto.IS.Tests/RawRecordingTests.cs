@@ -10,7 +10,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: raw byte recording (FileByteClient: the bytes in the .org file, each block's GPS
+	/// Raw byte recording (FileByteClient: the bytes in the .org file, each block's GPS
 	/// time, offset and length in the .tmt file beside it).
 	/// </summary>
 	public class RawRecordingTests : IDisposable

@@ -5,7 +5,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: receiver options (BrimetoReceiverOptions: supported ids and what each receiver can do).
+	/// Receiver options (BrimetoReceiverOptions: supported ids and what each receiver can do).
 	/// </summary>
 	public class ReceiverOptionsTests
 	{

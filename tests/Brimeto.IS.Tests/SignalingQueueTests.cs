@@ -7,7 +7,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: SignalingQueue (a worker waits on its signal for work) and StateMachine (allowed
+	/// SignalingQueue (a worker waits on its signal for work) and StateMachine (allowed
 	/// transitions, change signal and event, dispose).
 	/// </summary>
 	public class SignalingQueueTests

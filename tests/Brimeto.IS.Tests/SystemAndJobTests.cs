@@ -9,7 +9,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: system properties (store, leap seconds), station data in the store, job
+	/// System properties (store, leap seconds), station data in the store, job
 	/// scheduling (next run time).
 	/// </summary>
 	public class SystemAndJobTests

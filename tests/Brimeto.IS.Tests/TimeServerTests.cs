@@ -12,7 +12,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// Issue 8: the time server — time from TimeUpdate messages, new day/month/year events,
+	/// The time server — time from TimeUpdate messages, new day/month/year events,
 	/// its settings in the store.
 	/// </summary>
 	public class TimeServerTests

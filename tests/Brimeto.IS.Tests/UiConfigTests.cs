@@ -18,7 +18,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// The rules and branches of the configuration form (issue 6, job 4): the grids' cells and buttons, the
+	/// The rules and branches of the configuration form: the grids' cells and buttons, the
 	/// applications dialog, mail, the connection list, and the state texts of the grids.
 	/// </summary>
 	public class UiConfigTests : IDisposable

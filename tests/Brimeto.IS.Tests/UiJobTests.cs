@@ -8,7 +8,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// The jobs of the tray UI TSA.UI (issue 6), each from the UI's start (new MainForm(arg), as UIApp.Main does),
+	/// The jobs of the tray UI TSA.UI, each from the UI's start (new MainForm(arg), as UIApp.Main does),
 	/// against the real TTSA service program started through the service control manager stand-in, on loopback ports
 	/// 19300-19399, under Xvfb.
 	/// </summary>
@@ -35,7 +35,7 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
-		/// Job 1: with TTSA running, the UI reads TSAUi.config, brings its channel up, connects, and its icon and
+		/// With TTSA running, the UI reads TSAUi.config, brings its channel up, connects, and its icon and
 		/// tooltip show the overall state (nothing watched: everything OK).
 		/// </summary>
 		[Fact]
@@ -53,7 +53,7 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
-		/// Job 1: with no service running, the UI asks whether to start it; Yes starts TTSA through the service
+		/// With no service running, the UI asks whether to start it; Yes starts TTSA through the service
 		/// control manager and the UI connects.
 		/// </summary>
 		[Fact]
@@ -70,7 +70,7 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
-		/// Job 2: "start" on the command line runs the menu's Start at start: the controlled service is started.
+		/// "start" on the command line runs the menu's Start at start: the controlled service is started.
 		/// </summary>
 		[Fact]
 		public void Job2_StartOptionStartsTheControlledServices()
@@ -87,7 +87,7 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
-		/// Job 3: the tray menu's Stop and Start stop and start the controlled services; the icon turns red while a
+		/// The tray menu's Stop and Start stop and start the controlled services; the icon turns red while a
 		/// service is not running and green again.
 		/// </summary>
 		[Fact]
@@ -111,7 +111,7 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
-		/// Job 4: Configure shows a services grid whose running state follows the service's messages live, with all
+		/// Configure shows a services grid whose running state follows the service's messages live, with all
 		/// buttons inside the window; the grid's Start button starts the selected service.
 		/// </summary>
 		[Fact]
@@ -145,7 +145,7 @@ namespace Brimeto.IS.Tests
 		}
 
 		/// <summary>
-		/// Job 5: when the service stops, the state turns to NoWatchdogConnection; when it is back, the UI reconnects
+		/// When the service stops, the state turns to NoWatchdogConnection; when it is back, the UI reconnects
 		/// by itself.
 		/// </summary>
 		[Fact]

@@ -10,7 +10,7 @@ using Xunit;
 namespace Brimeto.IS.Tests
 {
 	/// <summary>
-	/// The rules and branches of the UI's command line and tray menu (issue 6, jobs 2 and 3).
+	/// The rules and branches of the UI's command line and tray menu.
 	/// </summary>
 	public class UiMenuTests : IDisposable
 	{
