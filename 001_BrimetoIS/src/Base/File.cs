@@ -166,12 +166,14 @@ namespace Brimeto.IS.Base
             return true;
         }
         /// <summary>
-        /// Hash is per instance, so two equal lists usually hash differently and will not find each
-        /// other as hash keys.
+        /// Hash is built from the filters in order, matching Equals, so equal lists hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int hash = InnerList.Count;
+            foreach( FileFilter filter in InnerList )
+                hash = hash * 31 + filter.GetHashCode();
+            return hash;
         }
         /// <summary>
         /// True when any filter matches; an empty list never matches.

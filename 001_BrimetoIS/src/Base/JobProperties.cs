@@ -77,8 +77,8 @@ namespace Brimeto.IS.Base
 
             public override int GetHashCode()
             {
-                return base.GetHashCode();
-
+                // Equal arrays have the same length, so the length is a hash that matches Equals.
+                return Length;
             }
             public int Length
             {
@@ -879,7 +879,7 @@ namespace Brimeto.IS.Base
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return m_Begin * 24 + m_End;
         }
     }
 }

@@ -338,7 +338,8 @@ namespace Brimeto.IS.Base.Messages
         /// </returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Built from fields that == compares, so equal instances hash alike.
+            return m_AntennaSetupId.GetHashCode() * 31 + (m_ReceiverSerialNumber == null ? 0 : m_ReceiverSerialNumber.GetHashCode());
         }
 
         /// <summary>
