@@ -34,7 +34,7 @@ namespace Brimeto.IS.Base.Messages
 		/// Copy Constructor
 		/// </summary>
 		/// <param name="source">MDAExpectedInterval message to clone</param>
-		public MDAExpectedInterval(MDAExpectedInterval source)
+		public MDAExpectedInterval(MDAExpectedInterval source) : base(source)
 		{
 			m_Interval = source.Interval;
 		}
@@ -78,7 +78,7 @@ namespace Brimeto.IS.Base.Messages
 		/// Copy Constructor
 		/// </summary>
 		/// <param name="newVec">MDANewVectors message to clone</param>
-		public MDANewVectors(MDANewVectors newVec)
+		public MDANewVectors(MDANewVectors newVec) : base(newVec)
 		{
 			foreach (DABaseline baseL in newVec.Vectors)
 			{

@@ -27,7 +27,7 @@ namespace Brimeto.IS.Base.Messages
 		/// <summary>
 		/// Copies every field, including the Used and RTKFix flags; Clone relies on this.
 		/// </summary>
-		public MNMEARecord(MNMEARecord mNMEARecord)
+		public MNMEARecord(MNMEARecord mNMEARecord) : base(mNMEARecord)
 		{
 			m_NMEASentence	= mNMEARecord.NMEASentence;
 			m_Used					= mNMEARecord.Used;

@@ -223,6 +223,7 @@ namespace Brimeto.IS.Base.Messages
         /// the new message shares nothing with Src.
         /// </summary>
         public MMetObsData(MMetObsData Src)
+            : base(Src)
         {
             m_MyMetObsData = new MetObsData(Src.MyMetObsData);
         }
