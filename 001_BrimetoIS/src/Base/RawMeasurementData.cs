@@ -318,21 +318,21 @@ namespace Brimeto.IS.Base
 			m_InstrumentKey = (int)key.Read("Instrument Key", m_InstrumentKey);
 			// Stored doubles are parsed with the invariant culture to match the format used by
 			// Write.
-			m_TargetHeight = double.Parse((string)key.Read("Target Height [m]", m_TargetHeight.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
-			m_HorizontalCircleReading = double.Parse((string)key.Read("Hz CircleRead [rad]", m_HorizontalCircleReading.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
-			m_VerticalAngle = double.Parse((string)key.Read("VAngle [rad]", m_VerticalAngle.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
-			m_SlopeDistance = double.Parse((string)key.Read("Slope Dist [m]", m_SlopeDistance.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
-			m_EDMDistance	= double.Parse((string)key.Read("EDM Dist [m]", m_EDMDistance.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);;
-			m_StdDevHorizontalCircleReading = double.Parse((string)key.Read("StdDev HzCircleRead", m_StdDevHorizontalCircleReading.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
-			m_StdDevVerticalAngle = double.Parse((string)key.Read("StdDev VAngle", m_StdDevVerticalAngle.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
-			m_StdDevSlopeDistance = double.Parse((string)key.Read("StdDev SlopeDist", m_StdDevSlopeDistance.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
-			m_DistancePPM = double.Parse((string)key.Read("Dist PPM", m_DistancePPM.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_TargetHeight = double.Parse((string)key.Read("Target Height [m]", m_TargetHeight.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_HorizontalCircleReading = double.Parse((string)key.Read("Hz CircleRead [rad]", m_HorizontalCircleReading.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_VerticalAngle = double.Parse((string)key.Read("VAngle [rad]", m_VerticalAngle.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_SlopeDistance = double.Parse((string)key.Read("Slope Dist [m]", m_SlopeDistance.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_EDMDistance	= double.Parse((string)key.Read("EDM Dist [m]", m_EDMDistance.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);;
+			m_StdDevHorizontalCircleReading = double.Parse((string)key.Read("StdDev HzCircleRead", m_StdDevHorizontalCircleReading.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_StdDevVerticalAngle = double.Parse((string)key.Read("StdDev VAngle", m_StdDevVerticalAngle.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_StdDevSlopeDistance = double.Parse((string)key.Read("StdDev SlopeDist", m_StdDevSlopeDistance.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_DistancePPM = double.Parse((string)key.Read("Dist PPM", m_DistancePPM.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
 			m_Face = (int)key.Read("Face", m_Face);
-			m_PrismConstant = double.Parse((string)key.Read("PrismConst", m_PrismConstant.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
-			m_PrismOffset = double.Parse((string)key.Read("PrismOffset", m_PrismOffset.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_PrismConstant = double.Parse((string)key.Read("PrismConst", m_PrismConstant.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_PrismOffset = double.Parse((string)key.Read("PrismOffset", m_PrismOffset.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
 			m_IsFixed = key.Read("Fixed", m_IsFixed);
-			m_Temperature = double.Parse((string)key.Read("Temperature", m_Temperature.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
-			m_Pressure = double.Parse((string)key.Read("Pressure", m_Pressure.ToString()), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_Temperature = double.Parse((string)key.Read("Temperature", m_Temperature.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
+			m_Pressure = double.Parse((string)key.Read("Pressure", m_Pressure.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)), System.Globalization.NumberFormatInfo.InvariantInfo);
 			m_StartOfRound = new GPSTime(new DateTime(long.Parse((string)key.Read("StartRound [Ticks]", DateTime.MinValue.Ticks.ToString()))));
 			m_EndOfRound = new GPSTime(new DateTime(long.Parse((string)key.Read("EndRound [Ticks]", DateTime.MinValue.Ticks.ToString()))));
 		}

@@ -132,17 +132,17 @@ namespace Brimeto.IS.Base.StationInfo
       {
         // Each old value is parsed, its old name deleted and the value rewritten under the new
         // name. The plain "Cartesian" reads below then pick up the migrated value.
-        str = (string)key.Read("Carthesian X", m_Coordinates.XCoordinate.ToString());
+        str = (string)key.Read("Carthesian X", m_Coordinates.XCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         m_Coordinates.XCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
         key.DeleteValue("Carthesian X");
         key.Write("Cartesian X", m_Coordinates.XCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         
-        str = (string)key.Read("Carthesian Y", m_Coordinates.YCoordinate.ToString());
+        str = (string)key.Read("Carthesian Y", m_Coordinates.YCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         m_Coordinates.YCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
         key.DeleteValue("Carthesian Y");
         key.Write("Cartesian Y", m_Coordinates.YCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         
-        str = (string)key.Read("Carthesian Z", m_Coordinates.ZCoordinate.ToString());
+        str = (string)key.Read("Carthesian Z", m_Coordinates.ZCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         m_Coordinates.ZCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
         key.DeleteValue("Carthesian Z");
         key.Write("Cartesian Z", m_Coordinates.ZCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
@@ -150,22 +150,22 @@ namespace Brimeto.IS.Base.StationInfo
 
       // When a name is missing, the current value is the default, so a missing entry leaves that
       // coordinate unchanged.
-      str = (string)key.Read("Cartesian X", m_Coordinates.XCoordinate.ToString());
+      str = (string)key.Read("Cartesian X", m_Coordinates.XCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_Coordinates.XCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
-      str = (string)key.Read("Cartesian Y", m_Coordinates.YCoordinate.ToString());
+      str = (string)key.Read("Cartesian Y", m_Coordinates.YCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_Coordinates.YCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
-      str = (string)key.Read("Cartesian Z", m_Coordinates.ZCoordinate.ToString());
+      str = (string)key.Read("Cartesian Z", m_Coordinates.ZCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_Coordinates.ZCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
-      str = (string)key.Read("Velocity X", m_XVelocity.ToString());
+      str = (string)key.Read("Velocity X", m_XVelocity.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_XVelocity = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
-      str = (string)key.Read("Velocity Y", m_YVelocity.ToString());
+      str = (string)key.Read("Velocity Y", m_YVelocity.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_YVelocity = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
-      str = (string)key.Read("Velocity Z", m_ZVelocity.ToString());
+      str = (string)key.Read("Velocity Z", m_ZVelocity.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_ZVelocity = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
       m_TectonicPlate = (string) key.Read("TectonicPlate", m_TectonicPlate);
