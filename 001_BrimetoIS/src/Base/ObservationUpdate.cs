@@ -255,7 +255,7 @@ namespace Brimeto.IS.Base
             info.AddValue( "lF", (short) m_FreqDescriptor.AvailableFrequencyTypes.Count );
             for( int i = 0; i < m_FreqDescriptor.AvailableFrequencyTypes.Count; i++ )
             {
-                Brimeto.IS.Base.GNSS.FrequencyAndTrackType freqType = (Brimeto.IS.Base.GNSS.FrequencyAndTrackType) m_FreqDescriptor.AvailableFrequencyTypes[i];
+                Brimeto.IS.Base.GNSS.FrequencyAndTrackType freqType = m_FreqDescriptor.AvailableFrequencyTypes[i];
                 string fCounter = "F" + Convert.ToString(i);
                 info.AddValue( fCounter + "t", (short) freqType.trType );
                 info.AddValue( fCounter + "f", (short) freqType.frType );
@@ -308,7 +308,7 @@ namespace Brimeto.IS.Base
             info.AddValue( "lR", (short) m_RawDataSatellites.Count );
             for( int i = 0; i < m_RawDataSatellites.Count; i++ )
             {
-                RawDataAnalysisData data = (RawDataAnalysisData) m_RawDataSatellites[i];
+                RawDataAnalysisData data = m_RawDataSatellites[i];
                 string rCounter = "R" + Convert.ToString(i);
                 // DataOkSince is stored as ticks and restored with new TimeSpan(ticks), so it
                 // round-trips exactly.
@@ -331,7 +331,7 @@ namespace Brimeto.IS.Base
                 info.AddValue( rCounter + "lB", (short) data.AnalysisBandResult.Count );
                 for( int j = 0; j < data.AnalysisBandResult.Count; j++)
                 {
-                    RawDataAnalysisBandData bandData = data.AnalysisBandResult[j] as RawDataAnalysisBandData;
+                    RawDataAnalysisBandData bandData = data.AnalysisBandResult[j];
                     string bCounter = rCounter + "B" + Convert.ToString(j);
 
                     // The enum is written without a short cast but read back with GetInt16. This

@@ -446,7 +446,7 @@ namespace Brimeto.IS.Base
             this.m_RefractionCoeff = Double.Parse(temp,System.Globalization.NumberFormatInfo.InvariantInfo);
             // The casts assume the key returns the same type it was written with; a mismatched
             // type throws InvalidCastException.
-            this.m_IsFixed = (bool) key.Read("IsFixed", m_IsFixed);
+            this.m_IsFixed = key.Read("IsFixed", m_IsFixed);
             this.m_InstrumentFirmwareVersion = (string) key.Read("Instrument FwVersion", this.m_InstrumentFirmwareVersion);
             this.m_InstrumentSerialNumber = (string) key.Read("Instrument SerialNr", this.m_InstrumentSerialNumber);
             this.m_StartOfRound = new GPSTime(new DateTime(

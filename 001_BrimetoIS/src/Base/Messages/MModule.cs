@@ -74,10 +74,10 @@ namespace Brimeto.IS.Base.Messages
         {
             // Identity is cloned unconditionally, so a message built with a null identity cannot
             // be cloned. PreviousIdentity is checked for null first and stays null when absent.
-            m_Identity = (Identity)createdSource.Identity.Clone();
+            m_Identity = createdSource.Identity.Clone();
             if (createdSource.PreviousIdentity != null)
             {
-                m_PreviousIdentity = (Identity)createdSource.PreviousIdentity.Clone();
+                m_PreviousIdentity = createdSource.PreviousIdentity.Clone();
             }
             // Boxed value types are immutable through this reference, so sharing them is enough
             // for a deep copy.
@@ -134,7 +134,7 @@ namespace Brimeto.IS.Base.Messages
             : base(destroyedSource)
         {
             // Throws when the source Identity is null.
-            this.Identity = (Identity)destroyedSource.Identity.Clone();
+            this.Identity = destroyedSource.Identity.Clone();
         }
 
         #region ICloneable Members
@@ -185,7 +185,7 @@ namespace Brimeto.IS.Base.Messages
             : base(foundSource)
         {
             // Throws when the source Identity is null.
-            this.Identity = (Identity)foundSource.Identity.Clone();
+            this.Identity = foundSource.Identity.Clone();
         }
 
         #region ICloneable Members
@@ -236,7 +236,7 @@ namespace Brimeto.IS.Base.Messages
             : base(lostSource)
         {
             // Throws when the source Identity is null.
-            m_Identity = (Identity)lostSource.Identity.Clone();
+            m_Identity = lostSource.Identity.Clone();
         }
 
         #region ICloneable Members
@@ -297,7 +297,7 @@ namespace Brimeto.IS.Base.Messages
             // The identity is shared here while the health object is cloned, so only CurrentHealth
             // is independent in the copy. CurrentHealth must be non-null.
             m_ModuleIdentity = source.ModuleIdentity;
-            m_CurrentHealth = (ModuleHealth)source.CurrentHealth.Clone();
+            m_CurrentHealth = source.CurrentHealth.Clone();
         }
 
         #region ICloneable Members

@@ -93,7 +93,7 @@ namespace Brimeto.IS.Base.Messages
 
             for (int i=0; i < m_AvailableFrequencyTypes.Count; i++)
             {
-                FrequencyAndTrackType ftk = (FrequencyAndTrackType)m_AvailableFrequencyTypes[i];
+                FrequencyAndTrackType ftk = m_AvailableFrequencyTypes[i];
                 intArray[i+1] = ftk.Combined;
             }
             info.AddValue(str+"Ft",intArray,typeof(int[]) );          

@@ -414,8 +414,8 @@ namespace Brimeto.IS.Base.Messages
 
             // Values were narrowed to short on write, so an ID or week above 32767 comes back
             // changed rather than as stored.
-            m_UniqueStationID = I16arr[(int)Ser_uS];
-            m_StationID = I16arr[(int)Ser_sI];
+            m_UniqueStationID = I16arr[Ser_uS];
+            m_StationID = I16arr[Ser_sI];
             m_SenderConfiguration = info.GetString("sC");
             m_WeekNumber = I16arr[Ser_tW];
             m_ReceiveTime = dou[Ser_tS];

@@ -40,7 +40,7 @@ namespace Brimeto.IS.Base.Messages
 		public TContainerCreated(TContainerCreated createdSource):
 			base(createdSource)
 		{
-			this.Identity = (Identity)createdSource.Identity.Clone();
+			this.Identity = createdSource.Identity.Clone();
 		}
 		#endregion
 
@@ -86,7 +86,7 @@ namespace Brimeto.IS.Base.Messages
 		public TContainerDestroyed(TContainerDestroyed destroyedSource):
 			base(destroyedSource)
 		{
-			this.Identity = (Identity)destroyedSource.Identity.Clone();
+			this.Identity = destroyedSource.Identity.Clone();
 		}
 		#endregion
 
@@ -140,8 +140,8 @@ namespace Brimeto.IS.Base.Messages
 		public MContainerRegistered(MContainerRegistered registeredSource):
 			base(registeredSource)
 		{
-			m_Ident = (Identity)registeredSource.Ident.Clone();
-			m_CentralControllerIdent = (Identity)registeredSource.CentralControllerIdent.Clone();
+			m_Ident = registeredSource.Ident.Clone();
+			m_CentralControllerIdent = registeredSource.CentralControllerIdent.Clone();
 		}
 		#endregion
 
@@ -183,7 +183,7 @@ namespace Brimeto.IS.Base.Messages
 		public MContainerLost(MContainerLost lostSource):
 			base(lostSource)
 		{
-			m_Identity = (Identity)lostSource.Identity.Clone();
+			m_Identity = lostSource.Identity.Clone();
 		}
 		#endregion
 
@@ -225,7 +225,7 @@ namespace Brimeto.IS.Base.Messages
 		public MContainerFound(MContainerFound foundSource):
 			base(foundSource)
 		{
-			m_Identity = (Identity)foundSource.Identity.Clone();
+			m_Identity = foundSource.Identity.Clone();
 		}
 		#endregion
 

@@ -295,7 +295,7 @@ namespace Brimeto.IS.Base.StationInfo
 
       for (int i = 0; i < keys.Length; i++)
       {
-        key.Delete(keys[i].ToString());
+        key.Delete(keys[i]);
       }
 
       IPropertyKey valueKey;
@@ -327,7 +327,7 @@ namespace Brimeto.IS.Base.StationInfo
       StationData stationData;
       for (int i = 0; i < valueKeys.Length; i++)
       {
-        valueKeyName = valueKeys[i].ToString();
+        valueKeyName = valueKeys[i];
         valueKey = key.Open(valueKeyName);
         stationData = new StationData();
         stationData.Read(valueKey);
