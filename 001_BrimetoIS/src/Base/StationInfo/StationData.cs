@@ -1177,9 +1177,9 @@ namespace Brimeto.IS.Base.StationInfo
                 // Example: a velocity of 0.02 and an elapsed time of exactly 365.25 days gives an
                 // offset of 0.02 in that axis; half that time gives 0.01. A reference time before
                 // the position's reference time gives a negative offset.
-                positionOffsetX = diffTimeSpan.TotalSeconds * m_OriginalPosition.XVelocity / (365.25 * 24.0 * 3600.0);
-                positionOffsetY = diffTimeSpan.TotalSeconds * m_OriginalPosition.YVelocity / (365.25 * 24.0 * 3600.0);
-                positionOffsetZ = diffTimeSpan.TotalSeconds * m_OriginalPosition.ZVelocity / (365.25 * 24.0 * 3600.0);
+                positionOffsetX = diffTimeSpan.TotalSeconds * m_OriginalPosition.XVelocity / Position.SECONDS_PER_YEAR;
+                positionOffsetY = diffTimeSpan.TotalSeconds * m_OriginalPosition.YVelocity / Position.SECONDS_PER_YEAR;
+                positionOffsetZ = diffTimeSpan.TotalSeconds * m_OriginalPosition.ZVelocity / Position.SECONDS_PER_YEAR;
             }
             // Without velocities the offsets stay zero, so the result is the original position
             // unchanged. The passed object is modified in place and also returned.
