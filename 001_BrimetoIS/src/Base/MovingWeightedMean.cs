@@ -249,8 +249,8 @@ namespace Brimeto.IS.Base
         Vector s_inv_cov_diff_x = s.m_sum_inv_cov * diff_x;
         m_sum_inv_cov_x += s.m_sum_inv_cov_x + s_inv_cov_diff_x;
         double s_inv_cov_diff_diff = s_inv_cov_diff_x * diff_x;
-        double m_inv_cov_diff = s.m_sum_inv_cov_x * diff_x;
-        m_sum_x_inv_cov_x += s.m_sum_x_inv_cov_x + 2 * m_inv_cov_diff + s_inv_cov_diff_diff;
+        double s_inv_cov_x_diff = s.m_sum_inv_cov_x * diff_x;
+        m_sum_x_inv_cov_x += s.m_sum_x_inv_cov_x + 2 * s_inv_cov_x_diff + s_inv_cov_diff_diff;
         m_sum_inv_cov += s.m_sum_inv_cov;
         m_nobs += s.m_nobs;
       }

@@ -115,12 +115,12 @@ namespace Brimeto.IS.Base.StationInfo
     {
       // Older settings stored coordinates under "Carthesian" names. When any such name is present,
       // those values are moved to the "Cartesian" names before the normal read.
-      string[] subkeys = key.GetValueNames();
+      string[] valueNames = key.GetValueNames();
       bool bHasCarthesian = false;
       
-      for (int x=0;x<subkeys.Length;x++)
+      for (int x=0;x<valueNames.Length;x++)
       {
-        if (subkeys[x] == "Carthesian X") 
+        if (valueNames[x] == "Carthesian X") 
         {
           bHasCarthesian = true;
           break;

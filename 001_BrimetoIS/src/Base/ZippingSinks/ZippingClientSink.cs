@@ -64,9 +64,9 @@ namespace Brimeto.IS.Base.ZippingSinks
 
 					stream = mem;
 
-					bool isYes = true;
+					bool isZipped = true;
 
-					long zipped = Counting.CountBytesByCopying(ref stream, ref isYes, true);
+					long zipped = Counting.CountBytesByCopying(ref stream, ref isZipped, true);
 
 					ByteCounter.AddClientCountOut(count, zipped);
 				}
@@ -103,21 +103,21 @@ namespace Brimeto.IS.Base.ZippingSinks
 				Output(ref stream); return;
 			}
 
-			Uri iiiUri = new Uri(uri, UriKind.RelativeOrAbsolute);
+			Uri requestUri = new Uri(uri, UriKind.RelativeOrAbsolute);
 
 			ZipState zState = null;
 
-			if ( iiiUri.IsAbsoluteUri )
+			if ( requestUri.IsAbsoluteUri )
 			{
-				zState = AddressStore.Host2Zip(iiiUri.Host);
+				zState = AddressStore.Host2Zip(requestUri.Host);
 			}
 			else
 			{
 				try
 				{
-					System.Net.IPHostEntry ife = Dns.GetHostEntry(Dns.GetHostName());
+					System.Net.IPHostEntry hostEntry = Dns.GetHostEntry(Dns.GetHostName());
 
-					zState = AddressStore.Host2Zip(ife.HostName.ToUpper());
+					zState = AddressStore.Host2Zip(hostEntry.HostName.ToUpper());
 				}
 				catch ( SocketException )
 				{

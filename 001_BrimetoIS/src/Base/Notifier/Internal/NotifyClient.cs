@@ -121,7 +121,7 @@ namespace Brimeto.IS.Base.Notifier.Internal
                         // True means the oldest data message is more than MaxAgeMessageHours old.
                         // Example: a threshold of 24 gives true at 25 hours and false at exactly
                         // 24.
-                        if (GetHealth(iMessageAge))
+                        if (IsOlderThanMaxAge(iMessageAge))
                         {
                             DeleteMessage(true);// first message is old, so delete in chunk and mark NotifyClient health unhealthy
                         }
@@ -157,9 +157,9 @@ namespace Brimeto.IS.Base.Notifier.Internal
         /// <summary>
         /// decide wheter NotifyClienthealth is unhealthy by comparing threshold of age of message in hours
         /// </summary>
-        private bool GetHealth(int ageMessage)
+        private bool IsOlderThanMaxAge(int ageHours)
         {
-            if (ageMessage > AppSettingTDE.MaxAgeMessageHours)
+            if (ageHours > AppSettingTDE.MaxAgeMessageHours)
             {
                 return true;
             }

@@ -32,14 +32,14 @@ namespace Brimeto.IS.Base.Notifier.Internal
     {
         private Hashtable clientHashtable = new Hashtable();
 
-        public void AddClient(string clientUrl, IRemoteNotifyClient client, string additionalClientUri, bool ixFixed)
+        public void AddClient(string clientUrl, IRemoteNotifyClient client, string additionalClientUri, bool isFixed)
         {
             RemoteClientInfo clientInfo = (RemoteClientInfo)clientHashtable[clientUrl];
 
             // If the client does not already exist, install it as callback info in the hashtable.
             if (clientInfo == null)
             {
-                clientHashtable.Add(clientUrl, new RemoteClientInfo(clientUrl, client, additionalClientUri, ixFixed));
+                clientHashtable.Add(clientUrl, new RemoteClientInfo(clientUrl, client, additionalClientUri, isFixed));
             }
         }
 

@@ -10,31 +10,30 @@ namespace Brimeto.IS.Base.Notifier.Internal
 		/// <summary>
 		/// Largest count seen since the last trim; it drives when TrimQueue shrinks the buffer.
 		/// </summary>
-		private int capacity;
+		private int peakCount;
 		
 		public override void Enqueue(object item)
 		{
 			base.Enqueue (item);
-			if (Count > capacity)
+			if (Count > peakCount)
 			{
-				capacity = Count;
+				peakCount = Count;
 			}
 		}
 
 		public override object Dequeue()
 		{
-			object retval = base.Dequeue ();
-			return retval;
+			return base.Dequeue ();
 		}
 
 		public void TrimQueue()
 		{
 			// Trims only when the queue holds under a tenth of its peak, e.g. a peak of 500 needs
 			// fewer than 50 items, so buffers are not reallocated after every small dip.
-			if (Count < capacity/10)	// if the count is < 10 % of my maximum, then an excess capacity of 10 % will not hurt anything.
+			if (Count < peakCount/10)	// if the count is < 10 % of my maximum, then an excess capacity of 10 % will not hurt anything.
 			{
 				TrimToSize();
-				capacity = Count;		// remember my new maximum
+				peakCount = Count;		// remember my new maximum
 			}
 		}
 
