@@ -240,8 +240,7 @@ namespace Brimeto.IS.Base
 		/// </summary>
 		public void Write(DateTime modifiedTime)
 		{
-			string keyName = KEY_TDE_WIDE_SETTINGS;
-			IPropertyKey s1Key = PropertyAdmin.OpenTDE(keyName);
+			IPropertyKey s1Key = PropertyAdmin.OpenTDE(KEY_TDE_WIDE_SETTINGS);
 			// The time is taken before writing so the stored ticks and this object agree;
 			// Synchronize compares these times.
 			m_LastModificationTime = modifiedTime;
@@ -273,8 +272,7 @@ namespace Brimeto.IS.Base
 		/// </summary>
 		public void Read()
 		{
-			string keyName = KEY_TDE_WIDE_SETTINGS;
-			IPropertyKey s1Key = PropertyAdmin.OpenTDE(keyName);
+			IPropertyKey s1Key = PropertyAdmin.OpenTDE(KEY_TDE_WIDE_SETTINGS);
 			if (s1Key == null)
 			{
 				return;

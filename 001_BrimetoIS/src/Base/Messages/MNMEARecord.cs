@@ -2044,8 +2044,7 @@ namespace Brimeto.IS.Base.Messages
 			}
 			try 
 			{
-				double d = Double.Parse(s, CultureInfo.InvariantCulture);
-				return d;		
+				return Double.Parse(s, CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{
@@ -2081,8 +2080,7 @@ namespace Brimeto.IS.Base.Messages
 		{
 			try 
 			{
-				int i = Int32.Parse(str, CultureInfo.InvariantCulture) ;
-				return i;		
+				return Int32.Parse(str, CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{

@@ -32,8 +32,7 @@ namespace Brimeto.IS.Base.Notifier
 		/// <returns>the notification client</returns>
 		public static INotifyClient CreateClient(string name, MonitoredObjectBase parent)
 		{
-            NotifyClient notifyClient = new NotifyClient(name, parent) ;
-            return notifyClient;
+            return new NotifyClient(name, parent);
 		}
 
         /// <summary>

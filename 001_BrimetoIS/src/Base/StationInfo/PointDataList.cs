@@ -296,7 +296,7 @@ namespace Brimeto.IS.Base.StationInfo
 			string[] sk = rk.GetSubKeyNames();
 			for(int i = 0; i<sk.Length; i++)
 			{
-				rk.Delete(sk[i].ToString());
+				rk.Delete(sk[i]);
 			}
 
             lock(m_LockPointList)
@@ -330,7 +330,7 @@ namespace Brimeto.IS.Base.StationInfo
 				string[] sk = rk.GetSubKeyNames();
 				for(int i = 0; i<sk.Length; i++)
 				{
-					IPropertyKey sub = rk.Open(sk[i].ToString());
+					IPropertyKey sub = rk.Open(sk[i]);
 					PointData pt = new PointData();
 					pt.Read(sub);
 					this.Add(pt);
@@ -498,8 +498,7 @@ namespace Brimeto.IS.Base.StationInfo
 
                         if (!IsCodeUnique(pt))
                         {
-                            string tmp = pt.UniqueID.ToString();
-                            pt.StationCode = tmp;
+                            pt.StationCode = pt.UniqueID.ToString();
                             while (!IsCodeUnique(pt))
                             {
                                 pt.StationCode = GetNextFreeStationCode(pt);
