@@ -78,17 +78,17 @@ namespace Brimeto.IS.Base
 					// Holds the same eleven IDs that IsSupportedBrimetoId accepts, in the same
 					// order; keep the two in step.
 					int[] ids = new int[NumSupportedReceiver];
-					ids[0] = 24;
-					ids[1] = 25;
-					ids[2] = 26;
-					ids[3] = 29;
-					ids[4] = 30;
-					ids[5] = 31;
-					ids[6] = 34;
-					ids[7] = 37;
-					ids[8] = 38;
-					ids[9] = 44;
-					ids[10] = 45;
+					ids[0] = TReceiverIDs.BRIMETO_4700;
+					ids[1] = TReceiverIDs.BRIMETO_MS750;
+					ids[2] = TReceiverIDs.BRIMETO_5700;
+					ids[3] = TReceiverIDs.BRIMETO_NETRS;
+					ids[4] = TReceiverIDs.BRIMETO_BD950;
+					ids[5] = TReceiverIDs.BRIMETO_R7;
+					ids[6] = TReceiverIDs.BRIMETO_SPS750;
+					ids[7] = TReceiverIDs.BRIMETO_SPS770;
+					ids[8] = TReceiverIDs.BRIMETO_SPS850;
+					ids[9] = TReceiverIDs.BRIMETO_R8Model2;
+					ids[10] = TReceiverIDs.BRIMETO_NetR5;
 					return ids;
 				}
 				else
@@ -96,9 +96,9 @@ namespace Brimeto.IS.Base
 					// 11 - 8 = 3 slots, filled by the only IDs counted as non-protected here: 26,
 					// 29 and 45.
 					int[] ids = new int[NumSupportedReceiver - NUM_PROTECTED_RECEIVER];
-					ids[0] = 26;
-					ids[1] = 29;
-					ids[2] = 45;
+					ids[0] = TReceiverIDs.BRIMETO_5700;
+					ids[1] = TReceiverIDs.BRIMETO_NETRS;
+					ids[2] = TReceiverIDs.BRIMETO_NetR5;
 					return ids;
 				}
 			}
@@ -115,12 +115,12 @@ namespace Brimeto.IS.Base
 				// The size is written as a literal, not taken from a constant, so it must match
 				// the number of IDs set below.
 				int[] ids = new int[6];
-				ids[0] = 24;
-				ids[1] = 25;
-				ids[2] = 26;
-				ids[3] = 29;
-				ids[4] = 30;
-				ids[5] = 31;
+				ids[0] = TReceiverIDs.BRIMETO_4700;
+				ids[1] = TReceiverIDs.BRIMETO_MS750;
+				ids[2] = TReceiverIDs.BRIMETO_5700;
+				ids[3] = TReceiverIDs.BRIMETO_NETRS;
+				ids[4] = TReceiverIDs.BRIMETO_BD950;
+				ids[5] = TReceiverIDs.BRIMETO_R7;
 				return ids;
 			}
 		}
@@ -137,22 +137,22 @@ namespace Brimeto.IS.Base
 				{
 					// These eight IDs are exactly the ones SupportInternalDataLogging accepts.
 					int[] ids = new int[NUM_SUPP_DOWNLOAD_RECEIVER];
-					ids[0] = 26;
-					ids[1] = 29;
-					ids[2] = 31; 
-					ids[3] = 34;
-					ids[4] = 37;
-					ids[5] = 38;
-					ids[6] = 44;
-					ids[7] = 45;
+					ids[0] = TReceiverIDs.BRIMETO_5700;
+					ids[1] = TReceiverIDs.BRIMETO_NETRS;
+					ids[2] = TReceiverIDs.BRIMETO_R7; 
+					ids[3] = TReceiverIDs.BRIMETO_SPS750;
+					ids[4] = TReceiverIDs.BRIMETO_SPS770;
+					ids[5] = TReceiverIDs.BRIMETO_SPS850;
+					ids[6] = TReceiverIDs.BRIMETO_R8Model2;
+					ids[7] = TReceiverIDs.BRIMETO_NetR5;
 					return ids;
 				}
 				else
 				{
 					int[] ids = new int[NUM_SUPP_DOWNLOAD_RECEIVER - NUM_PROTECTED_DOWNLOAD_RECEIVER];
-					ids[0] = 26;
-					ids[1] = 29;
-					ids[2] = 45;
+					ids[0] = TReceiverIDs.BRIMETO_5700;
+					ids[1] = TReceiverIDs.BRIMETO_NETRS;
+					ids[2] = TReceiverIDs.BRIMETO_NetR5;
 					return ids;
 				}
 			}
@@ -166,9 +166,9 @@ namespace Brimeto.IS.Base
 			{
 				// Fixed at three entries, whatever the value of SupportProtectedReceivers.
 				int[] ids = new int[3];
-				ids[0] = 26;
-				ids[1] = 29;
-				ids[2] = 31; 
+				ids[0] = TReceiverIDs.BRIMETO_5700;
+				ids[1] = TReceiverIDs.BRIMETO_NETRS;
+				ids[2] = TReceiverIDs.BRIMETO_R7; 
 				return ids;
 			}
 		}
@@ -183,11 +183,10 @@ namespace Brimeto.IS.Base
 		{
 			get
 			{
-				// The literal 2 matches NUM_L1_RECEIVER, which NumSupportedReceiverL1 reports;
-				// change both together.
-				int[] ids = new int[2];
-				ids[0] = 26;
-				ids[1] = 37;
+				// Sized by NUM_L1_RECEIVER, which NumSupportedReceiverL1 reports.
+				int[] ids = new int[NUM_L1_RECEIVER];
+				ids[0] = TReceiverIDs.BRIMETO_5700;
+				ids[1] = TReceiverIDs.BRIMETO_SPS770;
 				return ids;
 			}
 		}
@@ -205,17 +204,17 @@ namespace Brimeto.IS.Base
 			// its default for any other value.
 			switch(receiverId)
 			{
-				case 24:
-				case 25:
-				case 26:
-				case 29:
-				case 30: 
-				case 31:
-				case 34:
-				case 37:
-				case 38:
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_4700:
+				case TReceiverIDs.BRIMETO_MS750:
+				case TReceiverIDs.BRIMETO_5700:
+				case TReceiverIDs.BRIMETO_NETRS:
+				case TReceiverIDs.BRIMETO_BD950: 
+				case TReceiverIDs.BRIMETO_R7:
+				case TReceiverIDs.BRIMETO_SPS750:
+				case TReceiverIDs.BRIMETO_SPS770:
+				case TReceiverIDs.BRIMETO_SPS850:
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			// Any ID not in the list, including 0 and negative numbers, is reported as
@@ -233,7 +232,7 @@ namespace Brimeto.IS.Base
 			// Hz groups; keep it that way when adding a receiver.
 			switch(receiverId)
 			{
-				case 24:
+				case TReceiverIDs.BRIMETO_4700:
 					return true;
 			}
 			return false;	
@@ -248,13 +247,13 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 25:
-				case 26:
-				case 29: 
-				case 30:
-				case 31:
-				case 34:
-				case 37:
+				case TReceiverIDs.BRIMETO_MS750:
+				case TReceiverIDs.BRIMETO_5700:
+				case TReceiverIDs.BRIMETO_NETRS: 
+				case TReceiverIDs.BRIMETO_BD950:
+				case TReceiverIDs.BRIMETO_R7:
+				case TReceiverIDs.BRIMETO_SPS750:
+				case TReceiverIDs.BRIMETO_SPS770:
 					return true;
 			}
 			return false;	
@@ -269,9 +268,9 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 38: 
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_SPS850: 
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;	
@@ -285,14 +284,14 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 26:
-				case 29: 
-				case 31:
-				case 34:
-				case 37:
-				case 38:
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_5700:
+				case TReceiverIDs.BRIMETO_NETRS: 
+				case TReceiverIDs.BRIMETO_R7:
+				case TReceiverIDs.BRIMETO_SPS750:
+				case TReceiverIDs.BRIMETO_SPS770:
+				case TReceiverIDs.BRIMETO_SPS850:
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;			
@@ -306,13 +305,13 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 24:
-				case 26:
-				case 30:
-				case 31:
-				case 34:
-				case 37:
-				case 38:
+				case TReceiverIDs.BRIMETO_4700:
+				case TReceiverIDs.BRIMETO_5700:
+				case TReceiverIDs.BRIMETO_BD950:
+				case TReceiverIDs.BRIMETO_R7:
+				case TReceiverIDs.BRIMETO_SPS750:
+				case TReceiverIDs.BRIMETO_SPS770:
+				case TReceiverIDs.BRIMETO_SPS850:
 					return true;
 			}
 			return false;	
@@ -327,7 +326,7 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 29:
+				case TReceiverIDs.BRIMETO_NETRS:
 					return true;
 			}
 			return false;	
@@ -343,12 +342,12 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 31:
-				case 34:
-				case 37:
-				case 38:
-				case 44: 
-				case 45:
+				case TReceiverIDs.BRIMETO_R7:
+				case TReceiverIDs.BRIMETO_SPS750:
+				case TReceiverIDs.BRIMETO_SPS770:
+				case TReceiverIDs.BRIMETO_SPS850:
+				case TReceiverIDs.BRIMETO_R8Model2: 
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;	
@@ -363,10 +362,10 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 29:
-				case 38:
-				case 44: 
-				case 45:
+				case TReceiverIDs.BRIMETO_NETRS:
+				case TReceiverIDs.BRIMETO_SPS850:
+				case TReceiverIDs.BRIMETO_R8Model2: 
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;	
@@ -382,7 +381,7 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 29:
+				case TReceiverIDs.BRIMETO_NETRS:
 					return true;
 			}
 			return false;	
@@ -396,9 +395,9 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 38: 
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_SPS850: 
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;	
@@ -412,12 +411,12 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 29:
-				case 31:
-				case 34: 
-				case 38:
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_NETRS:
+				case TReceiverIDs.BRIMETO_R7:
+				case TReceiverIDs.BRIMETO_SPS750: 
+				case TReceiverIDs.BRIMETO_SPS850:
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;	
@@ -431,10 +430,10 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 29:
-				case 38:
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_NETRS:
+				case TReceiverIDs.BRIMETO_SPS850:
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;	
@@ -448,9 +447,9 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 38:
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_SPS850:
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;	
@@ -464,15 +463,15 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 26:
-				case 29:
-				case 30:
-				case 31: 
-				case 34:
-				case 37:
-				case 38:
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_5700:
+				case TReceiverIDs.BRIMETO_NETRS:
+				case TReceiverIDs.BRIMETO_BD950:
+				case TReceiverIDs.BRIMETO_R7: 
+				case TReceiverIDs.BRIMETO_SPS750:
+				case TReceiverIDs.BRIMETO_SPS770:
+				case TReceiverIDs.BRIMETO_SPS850:
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;	
@@ -488,9 +487,9 @@ namespace Brimeto.IS.Base
 			// lacking Doppler.
 			switch(receiverId)
 			{
-				case 38: 
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_SPS850: 
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return false;
 			}
 			// True for every ID not listed above, including unsupported ones.
@@ -506,7 +505,7 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 29:
+				case TReceiverIDs.BRIMETO_NETRS:
 					return true;
 			}
 			return false;	
@@ -521,7 +520,7 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 26:
+				case TReceiverIDs.BRIMETO_5700:
 					return true;
 			}
 			return false;	
@@ -536,11 +535,11 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 34:
-				case 37:
-				case 38:
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_SPS750:
+				case TReceiverIDs.BRIMETO_SPS770:
+				case TReceiverIDs.BRIMETO_SPS850:
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;	
@@ -557,7 +556,7 @@ namespace Brimeto.IS.Base
 			// voltage.
 			switch (receiverId)
 			{
-				case 24:
+				case TReceiverIDs.BRIMETO_4700:
 					return false;
 			}
 			return true;
@@ -572,15 +571,15 @@ namespace Brimeto.IS.Base
 			switch(receiverId)
 			{
 
-				case 26:
-				case 29:
-				case 30:
-				case 31:
-				case 34: 
-				case 37:
-				case 38:
-				case 44:
-				case 45:
+				case TReceiverIDs.BRIMETO_5700:
+				case TReceiverIDs.BRIMETO_NETRS:
+				case TReceiverIDs.BRIMETO_BD950:
+				case TReceiverIDs.BRIMETO_R7:
+				case TReceiverIDs.BRIMETO_SPS750: 
+				case TReceiverIDs.BRIMETO_SPS770:
+				case TReceiverIDs.BRIMETO_SPS850:
+				case TReceiverIDs.BRIMETO_R8Model2:
+				case TReceiverIDs.BRIMETO_NetR5:
 					return true;
 			}
 			return false;			
@@ -595,9 +594,9 @@ namespace Brimeto.IS.Base
 		{
 			// Inverted logic: any ID not excluded here, including unsupported ones, is reported as
 			// enhanced-capable.
-			if (receiverId != 37 && receiverId != 34 &&
-				receiverId != 45 && receiverId != 44 &&
-				receiverId != 38)
+			if (receiverId != TReceiverIDs.BRIMETO_SPS770 && receiverId != TReceiverIDs.BRIMETO_SPS750 &&
+				receiverId != TReceiverIDs.BRIMETO_NetR5 && receiverId != TReceiverIDs.BRIMETO_R8Model2 &&
+				receiverId != TReceiverIDs.BRIMETO_SPS850)
 				return true;
 			return false;
 		}
@@ -610,9 +609,9 @@ namespace Brimeto.IS.Base
 		{
 			switch(receiverId)
 			{
-				case 34:
-				case 37:
-				case 38:			
+				case TReceiverIDs.BRIMETO_SPS750:
+				case TReceiverIDs.BRIMETO_SPS770:
+				case TReceiverIDs.BRIMETO_SPS850:			
 					return true;
 			}
 			return false;
