@@ -63,8 +63,8 @@ namespace Brimeto.IS.Base
 				// A separate thread shows the box, so the logging caller is not blocked by the
 				// modal dialog. Each error starts a new thread.
 				ParameterizedThreadStart threadMethodDelegate = new ParameterizedThreadStart(ShowMsgBox);
-				Thread m_WorkerThread = new Thread(threadMethodDelegate);
-				m_WorkerThread.Start(new string[] { messageText, "Error in " + m_AppName });
+				Thread workerThread = new Thread(threadMethodDelegate);
+				workerThread.Start(new string[] { messageText, "Error in " + m_AppName });
 			}
 			return fallThroughState;
 		}

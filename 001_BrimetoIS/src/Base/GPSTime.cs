@@ -17,9 +17,9 @@ namespace Brimeto.IS.Base {
     /// </summary>
     public static double FractionalMilliSecondsComponent(System.DateTime time) {
       System.DateTime baseTime = new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, time.Second);
-      long rogueMilliseconds = time.Ticks;
-      long baseMilliseconds = baseTime.Ticks;
-      return new System.TimeSpan(rogueMilliseconds - baseMilliseconds).TotalMilliseconds;
+      long timeTicks = time.Ticks;
+      long wholeSecondTicks = baseTime.Ticks;
+      return new System.TimeSpan(timeTicks - wholeSecondTicks).TotalMilliseconds;
     }
 
     /// <summary>
@@ -201,16 +201,16 @@ namespace Brimeto.IS.Base {
     public int GlonassDayNumber {
       get {
         System.DateTime gpsTime = this.GPSDateTime;
-        int zeroBasedDayNumber = gpsTime.DayOfYear;
+        int dayNumber = gpsTime.DayOfYear;
         int i = 0;
         // Counts back over non-leap years to the last leap year and adds their days, so the number
         // counts from 1 January of that leap year. For example, day 10 of the second year after a
         // leap year gives 10 + 365 + 366 = 741.
         for (int gpsYear = gpsTime.Year; !DateTime.IsLeapYear(gpsYear) && i < 4; i++, gpsYear--) {
-          if (i > 0) zeroBasedDayNumber += 365;
+          if (i > 0) dayNumber += 365;
         }
-        if ( i > 0 && i < 4) zeroBasedDayNumber += 366;
-        return zeroBasedDayNumber;
+        if ( i > 0 && i < 4) dayNumber += 366;
+        return dayNumber;
       }
     }
     #endregion

@@ -555,7 +555,7 @@ namespace Brimeto.IS.Base
                 // The days are copied into a new array so both objects can change their days
                 // independently.
                 m_DaysOfWeek = new BitArray(srcJob.DaysOfWeek);
-                m_PcToRunOn = (string)srcJob.PcToRunOn;
+                m_PcToRunOn = srcJob.PcToRunOn;
                 m_IsDeleted = srcJob.IsDeleted;
                 m_HaveToCheckNextRunTime = srcJob.HaveToCheckNextRunTime;
                 m_JobDescription = srcJob.JobDescription;
@@ -667,7 +667,7 @@ namespace Brimeto.IS.Base
             // central controller is able to process until to 24:00:00, not 24:59:59 althought there is no real difference
             if (jobRuntime.End >= 24)
             {
-                theEndTime = new TimeSpan(1, 0, 0, 0);
+                theEndTime = MaxTimeRange;
             }
             else
             {
@@ -869,12 +869,12 @@ namespace Brimeto.IS.Base
             if (obj == null)
                 return false;
 
-            JobRunTime objAsBitArray = obj as JobRunTime;
+            JobRunTime objAsJobRunTime = obj as JobRunTime;
 
-            if (objAsBitArray == null)
+            if (objAsJobRunTime == null)
                 return false;
 
-            return ((objAsBitArray.m_Begin == m_Begin) && (objAsBitArray.m_End == m_End));
+            return ((objAsJobRunTime.m_Begin == m_Begin) && (objAsJobRunTime.m_End == m_End));
         }
 
         public override int GetHashCode()
