@@ -99,7 +99,7 @@ namespace Brimeto.IS.Base
 		public ActivationFlag Activation
 		{
 			get { return m_Activation; }
-			set { m_Activation = (ActivationFlag)value; }
+			set { m_Activation = value; }
 		}
 
 		/// <summary>

@@ -113,9 +113,7 @@ namespace Brimeto.IS.Base
 						// matches are ignored and null means none matched.
 						if (moduleInterface.Equals(modInfo.Interface.ToString()))
 						{
-							intInfo = null;
-							intInfo = new ModuleInterfaceInfo(modInfo);		
-							return intInfo;	
+							return new ModuleInterfaceInfo(modInfo);
 						}
 					}		
 				}
@@ -131,10 +129,7 @@ namespace Brimeto.IS.Base
 		public static ModuleInterfaceInfo GetModuleInfo(string moduleInterfaceName)
 		{					
 			InterfaceActivator IAct = new InterfaceActivator();
-			ModuleInterfaceInfo result = IAct.GetModuleInfoFromAssembly(moduleInterfaceName);			
-			if (result == null)
-				return null;
-			return result;
+			return IAct.GetModuleInfoFromAssembly(moduleInterfaceName);
 		}
 
 		/// <summary>
@@ -145,10 +140,7 @@ namespace Brimeto.IS.Base
         public static Type GetModuleType(string typeName)
         {
 			InterfaceActivator IAct = new InterfaceActivator();
-			Type typeResult = IAct.GetModuleTypeFromAssembly(typeName);
-			if (typeResult == null)
-				return null;
-			return typeResult;
+			return IAct.GetModuleTypeFromAssembly(typeName);
 		}
 
 		/// <summary>
@@ -213,10 +205,7 @@ namespace Brimeto.IS.Base
 		public static IPropertyFactory GetPropertyFactory(string moduleInterfaceName)
 		{					
 			InterfaceActivator IAct = new InterfaceActivator();
-			IPropertyFactory result = IAct.GetPropertyFromAssembly(moduleInterfaceName);			
-			if (result == null)
-				return null;
-			return result;		
+			return IAct.GetPropertyFromAssembly(moduleInterfaceName);
 		}
     }
 }

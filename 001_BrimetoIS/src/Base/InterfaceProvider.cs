@@ -119,9 +119,9 @@ namespace Brimeto.IS.Base
 				else 
 				{
 					bin=(IBinaryProvider)RemotingServices.Connect(typeof(IModule), identity.Uri);
-					ModInterface interaz= new ModInterface(type, (IModule)bin, identity, true);
-					interaz.RequestCounter++; 
-					m_InterfaceTable.Add(identity.Uri, interaz);
+					ModInterface modInterface= new ModInterface(type, (IModule)bin, identity, true);
+					modInterface.RequestCounter++; 
+					m_InterfaceTable.Add(identity.Uri, modInterface);
 				} //end local or remote else
 			}
 			return bin;
@@ -176,8 +176,7 @@ namespace Brimeto.IS.Base
 			if (modInfo==null)
 				return null;
 			// This returns the type of the module held by the cache entry.
-			Type remoteResult = modInfo.ModuleInterface.GetType();
-			return remoteResult;
+			return modInfo.ModuleInterface.GetType();
 		}
 		
 		/// <summary>

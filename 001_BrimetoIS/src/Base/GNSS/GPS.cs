@@ -142,7 +142,7 @@ namespace Brimeto.IS.Base.GNSS
             lock(m_LockGlonassWl)
             {
                 // A channel outside -7..13 throws KeyNotFoundException from the dictionary lookup.
-                frs = ( long[] )GlonassFrequencyTable[ channelId ];
+                frs = GlonassFrequencyTable[ channelId ];
             }
             // Wavelength is c over frequency; channel 0 on L1 gives 299792458 / 1602000000, about
             // 0.18714 m.

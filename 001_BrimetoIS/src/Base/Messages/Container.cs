@@ -46,8 +46,7 @@ namespace Brimeto.IS.Base.Messages
 		/// </summary>
 		public override object Clone()
 		{
-			object theClone = Activator.CreateInstance(GetType(), new object[]{this});
-			return theClone;
+			return Activator.CreateInstance(GetType(), new object[]{this});
 		}
 		#endregion ICloneable Members
 	} // End of MLoadOrUnloadConfig

@@ -139,8 +139,7 @@ namespace Brimeto.IS.Base.Messages
 		#region ICloneable Members
 		public object Clone()
 		{
-			FrequencyData cloned = new FrequencyData(this);
-			return cloned;
+			return new FrequencyData(this);
 		}
 
 		#endregion

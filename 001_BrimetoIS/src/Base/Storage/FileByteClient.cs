@@ -213,8 +213,7 @@ namespace Brimeto.IS.Base.Storage
 		private double GetUnixSeconds()
 		{
 			TimeSpan ts = DateTime.UtcNow - new DateTime(1970,1,1,0,0,0);
-			double time = ((double)ts.TotalMilliseconds) / 1000;
-			return time;
+			return ts.TotalMilliseconds / 1000;
 		}
 	}
 
