@@ -218,7 +218,7 @@ namespace Brimeto.IS.Logging
 		/// <summary>
 		/// Serializes Trigger calls, so a batch is never sent while another is still in progress.
 		/// </summary>
-		object m_Bug1006Lock = new object();
+		object m_TriggerLock = new object();
 		
 		/// <summary>
 		/// callback from timer is here
@@ -282,7 +282,7 @@ namespace Brimeto.IS.Logging
 			}
 			try
 			{
-				lock (m_Bug1006Lock)
+				lock (m_TriggerLock)
 				{
 					CallCallbackAndCalcTime(items, approxSizes);
 				}
@@ -533,7 +533,7 @@ namespace Brimeto.IS.Logging
 			{
 				// Example: 800 ms times 1.25 gives 1000; with the default maximum of 1000 ms that
 				// is also the cap.
-				m_PauseTimeMillis = (int) ((double)m_PauseTimeMillis * m_IncreaseFactor);
+				m_PauseTimeMillis = (int) (m_PauseTimeMillis * m_IncreaseFactor);
 				if (m_PauseTimeMillis > m_MaxPauseTimeMillis)
 				{
 					m_PauseTimeMillis = m_MaxPauseTimeMillis;
@@ -545,7 +545,7 @@ namespace Brimeto.IS.Logging
 			// queue is bigger than before
 			if (bMaxCountExceeded)
 			{
-				m_PauseTimeMillis = (int)((double)m_PauseTimeMillis * m_DecreaseFactor);
+				m_PauseTimeMillis = (int)(m_PauseTimeMillis * m_DecreaseFactor);
 				if (m_PauseTimeMillis < m_MinPauseTimeMillis)
 				{
 					m_PauseTimeMillis = m_MinPauseTimeMillis;
@@ -554,7 +554,7 @@ namespace Brimeto.IS.Logging
 			// something has been send and there are still many items
 			if (m_ItemsList.Count > m_MaxArrayLength)
 			{
-				m_PauseTimeMillis = (int) ((double) m_PauseTimeMillis * m_DecreaseFactor);
+				m_PauseTimeMillis = (int) (m_PauseTimeMillis * m_DecreaseFactor);
 				if (m_PauseTimeMillis < m_MinPauseTimeMillis)
 				{
 					m_PauseTimeMillis = m_MinPauseTimeMillis;
