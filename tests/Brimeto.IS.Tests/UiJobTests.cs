@@ -39,7 +39,7 @@ namespace Brimeto.IS.Tests
 		/// tooltip show the overall state (nothing watched: everything OK).
 		/// </summary>
 		[Fact]
-		public void Job1_StartConnectsToTheRunningServiceAndShowsTheOverallState()
+		public void StartConnectsToTheRunningServiceAndShowsTheOverallState()
 		{
 			m_Env.StartService();
 			MainForm main = m_Env.StartUi();
@@ -57,7 +57,7 @@ namespace Brimeto.IS.Tests
 		/// control manager and the UI connects.
 		/// </summary>
 		[Fact]
-		public void Job1_WithoutServiceTheUiOffersToStartItAndConnects()
+		public void WithoutServiceTheUiOffersToStartItAndConnects()
 		{
 			m_Env.Guard.Expect("TSA: No Connection", "Yes");
 			MainForm main = null;
@@ -73,7 +73,7 @@ namespace Brimeto.IS.Tests
 		/// "start" on the command line runs the menu's Start at start: the controlled service is started.
 		/// </summary>
 		[Fact]
-		public void Job2_StartOptionStartsTheControlledServices()
+		public void StartOptionStartsTheControlledServices()
 		{
 			string service = m_Env.InstallTestService();
 			m_Env.StartService();
@@ -91,7 +91,7 @@ namespace Brimeto.IS.Tests
 		/// service is not running and green again.
 		/// </summary>
 		[Fact]
-		public void Job3_TrayMenuStopAndStartActOnTheServices()
+		public void TrayMenuStopAndStartActOnTheServices()
 		{
 			string service = m_Env.InstallTestService();
 			m_Env.StartService();
@@ -115,7 +115,7 @@ namespace Brimeto.IS.Tests
 		/// buttons inside the window; the grid's Start button starts the selected service.
 		/// </summary>
 		[Fact]
-		public void Job4_ConfigureShowsTheServicesLiveAndItsButtonsControlThem()
+		public void ConfigureShowsTheServicesLiveAndItsButtonsControlThem()
 		{
 			string service = m_Env.InstallTestService();
 			m_Env.StartService();
@@ -149,7 +149,7 @@ namespace Brimeto.IS.Tests
 		/// by itself.
 		/// </summary>
 		[Fact]
-		public void Job5_LinkLossIsShownAndTheUiReconnectsByItself()
+		public void LinkLossIsShownAndTheUiReconnectsByItself()
 		{
 			m_Env.StartService();
 			MainForm main = m_Env.StartUi();
