@@ -293,8 +293,7 @@ namespace Brimeto.IS.Watchdog.Base
 						case 0:
 							//m_ReAttachSignal!
 							return;
-                        // 258 is WaitHandle.WaitTimeout.
-                        case 258:
+						case WaitHandle.WaitTimeout:
 							//Both signals timed out!
 							m_PollFailedCount++;
 							break;

@@ -232,13 +232,13 @@ namespace TSA.UI
 				{
 					states.Add(_state);
 
-					if ((int)_state > 2)
+					if (_state > OverallState.EverythingOK)
 					{
 						states.Remove(OverallState.EverythingOK);
 						icon = ToolTipIcon.Warning;
 					}
 
-					if ((int)_state >= 32)
+					if (_state >= OverallState.ServicesNotRunning)
 					{
 						states.Remove(OverallState.EverythingOK);
 						icon = ToolTipIcon.Error;
