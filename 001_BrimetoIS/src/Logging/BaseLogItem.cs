@@ -302,10 +302,10 @@ namespace Brimeto.IS.Logging
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             // This is the live dictionary, not a copy.
-            Dictionary<string, FieldDescriptor> fieldsCopy = Fields;
-            foreach (string key in fieldsCopy.Keys)
+            Dictionary<string, FieldDescriptor> fields = Fields;
+            foreach (string key in fields.Keys)
             {
-                info.AddValue(key, fieldsCopy[key].Value);
+                info.AddValue(key, fields[key].Value);
             }
         }
 
@@ -321,11 +321,11 @@ namespace Brimeto.IS.Logging
         /// </summary>
         protected virtual void SetObjectData(SerializationInfo info, StreamingContext context)
         {
-            Dictionary<string, FieldDescriptor> fieldsCopy = Fields;
-            foreach (string key in fieldsCopy.Keys)
+            Dictionary<string, FieldDescriptor> fields = Fields;
+            foreach (string key in fields.Keys)
             {
                 // Every field key must be present in the stream, or GetValue throws.
-                fieldsCopy[key].Value = info.GetValue(key, fieldsCopy[key].Type);
+                fields[key].Value = info.GetValue(key, fields[key].Type);
             }
         }
         #endregion

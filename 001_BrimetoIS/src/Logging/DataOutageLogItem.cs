@@ -78,12 +78,12 @@ namespace Brimeto.IS.Logging
         public DataOutageLogItem() : base() {
 
             // Add all the fields specific to this log item type
-            Fields.Add(KEY_STARTTIME, new FieldDescriptor(KEY_STARTTIME, DateTime.MinValue, new FieldType((DALDataTypes) DALDataTypes.DATETIME, true , true)));
+            Fields.Add(KEY_STARTTIME, new FieldDescriptor(KEY_STARTTIME, DateTime.MinValue, new FieldType(DALDataTypes.DATETIME, true , true)));
             // A null end time means the outage has not ended yet.
-            Fields.Add(KEY_ENDTIME, new FieldDescriptor(KEY_ENDTIME, null , new FieldType((DALDataTypes) DALDataTypes.DATETIME, false , true)));
-            Fields.Add(KEY_CONNECTIONSTART, new FieldDescriptor(KEY_CONNECTIONSTART, DateTime.MinValue, new FieldType((DALDataTypes) DALDataTypes.DATETIME, true , false)));
-            Fields.Add(KEY_MODULENAME, new FieldDescriptor(KEY_MODULENAME, string.Empty, new FieldType((DALDataTypes) DALDataTypes.STRING, true , false)));
-            Fields.Add(KEY_CONNECTIONID, new FieldDescriptor(KEY_CONNECTIONID,0, new FieldType((DALDataTypes) DALDataTypes.INTEGER, true , false)));
+            Fields.Add(KEY_ENDTIME, new FieldDescriptor(KEY_ENDTIME, null , new FieldType(DALDataTypes.DATETIME, false , true)));
+            Fields.Add(KEY_CONNECTIONSTART, new FieldDescriptor(KEY_CONNECTIONSTART, DateTime.MinValue, new FieldType(DALDataTypes.DATETIME, true , false)));
+            Fields.Add(KEY_MODULENAME, new FieldDescriptor(KEY_MODULENAME, string.Empty, new FieldType(DALDataTypes.STRING, true , false)));
+            Fields.Add(KEY_CONNECTIONID, new FieldDescriptor(KEY_CONNECTIONID,0, new FieldType(DALDataTypes.INTEGER, true , false)));
         }
         #endregion ctor
 

@@ -220,7 +220,7 @@ namespace Brimeto.IS.Logging
 
                 position.IsFixed         = this.IsFixed;
 
-                return (DAPosition)position;
+                return position;
             }
             set
             {

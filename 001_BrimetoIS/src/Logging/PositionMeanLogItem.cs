@@ -558,7 +558,7 @@ namespace Brimeto.IS.Logging
             Fields.Add(KEY_MAX_SIGMA_2D, new FieldDescriptor(KEY_MAX_SIGMA_2D, (double)0, new FieldType(DALDataTypes.Double, true, false)));
             Fields.Add(KEY_MAX_SIGMA_3D, new FieldDescriptor(KEY_MAX_SIGMA_3D, (double)0, new FieldType(DALDataTypes.Double, true, false)));
 
-            Fields.Add(KEY_NUM_DATASETS, new FieldDescriptor(KEY_NUM_DATASETS, (int)0, new FieldType(DALDataTypes.Int32, true, false)));
+            Fields.Add(KEY_NUM_DATASETS, new FieldDescriptor(KEY_NUM_DATASETS, 0, new FieldType(DALDataTypes.Int32, true, false)));
             Fields.Add(KEY_MIN_TIME, new FieldDescriptor(KEY_MIN_TIME, (long)0, new FieldType(DALDataTypes.Int64, true, false)));
             Fields.Add(KEY_MAX_TIME, new FieldDescriptor(KEY_MAX_TIME, (long)0, new FieldType(DALDataTypes.Int64, true, false)));
         }

@@ -194,21 +194,21 @@ namespace Brimeto.IS.Logging
         public RConnectionLogItem() : base() {
 
             // Add all the fields specific to this log item type
-            Fields.Add(KEY_STARTTIME, new FieldDescriptor(KEY_STARTTIME, System.DateTime.MaxValue, new FieldType((DALDataTypes) DALDataTypes.DATETIME, true , false)));
+            Fields.Add(KEY_STARTTIME, new FieldDescriptor(KEY_STARTTIME, System.DateTime.MaxValue, new FieldType(DALDataTypes.DATETIME, true , false)));
             // EndTime and EffectiveConnectionSpan/MeanByteRate start as null and are filled in
             // later, when the connection ends.
-            Fields.Add(KEY_ENDTIME, new FieldDescriptor(KEY_ENDTIME, null , new FieldType((DALDataTypes) DALDataTypes.DATETIME, false , true)));
-            Fields.Add(KEY_INCONNECTIONNAME, new FieldDescriptor(KEY_INCONNECTIONNAME, string.Empty, new FieldType((DALDataTypes) DALDataTypes.STRING, true , false)));
-            Fields.Add(KEY_INCONNECTIONADDRESS, new FieldDescriptor(KEY_INCONNECTIONADDRESS, string.Empty, new FieldType((DALDataTypes) DALDataTypes.STRING, true , false)));
-            Fields.Add(KEY_INCONNECTIONTYPE, new FieldDescriptor(KEY_INCONNECTIONTYPE, string.Empty, new FieldType((DALDataTypes) DALDataTypes.STRING, true , false)));
-            Fields.Add(KEY_MODULENAME, new FieldDescriptor(KEY_MODULENAME, string.Empty, new FieldType((DALDataTypes) DALDataTypes.STRING, true , false)));
-            Fields.Add(KEY_OUTCONNECTIONADDRESS, new FieldDescriptor(KEY_OUTCONNECTIONADDRESS, string.Empty, new FieldType((DALDataTypes) DALDataTypes.STRING, true , false)));
-            Fields.Add(KEY_OUTCONNECTIONTYPE, new FieldDescriptor(KEY_OUTCONNECTIONTYPE, string.Empty, new FieldType((DALDataTypes) DALDataTypes.STRING, true , false)));
-            Fields.Add(KEY_EFFECTIVECONNECTIONSPAN, new FieldDescriptor(KEY_EFFECTIVECONNECTIONSPAN, null, new FieldType((DALDataTypes) DALDataTypes.INTEGER, false , false)));
-            Fields.Add(KEY_MEANBYTERATE, new FieldDescriptor(KEY_MEANBYTERATE, null, new FieldType((DALDataTypes) DALDataTypes.DOUBLE, false , false)));
-            Fields.Add(KEY_ISREDUNDANT, new FieldDescriptor(KEY_ISREDUNDANT,string.Empty, new FieldType((DALDataTypes) DALDataTypes.CHAR, true , false)));
-            Fields.Add(KEY_CONNECTIONID, new FieldDescriptor(KEY_CONNECTIONID,0, new FieldType((DALDataTypes) DALDataTypes.INTEGER, true , false)));
-            Fields.Add(KEY_DRIVERSIDE, new FieldDescriptor(KEY_DRIVERSIDE, string.Empty, new FieldType((DALDataTypes) DALDataTypes.CHAR, true , false)));
+            Fields.Add(KEY_ENDTIME, new FieldDescriptor(KEY_ENDTIME, null , new FieldType(DALDataTypes.DATETIME, false , true)));
+            Fields.Add(KEY_INCONNECTIONNAME, new FieldDescriptor(KEY_INCONNECTIONNAME, string.Empty, new FieldType(DALDataTypes.STRING, true , false)));
+            Fields.Add(KEY_INCONNECTIONADDRESS, new FieldDescriptor(KEY_INCONNECTIONADDRESS, string.Empty, new FieldType(DALDataTypes.STRING, true , false)));
+            Fields.Add(KEY_INCONNECTIONTYPE, new FieldDescriptor(KEY_INCONNECTIONTYPE, string.Empty, new FieldType(DALDataTypes.STRING, true , false)));
+            Fields.Add(KEY_MODULENAME, new FieldDescriptor(KEY_MODULENAME, string.Empty, new FieldType(DALDataTypes.STRING, true , false)));
+            Fields.Add(KEY_OUTCONNECTIONADDRESS, new FieldDescriptor(KEY_OUTCONNECTIONADDRESS, string.Empty, new FieldType(DALDataTypes.STRING, true , false)));
+            Fields.Add(KEY_OUTCONNECTIONTYPE, new FieldDescriptor(KEY_OUTCONNECTIONTYPE, string.Empty, new FieldType(DALDataTypes.STRING, true , false)));
+            Fields.Add(KEY_EFFECTIVECONNECTIONSPAN, new FieldDescriptor(KEY_EFFECTIVECONNECTIONSPAN, null, new FieldType(DALDataTypes.INTEGER, false , false)));
+            Fields.Add(KEY_MEANBYTERATE, new FieldDescriptor(KEY_MEANBYTERATE, null, new FieldType(DALDataTypes.DOUBLE, false , false)));
+            Fields.Add(KEY_ISREDUNDANT, new FieldDescriptor(KEY_ISREDUNDANT,string.Empty, new FieldType(DALDataTypes.CHAR, true , false)));
+            Fields.Add(KEY_CONNECTIONID, new FieldDescriptor(KEY_CONNECTIONID,0, new FieldType(DALDataTypes.INTEGER, true , false)));
+            Fields.Add(KEY_DRIVERSIDE, new FieldDescriptor(KEY_DRIVERSIDE, string.Empty, new FieldType(DALDataTypes.CHAR, true , false)));
 
         }
         #endregion ctor

@@ -24,20 +24,20 @@ namespace Brimeto.IS.Logging
             fields.Add(KEY_CONFIGURATIONNAME, new FieldDescriptor(KEY_CONFIGURATIONNAME,
                 string.Empty, new FieldType(DALDataTypes.SQLString, true, false)));
             fields.Add(KEY_SESSIONID, new FieldDescriptor(KEY_SESSIONID,
-                (long)0L, new FieldType(DALDataTypes.SQLInteger, true, false)));
+                0L, new FieldType(DALDataTypes.SQLInteger, true, false)));
             fields.Add(KEY_GPSTIME, new FieldDescriptor(KEY_GPSTIME,
-                (long) 0L, new FieldType(DALDataTypes.SQLInteger, true, false)));
+                0L, new FieldType(DALDataTypes.SQLInteger, true, false)));
             // Smallint fields are seeded with int values, as their properties store and unbox
             // them as int. Reading one after a row filled it with another type throws
             // InvalidCastException.
             fields.Add(KEY_MODE, new FieldDescriptor(KEY_MODE,
-                (int) 0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
+                0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
             fields.Add(KEY_REFERENCESTATIONID, new FieldDescriptor(KEY_REFERENCESTATIONID,
-                (int) 0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
+                0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
             fields.Add(KEY_SATELLITES, new FieldDescriptor(KEY_SATELLITES,
-                (int) 0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
+                0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
             fields.Add(KEY_ROVERSOLUTION, new FieldDescriptor(KEY_ROVERSOLUTION,
-                (int) 0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
+                0, new FieldType(DALDataTypes.SQLSmallint, true, false)));
         }
 
         /// <summary>

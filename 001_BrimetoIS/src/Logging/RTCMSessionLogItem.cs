@@ -27,7 +27,7 @@ namespace Brimeto.IS.Logging
             fields.Add(KEY_CONFIGURATIONNAME, new FieldDescriptor(KEY_CONFIGURATIONNAME,
                 string.Empty, new FieldType(DALDataTypes.SQLString, true, false)));
             fields.Add(KEY_SESSIONID, new FieldDescriptor(KEY_SESSIONID,
-                (long)0L, new FieldType(DALDataTypes.SQLInteger, true, false)));
+                0L, new FieldType(DALDataTypes.SQLInteger, true, false)));
             fields.Add(KEY_FIRSTNAME, new FieldDescriptor(KEY_FIRSTNAME,
                 string.Empty, new FieldType(DALDataTypes.SQLText, true, false)));
             fields.Add(KEY_LASTNAME, new FieldDescriptor(KEY_LASTNAME,

@@ -221,10 +221,9 @@ namespace Brimeto.IS.Logging {
 		    }
 
 		    set {
-			    StorageIntegrityStatus tmp = (StorageIntegrityStatus)value;
 			    // The numbers 0, 1 and 2 must match the getter's switch. Any other member,
 			    // UNDEFINED included, is written as 3, which reads back as UNDEFINED.
-			    switch (tmp) {
+			    switch (value) {
 				    case StorageIntegrityStatus.ORINGINALFILE:
 					    this.Fields[KEY_STORAGEINTEGRITY].Value = 0;
 					    break;

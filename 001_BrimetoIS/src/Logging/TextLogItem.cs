@@ -82,10 +82,10 @@ namespace Brimeto.IS.Logging {
             }
 
             char[] chars = paramListString.ToCharArray();
-            List<int> separatorsFound = new List<int>();
+            List<int> paramStarts = new List<int>();
             // Start offsets of each parameter are collected, beginning with offset 0 for the
             // first.
-            separatorsFound.Add(0);
+            paramStarts.Add(0);
             for (int i = 0; i < chars.Length; i++) {
                 if (chars[i] == m_Separator) {
                     //catch end limits
@@ -96,21 +96,21 @@ namespace Brimeto.IS.Logging {
                             //escaped separator, do not add an index
                             i++;
                         } else {
-                            separatorsFound.Add(i + 1);
+                            paramStarts.Add(i + 1);
                         }
                     } catch (IndexOutOfRangeException) {
-                        separatorsFound.Add(i + 1);
+                        paramStarts.Add(i + 1);
                     }
                 }
             }
 
-            string[] retVal = new string[separatorsFound.Count];
-            for (int i = 0; i < separatorsFound.Count; i++) {
-                int begin = separatorsFound[i];
-                if (i < separatorsFound.Count - 1) {
+            string[] retVal = new string[paramStarts.Count];
+            for (int i = 0; i < paramStarts.Count; i++) {
+                int begin = paramStarts[i];
+                if (i < paramStarts.Count - 1) {
                     // The length excludes the separator itself: next offset minus start minus one.
-                    int separatorLength = separatorsFound[i + 1] - begin - 1;
-                    retVal[i] = Unescape(paramListString.Substring(begin, separatorLength));
+                    int paramLength = paramStarts[i + 1] - begin - 1;
+                    retVal[i] = Unescape(paramListString.Substring(begin, paramLength));
                 } else {
                     retVal[i] = Unescape(paramListString.Substring(begin));
                 }
