@@ -44,7 +44,7 @@ namespace TSA.UI
 			{
 				try
 				{
-					return ((IMailSender)m_Watchdog).MailSettings;
+					return m_Watchdog.MailSettings;
 				}
 				catch (SocketException)
 				{
@@ -57,7 +57,7 @@ namespace TSA.UI
 			}
 			set
 			{
-			    ((IMailSender)m_Watchdog).MailSettings = value;
+			    m_Watchdog.MailSettings = value;
 			}
 		}
 
@@ -1216,7 +1216,7 @@ namespace TSA.UI
 					foreach (string key in restartList)
 						displayNames[i++] = m_Services[key].DisplayName;
 					string line = string.Join("\n", displayNames);
-					// No is the default button, so pressing Enter keeps automatic restart on.
+					// No is the default button, so pressing Enter switches automatic restart off.
 					DialogResult result = MessageBox.Show(string.Format("The following services are configured to restart automatically.\n\n{0}\n\n- Click Yes to keep this setting.\n- Click No to switch off automatic restart.", line), "Keep Automatic Restart?", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 					if (result == DialogResult.No)
 					{

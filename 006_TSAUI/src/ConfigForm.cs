@@ -150,13 +150,13 @@ namespace TSA.UI
             			{
 	            			Config newConfig = new Config(machine, modifiedConfigs[machine], MainForm.TSAServiceUri, MainForm.RemoteMessageReceiver, MainForm.RemoteMessageReceiverUri);
 	            			IPropertyKey rootKey = WatchdogProperties.WatchdogRootKey;
-	            			IPropertyKey machineKey = rootKey.Open("UI");
-	            			IPropertyKey configKey = machineKey.Open(machine);
+	            			IPropertyKey uiKey = rootKey.Open("UI");
+	            			IPropertyKey configKey = uiKey.Open(machine);
 	            			// Keys are closed innermost first, the reverse of the order they were
 	            			// opened.
 	            			newConfig.Write(configKey);
 	            			configKey.Close();
-	            			machineKey.Close();
+	            			uiKey.Close();
 	            			rootKey.Close();
 	            			newConfig.Connect();
 	            			this.m_Main.ConfigSet.Add(newConfig);
@@ -166,9 +166,9 @@ namespace TSA.UI
             		{
             			Config config = this.m_Main.ConfigSet[machine];
             			IPropertyKey rootKey = WatchdogProperties.WatchdogRootKey;
-            			IPropertyKey machineKey = rootKey.Open("UI");
-            			config.Delete(machineKey);
-            			machineKey.Close();
+            			IPropertyKey uiKey = rootKey.Open("UI");
+            			config.Delete(uiKey);
+            			uiKey.Close();
             			rootKey.Close();
             			config.Disconnect();
             			// The localhost config is deleted from storage and disconnected, but it
@@ -190,9 +190,7 @@ namespace TSA.UI
         
         private void m_Mn_ConfigureMail_Click(MailSettings settings)
         {
-            // The localhost watchdog must implement IMailSender, or this cast throws
-            // InvalidCastException.
-            using (MailFormForGrid dlg = new MailFormForGrid(settings, (IMailSender)this.m_Main.ConfigSet[LOCALHOST].Watchdog))
+            using (MailFormForGrid dlg = new MailFormForGrid(settings, this.m_Main.ConfigSet[LOCALHOST].Watchdog))
             {
             	DialogResult result = dlg.ShowDialog();
             	if (result == DialogResult.OK)

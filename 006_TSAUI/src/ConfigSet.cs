@@ -29,8 +29,7 @@ namespace TSA.UI
                 Dictionary<string, IMailSender> mailSender = new Dictionary<string, IMailSender>();
                 foreach (string machine in m_ConfigSet.Keys)
                 {
-                    // The cast throws if a machine's Watchdog does not implement IMailSender.
-                    mailSender.Add(machine, (IMailSender)m_ConfigSet[machine].Watchdog);
+                    mailSender.Add(machine, m_ConfigSet[machine].Watchdog);
                 }
                 return mailSender;
             }
