@@ -84,13 +84,13 @@ namespace Brimeto.IS.Watchdog.Base
 		/// </summary>
 		public static bool IsProcessRunning(String fileName, String arguments, out Process runningProcess)
 		{
-			bool resolved = false;
+			bool retry = false;
 			do
 			{
 				try
 				{
 					bool successful = Test(fileName, fileName + " " + arguments, out runningProcess);
-					resolved = false;
+					retry = false;
                     if (successful)
                     {
                         return true;
@@ -109,38 +109,38 @@ namespace Brimeto.IS.Watchdog.Base
 							// mask off the top two bytes to get the 'real' error code. 
 							if (((winEx.NativeErrorCode & 0xffff) == 0x02) || ((winEx.NativeErrorCode & 0xffff) == 0x05))
 							{
-								if (resolved)
+								if (retry)
 								{
 									//after this retry, give up
-									resolved = false;
+									retry = false;
 								}
 								else
 								{
 									//try to solve this
-									resolved = true;
+									retry = true;
 								}
 							}
 						}
 						if (unAuthEx != null)
 						{
-							if (resolved)
+							if (retry)
 							{
 								//after this retry, give up
-								resolved = false;
+								retry = false;
 							}
 							else
 							{
 								//try to solve this
-								resolved = true;
+								retry = true;
 							}
 						}
 					}
-					if (!resolved)
+					if (!retry)
 					{
 						ErrorManager.FireErrorOccurred("Process Manager", WatchdogAction.ProcessManagerException, null, new Exception("TSA could not determine the running state of the process\n\n" + fileName + " " + arguments + "\n\nIf this problem persists, please restart the TSA service."));
                     }
                 }
-			} while (resolved);
+			} while (retry);
 			runningProcess = null;
 			return false;
 		}
@@ -156,7 +156,7 @@ namespace Brimeto.IS.Watchdog.Base
 				{
 					foreach (ManagementObject mo in moc)
 					{
-						using (ManagementObject procRow = (ManagementObject)mo)
+						using (ManagementObject procRow = mo)
 						{
 							Object com = procRow["CommandLine"];
 							// CommandLine must equal "file arguments" exactly, including the
