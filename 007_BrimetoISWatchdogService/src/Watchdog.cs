@@ -827,41 +827,47 @@ namespace Brimeto.IS.Watchdog.Service
 
         public void RegisterDelegate(MessageType msgType, string key, Delegate d)
         {
-            Dictionary<string, Delegate> delegatesForMsgType;
-            m_MonitoredObjectCallbacks.TryGetValue(msgType, out delegatesForMsgType);
+            lock (m_MonitoredObjectCallbacks)
+            {
+                Dictionary<string, Delegate> delegatesForMsgType;
+                m_MonitoredObjectCallbacks.TryGetValue(msgType, out delegatesForMsgType);
 
-            if (delegatesForMsgType == null)
-            {
-                delegatesForMsgType = new Dictionary<string, Delegate>();
-                m_MonitoredObjectCallbacks.Add(msgType, delegatesForMsgType);
-            }
+                if (delegatesForMsgType == null)
+                {
+                    delegatesForMsgType = new Dictionary<string, Delegate>();
+                    m_MonitoredObjectCallbacks.Add(msgType, delegatesForMsgType);
+                }
 
-            if (delegatesForMsgType.ContainsKey(key))
-            {
-                delegatesForMsgType[key] = Delegate.Combine(delegatesForMsgType[key], d);
-            }
-            else
-            {
-                delegatesForMsgType.Add(key, d);
+                if (delegatesForMsgType.ContainsKey(key))
+                {
+                    delegatesForMsgType[key] = Delegate.Combine(delegatesForMsgType[key], d);
+                }
+                else
+                {
+                    delegatesForMsgType.Add(key, d);
+                }
             }
         }
 
         public void ReleaseDelegate(MessageType msgType, string key, Delegate d)
         {
-            Dictionary<string, Delegate> delegatesForMsgType;
-            m_MonitoredObjectCallbacks.TryGetValue(msgType, out delegatesForMsgType);
-
-            if (delegatesForMsgType != null && delegatesForMsgType.ContainsKey(key))
+            lock (m_MonitoredObjectCallbacks)
             {
-                Delegate changedDelegate = Delegate.Remove(delegatesForMsgType[key], d);
+                Dictionary<string, Delegate> delegatesForMsgType;
+                m_MonitoredObjectCallbacks.TryGetValue(msgType, out delegatesForMsgType);
 
-                if (changedDelegate == null)
+                if (delegatesForMsgType != null && delegatesForMsgType.ContainsKey(key))
                 {
-                    delegatesForMsgType.Remove(key);
-                }
-                else
-                {
-                    delegatesForMsgType[key] = changedDelegate;
+                    Delegate changedDelegate = Delegate.Remove(delegatesForMsgType[key], d);
+
+                    if (changedDelegate == null)
+                    {
+                        delegatesForMsgType.Remove(key);
+                    }
+                    else
+                    {
+                        delegatesForMsgType[key] = changedDelegate;
+                    }
                 }
             }
         }
@@ -874,12 +880,14 @@ namespace Brimeto.IS.Watchdog.Service
                 case MessageType.MonitoredObjectHealthChanging:
                     {
                         Dictionary<string, Delegate> delegatesForMsgType;
-                        m_MonitoredObjectCallbacks.TryGetValue(msgType, out delegatesForMsgType);
+                        lock (m_MonitoredObjectCallbacks)
+                            m_MonitoredObjectCallbacks.TryGetValue(msgType, out delegatesForMsgType);
 
                         if (delegatesForMsgType != null)
                         {
                             Delegate sink;
-                            delegatesForMsgType.TryGetValue(key, out sink);
+                            lock (m_MonitoredObjectCallbacks)
+                                delegatesForMsgType.TryGetValue(key, out sink);
 
                             if (sink != null)
                             {
