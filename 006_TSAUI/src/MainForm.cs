@@ -232,13 +232,13 @@ namespace TSA.UI
 				{
 					states.Add(_state);
 
-					if ((int)_state > 2)
+					if (_state > OverallState.EverythingOK)
 					{
 						states.Remove(OverallState.EverythingOK);
 						icon = ToolTipIcon.Warning;
 					}
 
-					if ((int)_state >= 32)
+					if (_state >= OverallState.ServicesNotRunning)
 					{
 						states.Remove(OverallState.EverythingOK);
 						icon = ToolTipIcon.Error;
@@ -388,7 +388,7 @@ namespace TSA.UI
                                
       	BinaryServerFormatterSinkProvider bssp =
           new BinaryServerFormatterSinkProvider();
-        bssp.TypeFilterLevel = TypeFilterLevel.Full;
+        bssp.TypeFilterLevel = TypeFilterLevel.Low;
         cssp.Next = bssp;
 
         Hashtable cht = new Hashtable();
@@ -399,7 +399,7 @@ namespace TSA.UI
         ChannelServices.RegisterChannel(tcp, false);
 
         System.Runtime.Remoting.RemotingConfiguration.CustomErrorsMode =
-          System.Runtime.Remoting.CustomErrorsModes.Off;
+          System.Runtime.Remoting.CustomErrorsModes.RemoteOnly;
     }
 
 

@@ -201,9 +201,9 @@ namespace Brimeto.IS.Base
 		public SystemProperties(string refFrame, ReferenceTimeCurrentEpoch refTimeType,
 			StationDataList stationTable) : base(TYPE)
 		{
-            m_SelectedReferenceFrame = String.Empty;
+            m_SelectedReferenceFrame = refFrame;
 			m_DefaultTectonicPlate = String.Empty;
-			m_SelectedReferenceTimeType = ReferenceTimeCurrentEpoch.CurrentYear;
+			m_SelectedReferenceTimeType = refTimeType;
 			m_SelectedReferenceTimeTypeName = AssemblyContext.GetResourceString(
 				Groups.Group_Framework,
 				"ReferenceTimeTypeConverter_" + m_SelectedReferenceTimeType.ToString()
@@ -240,8 +240,7 @@ namespace Brimeto.IS.Base
 		/// </summary>
 		public void Write(DateTime modifiedTime)
 		{
-			string keyName = KEY_TDE_WIDE_SETTINGS;
-			IPropertyKey s1Key = PropertyAdmin.OpenTDE(keyName);
+			IPropertyKey s1Key = PropertyAdmin.OpenTDE(KEY_TDE_WIDE_SETTINGS);
 			// The time is taken before writing so the stored ticks and this object agree;
 			// Synchronize compares these times.
 			m_LastModificationTime = modifiedTime;
@@ -273,8 +272,7 @@ namespace Brimeto.IS.Base
 		/// </summary>
 		public void Read()
 		{
-			string keyName = KEY_TDE_WIDE_SETTINGS;
-			IPropertyKey s1Key = PropertyAdmin.OpenTDE(keyName);
+			IPropertyKey s1Key = PropertyAdmin.OpenTDE(KEY_TDE_WIDE_SETTINGS);
 			if (s1Key == null)
 			{
 				return;
@@ -337,6 +335,7 @@ namespace Brimeto.IS.Base
 				);
 			/// read the leap seconds also
 			m_LeapSeconds = (int) s1Key.Read("LeapSeconds", m_LeapSeconds);
+			m_StaticLeapSecondsForExternalAccess = m_LeapSeconds;
 			base.Read(s1Key);
 			s1Key.Close();
 		}

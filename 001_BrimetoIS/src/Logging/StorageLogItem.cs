@@ -221,10 +221,9 @@ namespace Brimeto.IS.Logging {
 		    }
 
 		    set {
-			    StorageIntegrityStatus tmp = (StorageIntegrityStatus)value;
 			    // The numbers 0, 1 and 2 must match the getter's switch. Any other member,
 			    // UNDEFINED included, is written as 3, which reads back as UNDEFINED.
-			    switch (tmp) {
+			    switch (value) {
 				    case StorageIntegrityStatus.ORINGINALFILE:
 					    this.Fields[KEY_STORAGEINTEGRITY].Value = 0;
 					    break;
@@ -262,7 +261,7 @@ namespace Brimeto.IS.Logging {
             Fields.Add(KEY_FILESTARTDATE,new FieldDescriptor(KEY_FILESTARTDATE, 0L, new FieldType(DALDataTypes.Long, true, false)));
             Fields.Add(KEY_PATH,new FieldDescriptor(KEY_PATH, string.Empty, new FieldType(DALDataTypes.Memo, true, false)));
             Fields.Add(KEY_UNIQUEIDENTIFIER,new FieldDescriptor(KEY_UNIQUEIDENTIFIER, String.Empty, new FieldType(DALDataTypes.Text, true, false)));
-	    Fields.Add(KEY_STORAGEINTEGRITY, new FieldDescriptor(KEY_STORAGEINTEGRITY, false, new FieldType(DALDataTypes.Int, true, false)));
+	    Fields.Add(KEY_STORAGEINTEGRITY, new FieldDescriptor(KEY_STORAGEINTEGRITY, 0, new FieldType(DALDataTypes.Int, true, false)));
         }
 
         /// <summary>

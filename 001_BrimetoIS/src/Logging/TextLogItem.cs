@@ -75,43 +75,42 @@ namespace Brimeto.IS.Logging {
         }
 
         private string[] String2Array(string paramListString) {
-            // Only the exact empty string yields no parameters. A lone "," still yields one
-            // element.
+            // Only the exact empty string yields no parameters. A lone "," yields two empty
+            // elements.
             if (paramListString == string.Empty) {
                 return new string[] { };
             }
 
             char[] chars = paramListString.ToCharArray();
-            List<int> separatorsFound = new List<int>();
+            List<int> paramStarts = new List<int>();
             // Start offsets of each parameter are collected, beginning with offset 0 for the
             // first.
-            separatorsFound.Add(0);
+            paramStarts.Add(0);
             for (int i = 0; i < chars.Length; i++) {
                 if (chars[i] == m_Separator) {
                     //catch end limits
                     try {
                         // Looking one past the last character throws, and the catch ends the
-                        // lookahead there. A trailing single comma therefore stays inside the last
-                        // parameter instead of opening a new one.
+                        // lookahead there. A trailing single comma opens an empty last parameter.
                         if (chars[i + 1] == m_Separator) {
                             //escaped separator, do not add an index
                             i++;
                         } else {
-                            separatorsFound.Add(i + 1);
+                            paramStarts.Add(i + 1);
                         }
                     } catch (IndexOutOfRangeException) {
-                        //intentionally left empty
+                        paramStarts.Add(i + 1);
                     }
                 }
             }
 
-            string[] retVal = new string[separatorsFound.Count];
-            for (int i = 0; i < separatorsFound.Count; i++) {
-                int begin = separatorsFound[i];
-                if (i < separatorsFound.Count - 1) {
+            string[] retVal = new string[paramStarts.Count];
+            for (int i = 0; i < paramStarts.Count; i++) {
+                int begin = paramStarts[i];
+                if (i < paramStarts.Count - 1) {
                     // The length excludes the separator itself: next offset minus start minus one.
-                    int separatorLength = separatorsFound[i + 1] - begin - 1;
-                    retVal[i] = Unescape(paramListString.Substring(begin, separatorLength));
+                    int paramLength = paramStarts[i + 1] - begin - 1;
+                    retVal[i] = Unescape(paramListString.Substring(begin, paramLength));
                 } else {
                     retVal[i] = Unescape(paramListString.Substring(begin));
                 }

@@ -142,7 +142,7 @@ namespace Brimeto.IS.Base.GNSS
             lock(m_LockGlonassWl)
             {
                 // A channel outside -7..13 throws KeyNotFoundException from the dictionary lookup.
-                frs = ( long[] )GlonassFrequencyTable[ channelId ];
+                frs = GlonassFrequencyTable[ channelId ];
             }
             // Wavelength is c over frequency; channel 0 on L1 gives 299792458 / 1602000000, about
             // 0.18714 m.
@@ -206,12 +206,11 @@ namespace Brimeto.IS.Base.GNSS
             return false;
         }
         /// <summary>
-        /// Hash is per instance although Equals compares values, so equal pairs can hash
-        /// differently.
+        /// Hash is built from the same values that Equals compares, so equal pairs hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.Combined;
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Brimeto.IS.Base.Messages
 		/// <summary>
 		/// Copies every field, including the Used and RTKFix flags; Clone relies on this.
 		/// </summary>
-		public MNMEARecord(MNMEARecord mNMEARecord)
+		public MNMEARecord(MNMEARecord mNMEARecord) : base(mNMEARecord)
 		{
 			m_NMEASentence	= mNMEARecord.NMEASentence;
 			m_Used					= mNMEARecord.Used;
@@ -2044,8 +2044,7 @@ namespace Brimeto.IS.Base.Messages
 			}
 			try 
 			{
-				double d = Double.Parse(s, CultureInfo.InvariantCulture);
-				return d;		
+				return Double.Parse(s, CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{
@@ -2081,8 +2080,7 @@ namespace Brimeto.IS.Base.Messages
 		{
 			try 
 			{
-				int i = Int32.Parse(str, CultureInfo.InvariantCulture) ;
-				return i;		
+				return Int32.Parse(str, CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{

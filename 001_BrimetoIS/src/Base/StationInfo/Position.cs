@@ -115,12 +115,12 @@ namespace Brimeto.IS.Base.StationInfo
     {
       // Older settings stored coordinates under "Carthesian" names. When any such name is present,
       // those values are moved to the "Cartesian" names before the normal read.
-      string[] subkeys = key.GetValueNames();
+      string[] valueNames = key.GetValueNames();
       bool bHasCarthesian = false;
       
-      for (int x=0;x<subkeys.Length;x++)
+      for (int x=0;x<valueNames.Length;x++)
       {
-        if (subkeys[x] == "Carthesian X") 
+        if (valueNames[x] == "Carthesian X") 
         {
           bHasCarthesian = true;
           break;
@@ -132,17 +132,17 @@ namespace Brimeto.IS.Base.StationInfo
       {
         // Each old value is parsed, its old name deleted and the value rewritten under the new
         // name. The plain "Cartesian" reads below then pick up the migrated value.
-        str = (string)key.Read("Carthesian X", m_Coordinates.XCoordinate.ToString());
+        str = (string)key.Read("Carthesian X", m_Coordinates.XCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         m_Coordinates.XCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
         key.DeleteValue("Carthesian X");
         key.Write("Cartesian X", m_Coordinates.XCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         
-        str = (string)key.Read("Carthesian Y", m_Coordinates.YCoordinate.ToString());
+        str = (string)key.Read("Carthesian Y", m_Coordinates.YCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         m_Coordinates.YCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
         key.DeleteValue("Carthesian Y");
         key.Write("Cartesian Y", m_Coordinates.YCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         
-        str = (string)key.Read("Carthesian Z", m_Coordinates.ZCoordinate.ToString());
+        str = (string)key.Read("Carthesian Z", m_Coordinates.ZCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         m_Coordinates.ZCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
         key.DeleteValue("Carthesian Z");
         key.Write("Cartesian Z", m_Coordinates.ZCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
@@ -150,22 +150,22 @@ namespace Brimeto.IS.Base.StationInfo
 
       // When a name is missing, the current value is the default, so a missing entry leaves that
       // coordinate unchanged.
-      str = (string)key.Read("Cartesian X", m_Coordinates.XCoordinate.ToString());
+      str = (string)key.Read("Cartesian X", m_Coordinates.XCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_Coordinates.XCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
-      str = (string)key.Read("Cartesian Y", m_Coordinates.YCoordinate.ToString());
+      str = (string)key.Read("Cartesian Y", m_Coordinates.YCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_Coordinates.YCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
-      str = (string)key.Read("Cartesian Z", m_Coordinates.ZCoordinate.ToString());
+      str = (string)key.Read("Cartesian Z", m_Coordinates.ZCoordinate.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_Coordinates.ZCoordinate = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
-      str = (string)key.Read("Velocity X", m_XVelocity.ToString());
+      str = (string)key.Read("Velocity X", m_XVelocity.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_XVelocity = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
-      str = (string)key.Read("Velocity Y", m_YVelocity.ToString());
+      str = (string)key.Read("Velocity Y", m_YVelocity.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_YVelocity = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
-      str = (string)key.Read("Velocity Z", m_ZVelocity.ToString());
+      str = (string)key.Read("Velocity Z", m_ZVelocity.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
       m_ZVelocity = Double.Parse(str, System.Globalization.NumberFormatInfo.InvariantInfo);
       
       m_TectonicPlate = (string) key.Read("TectonicPlate", m_TectonicPlate);
@@ -248,7 +248,15 @@ namespace Brimeto.IS.Base.StationInfo
 		/// <returns></returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			// Adding 0.0 turns -0.0 into +0.0, so coordinates that Equals treats as equal hash alike.
+			unchecked
+			{
+				int hash = (this.XCoordinate + 0.0).GetHashCode();
+				hash = hash * 31 + (this.YCoordinate + 0.0).GetHashCode();
+				hash = hash * 31 + (this.ZCoordinate + 0.0).GetHashCode();
+				hash = hash * 31 + m_PositionReferenceTime.GetHashCode();
+				return hash;
+			}
 		}
 #endregion
 
