@@ -80,26 +80,24 @@ namespace TSA.UI
 
 		public override void Call(object sender, EventArgs e, MessageType msgType, string key)
 		{
-			Dictionary<string, Delegate> dicDelegate;
+			Delegate del = null;
 			lock (m_MonitoredObjectCallbacks)
-				m_MonitoredObjectCallbacks.TryGetValue(msgType, out dicDelegate);
-
-			if (dicDelegate != null)
 			{
-				Delegate del;
-				lock (m_MonitoredObjectCallbacks)
+				Dictionary<string, Delegate> dicDelegate;
+				m_MonitoredObjectCallbacks.TryGetValue(msgType, out dicDelegate);
+				if (dicDelegate != null)
 					dicDelegate.TryGetValue(key, out del);
+			}
 
-				if (del != null)
+			if (del != null)
+			{
+				// Each handler is invoked through reflection with (sender, e), outside the lock; a
+				// throwing handler stops the ones after it.
+				foreach (Delegate d in del.GetInvocationList())
 				{
-					// Each handler is invoked through reflection with (sender, e); a throwing
-					// handler stops the ones after it.
-					foreach (Delegate d in del.GetInvocationList())
-					{
-						MethodInfo mi = d.Method;
-						Object target = d.Target;
-						mi.Invoke(target, new object[] { sender, e });
-					}
+					MethodInfo mi = d.Method;
+					Object target = d.Target;
+					mi.Invoke(target, new object[] { sender, e });
 				}
 			}
 		}

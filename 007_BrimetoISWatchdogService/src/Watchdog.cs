@@ -879,22 +879,20 @@ namespace Brimeto.IS.Watchdog.Service
             {
                 case MessageType.MonitoredObjectHealthChanging:
                     {
-                        Dictionary<string, Delegate> delegatesForMsgType;
+                        Delegate sink = null;
                         lock (m_MonitoredObjectCallbacks)
-                            m_MonitoredObjectCallbacks.TryGetValue(msgType, out delegatesForMsgType);
-
-                        if (delegatesForMsgType != null)
                         {
-                            Delegate sink;
-                            lock (m_MonitoredObjectCallbacks)
+                            Dictionary<string, Delegate> delegatesForMsgType;
+                            m_MonitoredObjectCallbacks.TryGetValue(msgType, out delegatesForMsgType);
+                            if (delegatesForMsgType != null)
                                 delegatesForMsgType.TryGetValue(key, out sink);
+                        }
 
-                            if (sink != null)
+                        if (sink != null)
+                        {
+                            foreach (Delegate del in sink.GetInvocationList())
                             {
-                                foreach (Delegate del in sink.GetInvocationList())
-                                {
-                                    del.Method.Invoke((del).Target, new object[] { sender, e });
-                                }
+                                del.Method.Invoke((del).Target, new object[] { sender, e });
                             }
                         }
                     }

@@ -374,7 +374,7 @@ namespace Brimeto.IS.Logging
                 rmd.EDMDistance = GetRealOrNaN(KEY_EDM_DIST);
                 // Derived, not stored; for example EDM 120.500 and prism constant -0.030 give
                 // slope 120.470.
-                rmd.SlopeDistance = GetRealOrNaN(KEY_EDM_DIST) + GetRealOrNaN(KEY_PRISM_CONST);
+                rmd.SlopeDistance = rmd.EDMDistance + rmd.PrismConstant;
                 rmd.StdDevHorizontalCircleReading = GetRealOrNaN(KEY_HC_SD);
                 rmd.StdDevSlopeDistance = GetRealOrNaN(KEY_SLOPE_SD);
                 rmd.StdDevVerticalAngle = GetRealOrNaN(KEY_VA_SD);

@@ -90,16 +90,13 @@ namespace Brimeto.IS.Base.StationInfo
                 }
                 else //check if used already - then change to a new UniqueID
                 {
-                    lock (m_LockPointList)
+                    foreach (PointData pt in m_PointDataListToSearch.Values)
                     {
-                        foreach (PointData pt in m_PointDataListToSearch.Values)
+                        if (pt.UniqueID == pd.UniqueID)
                         {
-                            if (pt.UniqueID == pd.UniqueID)
-                            {
-                                IncreaseUniqueIDCounter();
-                                pd.UniqueID = m_UniqueIDCounter;
-                                break;
-                            }
+                            IncreaseUniqueIDCounter();
+                            pd.UniqueID = m_UniqueIDCounter;
+                            break;
                         }
                     }
                 }
@@ -113,12 +110,9 @@ namespace Brimeto.IS.Base.StationInfo
                         pd.StationId++;
                 }
 
-                lock(m_LockPointList)
-                {
-                    // Dictionary.Add throws on a duplicate key, so the id must be unique by this
-                    // point.
-                    m_PointDataListToSearch.Add(pd.UniqueID, pd); 
-                }
+                // Dictionary.Add throws on a duplicate key, so the id must be unique by this
+                // point.
+                m_PointDataListToSearch.Add(pd.UniqueID, pd); 
             }
         }
 

@@ -248,12 +248,12 @@ namespace Brimeto.IS.Base.StationInfo
 		/// <returns></returns>
 		public override int GetHashCode()
 		{
-			// Adding 0.0 turns -0.0 into +0.0, so coordinates that Equals treats as equal hash alike.
+			// Built from values that Equals compares (double hashes -0.0 and 0.0 alike).
 			unchecked
 			{
-				int hash = (this.XCoordinate + 0.0).GetHashCode();
-				hash = hash * 31 + (this.YCoordinate + 0.0).GetHashCode();
-				hash = hash * 31 + (this.ZCoordinate + 0.0).GetHashCode();
+				int hash = this.XCoordinate.GetHashCode();
+				hash = hash * 31 + this.YCoordinate.GetHashCode();
+				hash = hash * 31 + this.ZCoordinate.GetHashCode();
 				hash = hash * 31 + m_PositionReferenceTime.GetHashCode();
 				return hash;
 			}
