@@ -264,6 +264,37 @@ namespace Brimeto.IS.Tests
 			Assert.Equal(new[] { "a,b", "c" }, item.ParamList);
 			Assert.Equal(new[] { "a", "" }, new TextLogItem("src", "grp", DateTime.UtcNow, null, "res", Severity.Warning, "a", "").ParamList);
 		}
+
+		/// <summary>A raw measurement's NaN readings are stored as no value and read back as NaN, from the item and from its row.</summary>
+		[Fact]
+		public void RawMeasurementReadsMissingReadingsBackAsNaN()
+		{
+			GPSTime time = new GPSTime(2100, 1000.0);
+			RawMeasurementData data = new RawMeasurementData(time, "Tachy [A.B]", time, time);
+			data.EDMDistance = 88.25;
+			data.Temperature = 12.5;
+			data.TargetHeight = 1.2;
+			data.PrismConstant = double.NaN;
+			data.Pressure = double.NaN;
+			data.DistancePPM = double.NaN;
+			RawMeasurementLogItem item = new RawMeasurementLogItem(data, "Tachy [A.B]", 48);
+
+			DataTable table = new DataTable(item.TableName);
+			foreach (FieldDescriptor fd in item.Fields.Values)
+				table.Columns.Add(fd.Name, fd.Type);
+			DataRow row = table.NewRow();
+			item.FillDataRow(row);
+			foreach (RawMeasurementLogItem read in new[] { item, new RawMeasurementLogItem(row) })
+			{
+				RawMeasurementData back = read.RawMeasurement;
+				Assert.Equal(88.25, back.EDMDistance);
+				Assert.Equal(12.5, back.Temperature);
+				Assert.True(double.IsNaN(back.PrismConstant));
+				Assert.True(double.IsNaN(back.Pressure));
+				Assert.True(double.IsNaN(back.DistancePPM));
+				Assert.True(double.IsNaN(back.SlopeDistance));
+			}
+		}
 	}
 
 	public class ReflectedPropertyLogItemTests

@@ -346,11 +346,11 @@ namespace Brimeto.IS.Logging
         private double GetRealOrNaN(string key)
         {
             object v = Fields[key].Value;
-            return (v is DBNull) ? double.NaN : (double)v;
+            return (v == null || v is DBNull) ? double.NaN : (double)v;
         }
 
         /// <summary>
-        /// The getter reads any field holding DBNull back as NaN;
+        /// The getter reads any field holding no value (null or DBNull) back as NaN;
         /// the setter stores DBNull for NaN inputs.
         /// </summary>
         public RawMeasurementData RawMeasurement
