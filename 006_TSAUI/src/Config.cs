@@ -603,14 +603,19 @@ namespace TSA.UI
 				// The state is fetched before taking the lock so the remote call does not hold the
 				// lock.
 				IWDObjectState state = m_Watchdog.GetProcessState((string)sender);
+				bool fNew;
 				lock (m_AppLock)
 				{
-					// Add throws if the identifier is already present.
-					m_Apps.Add((string)sender, (ProcessProperties)e.NewProps);
-					m_AppStates.Add((string)sender, state);
+					// An add for a known identifier, as one the snapshot already loaded, is
+					// treated as a change and raises ProcessConfChanged instead of ProcessAdded.
+					fNew = !m_Apps.ContainsKey((string)sender);
+					m_Apps[(string)sender] = (ProcessProperties)e.NewProps;
+					m_AppStates[(string)sender] = state;
 				}
-				if (ProcessAdded != null)
+				if (fNew && ProcessAdded != null)
 					ProcessAdded(sender, e);
+				else if (!fNew && ProcessConfChanged != null)
+					ProcessConfChanged(sender, e);
 				State = CalcState();
 			}
 			catch (SocketException)

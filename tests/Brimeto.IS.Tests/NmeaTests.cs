@@ -77,6 +77,11 @@ namespace Brimeto.IS.Tests
 			Assert.Equal(60, res.NumEpochs);
 			Assert.Equal(1.8, res.PDOP);
 			Assert.Equal(new DateTime(2020, 4, 8, 23, 59, 42), mres.UTCTime);
+
+			// A total station record keeps every bit of its feature words.
+			NMEARecord_NVTotalStation ts = Assert.IsType<NMEARecord_NVTotalStation>(new MNMEARecord(
+				"$PGNV,MSG,MTS1,2,1,7,42,1,1.5,123045.3,150612,0.1,0.2,9223372036854775809,3,90.0,0.001,0.002,0.003,*00", null).NMEARecord);
+			Assert.Equal(9223372036854775809UL, (ulong)ts.TotalStationFeatures1);
 		}
 
 		[Theory]

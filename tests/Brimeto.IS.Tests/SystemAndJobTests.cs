@@ -59,8 +59,10 @@ namespace Brimeto.IS.Tests
 				try
 				{
 					SystemProperties old = new SystemProperties("", ReferenceTimeCurrentEpoch.CurrentYear, new StationDataList());
+					old.LeapSeconds = 15;
 					old.Synchronize(read, server, null);
 					Assert.Equal("Geo Agency", old.Agency);
+					Assert.Equal(18, SystemProperties.StaticLeapSecondsForExternalAccess);
 					Assert.Single(old.StationTable.Values);
 					old.Synchronize(new SystemProperties("", ReferenceTimeCurrentEpoch.CurrentYear, new StationDataList()), server, null);
 					Assert.Equal("Geo Agency", old.Agency);
@@ -117,6 +119,20 @@ namespace Brimeto.IS.Tests
 				Assert.Equal(0.034, q.PrismConstant);
 				Assert.Equal(p.Easting, q.Easting);
 				Assert.Equal("Site", q.OwnerConfiguration);
+
+				// A missing entry keeps the point's value, under a culture with a decimal comma too.
+				key.DeleteValue("Easting");
+				System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+				try
+				{
+					q.Read(key);
+				}
+				finally
+				{
+					System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+				}
+				Assert.Equal(200.25, q.Easting);
 			}
 			finally
 			{
@@ -261,6 +277,11 @@ namespace Brimeto.IS.Tests
 			job.PreRun();
 			Assert.True(job.HadAnError());
 			Assert.Equal(monday.AddDays(2).AddHours(9), job.NextRunTime);
+
+			// A zero failure interval keeps the normal one.
+			props.FailureRepeatInterval = TimeSpan.Zero;
+			job.PreRun();
+			Assert.Equal(monday.AddDays(2).AddHours(10), job.NextRunTime);
 		}
 
 		[Fact]
@@ -281,6 +302,15 @@ namespace Brimeto.IS.Tests
 			// A start in the past is moved to today.
 			props.InitialStartTime = new DateTime(2001, 1, 1, 12, 0, 0);
 			Assert.Equal(DateTime.Today.AddHours(12), props.InitialStartTime);
+
+			// A one-day interval whose time of day is never in the range pauses the job too.
+			props = new JobProperties("GeoJob", "5");
+			props.InitialStartTime = NextMonday().AddHours(12);
+			props.RepeatInterval = TimeSpan.FromDays(1);
+			props.StartRange = TimeSpan.FromHours(8);
+			props.EndRange = TimeSpan.FromHours(10);
+			Assert.Equal(DateTime.MaxValue, new GeoJob(props).NextRunTime);
+			Assert.True(props.IsPaused);
 		}
 
 		[Fact]

@@ -118,6 +118,11 @@ namespace Brimeto.IS.Tests
 			Assert.Equal("321", grid.Rows[0].Cells["ConfigFile"].Value);
 			Assert.True(main.ConfigSet["localhost"].Watchdog.Processes.Exists(p => p.StartInfo.FileName == "/bin/sleep" && p.Enabled));
 
+			// An add that arrives again for a listed application, as after the snapshot, keeps its one row.
+			ProcessProperties added = main.ConfigSet["localhost"].Watchdog.Processes[0];
+			UiTestEnvironment.Invoke(main.ConfigSet["localhost"], "EventHelper_ProcessAdded", added.Identifier, new ConfEventArgs(null, added));
+			Assert.Equal(1, grid.Rows.Count);
+
 			grid.CurrentCell = grid.Rows[0].Cells["Name"];
 			m_Env.Guard.Expect("Modify Application", f =>
 			{

@@ -149,18 +149,26 @@ namespace Brimeto.IS.Base {
 			}
 		
 			TimeSpan nextTimeOffset = m_Props.RepeatInterval;
-			// After a failed run the failure interval is used instead of the normal one.
-			if (HadAnError()) {
+			// After a failed run the failure interval is used instead of the normal one; a zero
+			// failure interval keeps the normal one.
+			if (HadAnError() && m_Props.FailureRepeatInterval > TimeSpan.Zero) {
 				nextTimeOffset = m_Props.FailureRepeatInterval;
 			}
 
+			// Intervals are whole seconds, so once past now and the initial start, the steps come
+			// back to the same times of the week within one step per second of a week.
+			int stepsLeft = 7 * 24 * 3600;
 			//find the next allowed runtime
 			do {
-				// Steps by the interval until a time passes IsRunTimeValid. If no step can ever
-				// land in the allowed days and time range, this loop does not end. For example,
-				// with a 1 h interval and a 08:00 to 10:00 range it moves 10:00 to 11:00 and
-				// onward, one hour at a time, until it reaches 08:00 on an allowed day.
+				// Steps by the interval until a time passes IsRunTimeValid. For example, with a
+				// 1 h interval and a 08:00 to 10:00 range it moves 10:00 to 11:00 and onward, one
+				// hour at a time, until it reaches 08:00 on an allowed day. If no step can ever
+				// land in the allowed days and time range, the job is paused like one with no day.
 				dateTime += nextTimeOffset;// this works, because the order of summation is not important
+				if (dateTime > System.DateTime.Now && dateTime >= m_Props.InitialStartTime && --stepsLeft < 0) {
+					m_Props.IsPaused = true;
+					return DateTime.MaxValue;
+				}
 			} while (!IsRunTimeValid(dateTime));
 
 			return dateTime;

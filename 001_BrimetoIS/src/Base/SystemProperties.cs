@@ -364,6 +364,7 @@ namespace Brimeto.IS.Base
 				m_Observer = sysSource.Observer;
 				m_LastModificationTime = sysSource.LastModificationTime;
 				m_LeapSeconds = sysSource.LeapSeconds;
+				m_StaticLeapSecondsForExternalAccess = m_LeapSeconds;
 			}
 		}
 

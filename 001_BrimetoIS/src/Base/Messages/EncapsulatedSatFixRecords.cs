@@ -505,14 +505,14 @@ namespace Brimeto.IS.Base.Messages
                 return m_InstrumentConstantN;
             }
         }
-        public double TotalStationFeatures1
+        public ulong TotalStationFeatures1
         {
             get
             {
                 return m_TotalStationFeatures1;
             }
         }
-        public double TotalStationFeatures2
+        public ulong TotalStationFeatures2
         {
             get
             {

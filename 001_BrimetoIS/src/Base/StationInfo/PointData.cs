@@ -214,11 +214,11 @@ namespace Brimeto.IS.Base.StationInfo
 
             // Numbers are stored as invariant strings. The current value is the fallback when an
             // entry is absent.
-            string strVal = (string)key.Read("Easting", Easting.ToString());
+            string strVal = (string)key.Read("Easting", Easting.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             Easting = Double.Parse(strVal, System.Globalization.NumberFormatInfo.InvariantInfo);
-            strVal = (string)key.Read("Northing", Northing.ToString());
+            strVal = (string)key.Read("Northing", Northing.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             Northing = Double.Parse(strVal, System.Globalization.NumberFormatInfo.InvariantInfo);
-            strVal = (string)key.Read("Elevation", Elevation.ToString());
+            strVal = (string)key.Read("Elevation", Elevation.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             Elevation = Double.Parse(strVal, System.Globalization.NumberFormatInfo.InvariantInfo);
             // A missing prism constant reads as 0.0, not as NaN like the default constructor.
             strVal = (string)key.Read("Prism constant", "0.0");

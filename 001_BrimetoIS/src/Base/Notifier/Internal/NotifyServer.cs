@@ -197,16 +197,16 @@ namespace Brimeto.IS.Base.Notifier.Internal
 
             RemoteClientList filteredByAuthorityList = new RemoteClientList();
 
-            foreach (RemoteClientInfo clientInfo in clientList)
-            {
-                if (clientInfo.Authority == clientAuthority)
-                {
-                    filteredByAuthorityList.AddClient(clientInfo.Uri, clientInfo.Client, clientInfo.AdditionalClientUri, clientInfo.Fixed);
-                }
-            }
-
             lock (messageClientList)
             {
+                foreach (RemoteClientInfo clientInfo in clientList)
+                {
+                    if (clientInfo.Authority == clientAuthority)
+                    {
+                        filteredByAuthorityList.AddClient(clientInfo.Uri, clientInfo.Client, clientInfo.AdditionalClientUri, clientInfo.Fixed);
+                    }
+                }
+
                 RemotePoster.PostMessageToClients(message, filteredByAuthorityList);
             }
         }

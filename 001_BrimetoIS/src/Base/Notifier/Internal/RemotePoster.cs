@@ -33,7 +33,8 @@ namespace Brimeto.IS.Base.Notifier.Internal
                     bool currClientFixed = currClientInfo.Fixed;
                     RemotePosterThread remotePoster;
                     // Look-up and insert happen under one lock so two callers cannot create two
-                    // threads for the same authority.
+                    // threads for the same authority; the message is enqueued under it too, so
+                    // ReleaseClient cannot take and dispose the thread in between.
                     lock(remotePosters.SyncRoot)
                     {
                         remotePoster = (RemotePosterThread)remotePosters[remotePosterKey];
@@ -42,10 +43,8 @@ namespace Brimeto.IS.Base.Notifier.Internal
                             remotePoster = new RemotePosterThread(remotePosterKey, currClientFixed, NotifyActivator.GetProcessNotify());
                             remotePosters.Add(remotePosterKey, remotePoster);
                         }
+                        remotePoster.EnqueueMessage(clonedMsg, currClient);
                     }
-                    // Enqueued outside the lock so a slow queue does not block lookups for other
-                    // authorities.
-                    remotePoster.EnqueueMessage(clonedMsg, currClient);
                 }//end if not message delivered
 			}//end foreach clientList
 		}
